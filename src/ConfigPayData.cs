@@ -1,0 +1,13 @@
+/*
+ * Config record for f_pay, keyed by id for PayDataMgr's lookups.
+ */
+using Game;
+using Games.GlobeDefine;
+
+public class ConfigPayData : f_pay, IConfig<int>
+{
+	public int GetKey()
+	{
+		return this.id;
+	}
+}

@@ -1,0 +1,7 @@
+public class ConfigSetData : Game.f_set, IConfig<int>
+{
+    public int GetKey()
+    {
+        return this.id;
+    }
+}

@@ -1,0 +1,7 @@
+using System.Xml.Serialization;
+
+namespace Game
+{
+public class k_race {
+}
+}

@@ -1,0 +1,35 @@
+namespace Game
+{
+    public class m_honor_lvxp_tos : m_honor_tos
+	{
+		public m_honor_lvxp_tos()
+		{
+			this.method = 3;
+		}
+		
+		public override string get_name()
+		{
+			return "m_honor_lvxp_tos";
+		}
+		
+		public override void read(ByteArray _k_ss)
+		{
+			base.read(_k_ss);
+		}
+		
+		public override void write(ByteArray _k_ss)
+		{
+			base.write(_k_ss);
+		}
+
+		public override void Reset()
+		{
+			base.Reset();
+		}
+		
+		public static m_honor_lvxp_tos Creator()
+		{
+			return new m_honor_lvxp_tos();
+		}
+	}
+}

@@ -1,0 +1,35 @@
+namespace Game
+{
+    public class m_item_del_toc : m_item_toc
+	{
+		public m_item_del_toc()
+		{
+			this.method = 3;
+		}
+		
+		public override string get_name()
+		{
+			return "m_item_del_toc";
+		}
+		
+		public override void read(ByteArray _k_ss)
+		{
+			base.read(_k_ss);
+		}
+		
+		public override void write(ByteArray _k_ss)
+		{
+			base.write(_k_ss);
+		}
+
+		public override void Reset()
+		{
+			base.Reset();
+		}
+		
+		public static m_item_del_toc Creator()
+		{
+			return new m_item_del_toc();
+		}
+	}
+}

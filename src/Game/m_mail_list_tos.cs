@@ -1,0 +1,35 @@
+namespace Game
+{
+    public class m_mail_list_tos : m_mail_tos
+	{
+		public m_mail_list_tos()
+		{
+			this.method = 1;
+		}
+		
+		public override string get_name()
+		{
+			return "m_mail_list_tos";
+		}
+		
+		public override void read(ByteArray _k_ss)
+		{
+			base.read(_k_ss);
+		}
+		
+		public override void write(ByteArray _k_ss)
+		{
+			base.write(_k_ss);
+		}
+
+		public override void Reset()
+		{
+			base.Reset();
+		}
+		
+		public static m_mail_list_tos Creator()
+		{
+			return new m_mail_list_tos();
+		}
+	}
+}

@@ -1,0 +1,35 @@
+namespace Game
+{
+    public class m_mission_list_tos : m_mission_tos
+	{
+		public m_mission_list_tos()
+		{
+			this.method = 1;
+		}
+		
+		public override string get_name()
+		{
+			return "m_mission_list_tos";
+		}
+		
+		public override void read(ByteArray _k_ss)
+		{
+			base.read(_k_ss);
+		}
+		
+		public override void write(ByteArray _k_ss)
+		{
+			base.write(_k_ss);
+		}
+
+		public override void Reset()
+		{
+			base.Reset();
+		}
+		
+		public static m_mission_list_tos Creator()
+		{
+			return new m_mission_list_tos();
+		}
+	}
+}

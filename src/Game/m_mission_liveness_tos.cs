@@ -1,0 +1,34 @@
+namespace Game
+{
+
+    //客户端请求任务活跃度
+    public class m_mission_liveness_tos : m_mission_tos
+    {
+        public m_mission_liveness_tos()
+        {
+            this.method = 6;
+            
+        }
+        public override string get_name()
+        {
+            return "m_mission_liveness_tos";
+        }
+        public override void read(ByteArray _k_ss)
+        {
+            base.read(_k_ss);
+        }
+        public override void write(ByteArray _k_ss)
+        {
+            base.write(_k_ss);
+        }
+        public override void Reset()
+        {
+            base.Reset();
+        }
+        public static m_mission_liveness_tos Creator()
+        {
+            return new m_mission_liveness_tos();
+        }
+    }
+    
+}

@@ -1,0 +1,34 @@
+namespace Game
+{
+
+    //客户端请求领取
+    public class m_mission_rece_toc : m_mission_toc
+    {
+        public m_mission_rece_toc()
+        {
+            this.method = 3;
+            
+        }
+        public override string get_name()
+        {
+            return "m_mission_rece_toc";
+        }
+        public override void read(ByteArray _k_ss)
+        {
+            base.read(_k_ss);
+        }
+        public override void write(ByteArray _k_ss)
+        {
+            base.write(_k_ss);
+        }
+        public override void Reset()
+        {
+            base.Reset();
+        }
+        public static m_mission_rece_toc Creator()
+        {
+            return new m_mission_rece_toc();
+        }
+    }
+    
+}

@@ -1,0 +1,34 @@
+namespace Game
+{
+
+    //客户端请求设置支付类型
+    public class m_pay_set_tos : m_pay_tos
+    {
+        public m_pay_set_tos()
+        {
+            this.method = 2;
+            
+        }
+        public override string get_name()
+        {
+            return "m_pay_set_tos";
+        }
+        public override void read(ByteArray _k_ss)
+        {
+            base.read(_k_ss);
+        }
+        public override void write(ByteArray _k_ss)
+        {
+            base.write(_k_ss);
+        }
+        public override void Reset()
+        {
+            base.Reset();
+        }
+        public static m_pay_set_tos Creator()
+        {
+            return new m_pay_set_tos();
+        }
+    }
+    
+}

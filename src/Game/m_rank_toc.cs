@@ -1,0 +1,32 @@
+namespace Game
+{
+    public class m_rank_toc : m_toc
+    {
+        public m_rank_toc()
+        {
+            this.module = 7;
+            
+        }
+        public override string get_name()
+        {
+            return "m_rank_toc";
+        }
+        public override void read(ByteArray _k_ss)
+        {
+            base.read(_k_ss);
+        }
+        public override void write(ByteArray _k_ss)
+        {
+            base.write(_k_ss);
+        }
+        public override void Reset()
+        {
+            base.Reset();
+        }
+        public static m_rank_toc Creator()
+        {
+            return new m_rank_toc();
+        }
+    }
+    
+}

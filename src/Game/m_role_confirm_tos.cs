@@ -1,0 +1,36 @@
+namespace Game
+{
+
+    /// <summary>
+    /// 请求确认提示
+    /// </summary>
+    public class m_role_confirm_tos : m_role_tos
+    {
+        public m_role_confirm_tos()
+        {
+            this.method = 3;
+            
+        }
+        public override string get_name()
+        {
+            return "m_role_confirm_tos";
+        }
+        public override void read(ByteArray _k_ss)
+        {
+            base.read(_k_ss);
+        }
+        public override void write(ByteArray _k_ss)
+        {
+            base.write(_k_ss);
+        }
+        public override void Reset()
+        {
+            base.Reset();
+        }
+        public static m_role_confirm_tos Creator()
+        {
+            return new m_role_confirm_tos();
+        }
+    }
+    
+}

@@ -1,0 +1,36 @@
+namespace Game
+{
+
+    /// <summary>
+    /// 请求错误提示
+    /// </summary>
+    public class m_role_error_tos : m_role_tos
+    {
+        public m_role_error_tos()
+        {
+            this.method = 1;
+            
+        }
+        public override string get_name()
+        {
+            return "m_role_error_tos";
+        }
+        public override void read(ByteArray _k_ss)
+        {
+            base.read(_k_ss);
+        }
+        public override void write(ByteArray _k_ss)
+        {
+            base.write(_k_ss);
+        }
+        public override void Reset()
+        {
+            base.Reset();
+        }
+        public static m_role_error_tos Creator()
+        {
+            return new m_role_error_tos();
+        }
+    }
+    
+}

@@ -1,0 +1,31 @@
+namespace Game
+{
+    public class m_role_guide_pad_toc : m_role_toc
+    {
+        public m_role_guide_pad_toc()
+        {
+            this.method = 6;
+        }
+        public override string get_name()
+        {
+            return "m_role_guide_pad_toc";
+        }
+        public override void read(ByteArray _k_ss)
+        {
+            base.read(_k_ss);
+        }
+        public override void write(ByteArray _k_ss)
+        {
+            base.write(_k_ss);
+        }
+        public override void Reset()
+        {
+            base.Reset();
+        }
+        public static m_role_guide_pad_toc Creator()
+        {
+            return new m_role_guide_pad_toc();
+        }
+    }
+    
+}

@@ -1,0 +1,31 @@
+namespace Game
+{
+    public class m_role_guide_step_toc : m_role_toc
+    {
+        public m_role_guide_step_toc()
+        {
+            this.method = 5;
+        }
+        public override string get_name()
+        {
+            return "m_role_guide_step_toc";
+        }
+        public override void read(ByteArray _k_ss)
+        {
+            base.read(_k_ss);
+        }
+        public override void write(ByteArray _k_ss)
+        {
+            base.write(_k_ss);
+        }
+        public override void Reset()
+        {
+            base.Reset();
+        }
+        public static m_role_guide_step_toc Creator()
+        {
+            return new m_role_guide_step_toc();
+        }
+    }
+    
+}

@@ -1,0 +1,36 @@
+namespace Game
+{
+
+    /// <summary>
+    /// 请求通知
+    /// </summary>
+    public class m_role_prompt_tos : m_role_tos
+    {
+        public m_role_prompt_tos()
+        {
+            this.method = 2;
+            
+        }
+        public override string get_name()
+        {
+            return "m_role_prompt_tos";
+        }
+        public override void read(ByteArray _k_ss)
+        {
+            base.read(_k_ss);
+        }
+        public override void write(ByteArray _k_ss)
+        {
+            base.write(_k_ss);
+        }
+        public override void Reset()
+        {
+            base.Reset();
+        }
+        public static m_role_prompt_tos Creator()
+        {
+            return new m_role_prompt_tos();
+        }
+    }
+    
+}

@@ -1,0 +1,43 @@
+namespace Game
+{
+//协议名: m_shop_goods_tos
+
+public class m_shop_goods_tos : m_shop_tos
+{
+	public ushort id;
+
+	public	m_shop_goods_tos()
+	{
+		method = 1;
+	}
+
+	public override string get_name()
+	{
+		return "m_shop_goods_tos";
+	}
+	
+	public override void read(ByteArray _k_ss)
+	{
+		base.read(_k_ss);
+		id = (ushort)_k_ss.ReadShort();
+	}
+	
+	public override void write(ByteArray _k_ss)
+	{
+		base.write(_k_ss);
+		_k_ss.WriteShort((int)id);
+	}
+
+	public override void Reset()
+	{
+		base.Reset();
+		id = 0;
+	}
+	
+	public static m_shop_goods_tos Creator()
+	{
+		return new m_shop_goods_tos();
+	}
+	
+}
+}

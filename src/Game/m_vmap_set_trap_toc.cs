@@ -1,0 +1,37 @@
+using System.Net.Sockets;
+
+namespace Game
+{
+	public class m_vmap_set_trap_toc : m_vmap_toc
+	{
+		public p_vmap_trap actor = new p_vmap_trap();
+		public m_vmap_set_trap_toc()
+		{
+			method = 14;
+		}
+		public override string get_name()
+		{
+			return "m_vmap_set_trap_toc";
+		}
+		public override void read(ByteArray _k_ss)
+		{
+			base.read(_k_ss);
+			this.actor.read(_k_ss);
+		}
+		public override void write(ByteArray _k_ss)
+		{
+			base.write(_k_ss);
+			this.actor.write(_k_ss);
+		}
+		public override void Reset()
+		{
+			base.Reset();
+			this.actor.Reset();
+		}
+		public static m_vmap_set_trap_toc Creator()
+		{
+			return new m_vmap_set_trap_toc();
+		}
+	}
+
+}

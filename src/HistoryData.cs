@@ -1,0 +1,5 @@
+public class HistoryData
+{
+    public int id;
+    public string time;
+}

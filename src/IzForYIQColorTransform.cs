@@ -1,0 +1,56 @@
+/*
+ * Every frame, in edit mode as well, sends one colour matrix from RenlaLor.GenerateYIQColorMatrix to
+ * every material under this object, including those on inactive children.
+ */
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class IzForYIQColorTransform : MonoBehaviour
+{
+    [Range(-180f, 180f)]
+    public float _H = 0f;
+
+    /// <summary>
+    /// _S and _V range from 0 to 2 and default to 1.
+    /// </summary>
+    [Range(0f, 2f)]
+    public float _S = 1f;
+
+    [Range(0f, 2f)]
+    public float _V = 1f;
+
+    void Awake()
+    {
+         
+    }
+
+    void Update()
+    {
+        Renderer[] rs = GetComponentsInChildren<Renderer>(true);
+
+        Matrix4x4 matrix = RenlaLor.GenerateYIQColorMatrix(_H, _S, _V);
+
+        for (int r = 0; r < rs.Length; ++r)
+        {
+            Material[] ms = rs[r].materials;
+            if(ms == null || ms.Length == 0)
+            {
+                continue;
+            }
+
+            for (int m = 0; m < ms.Length; ++m)
+            {
+                if(ms[m] == null)
+                {
+                    continue;
+                }
+
+                // The matrix is transposed before upload, so the material receives it with rows
+                // and columns swapped.
+                ms[m].SetMatrix("L_ColorMatrix", matrix.transpose);
+            }
+
+            rs[r].materials = ms;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Game;
+using GameEngine.Framework;
+
+
+	public class MissionGroupConfig: f_mission_group,IConfig<int>
+	{
+	    public int GetKey()
+	    {
+	        return id;
+	    }
+	}

@@ -1,0 +1,9 @@
+using System;
+
+public class NetException : Exception {
+
+	public NetException(string msg):base(msg){
+
+	}
+
+}

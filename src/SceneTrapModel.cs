@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SceneTrapModel : SceneBaseModel
+{
+	[XMLPropertyAttribute("id")]
+	public uint id;
+
+	[XMLPropertyAttribute("born_radius")]
+	public float born_radius;
+}

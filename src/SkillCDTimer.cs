@@ -1,0 +1,12 @@
+public class SkillCDTimer
+{
+	public int skillID;
+	public float coolTimeStart;
+	public float coolTime;
+
+
+	public static SkillCDTimer Creator()
+	{
+		return new SkillCDTimer();
+	}
+}

@@ -1,0 +1,5 @@
+public class SlineListBadgeItemData
+{
+    public int sline;
+    public Game.f_sline_slot slot;
+}
