@@ -1,0 +1,7 @@
+// Engine stand-in: sound clips that play nothing.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+    }
+}

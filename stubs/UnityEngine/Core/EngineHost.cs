@@ -1,0 +1,176 @@
+// Engine stand-in: what a host (the example program or a test) calls in place of Unity's player: set-up,
+// one call a frame, and the player's input (click, type, drag, key) and the screen as text (show).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    /// <summary>A component that the screen listing describes (a text, a button, an input field).</summary>
+    internal interface IHostView { string Describe(); }
+    /// <summary>A component that takes typed text.</summary>
+    internal interface IHostInput { void Enter(string text); }
+
+    public static class EngineHost
+    {
+        static readonly List<string> s_Errors = new List<string>();
+
+        /// <summary>Errors and exceptions logged since Init, as the console showed them.</summary>
+        public static IList<string> Errors { get { lock (s_Errors) return s_Errors.ToArray(); } }
+        internal static void NoteError(LogType type, string text) { lock (s_Errors) s_Errors.Add(type + ": " + text); }
+
+        /// <summary>Starts afresh: no objects, input or errors; dataPath is the game's Assets folder, the other paths go under root.</summary>
+        public static void Init(string dataPath, string root)
+        {
+            EngineLoop.Reset();
+            lock (s_Errors) s_Errors.Clear();
+            Application.SetFolders(dataPath, root);
+        }
+
+        /// <summary>Runs one frame of the given length in seconds.</summary>
+        public static void Frame(float deltaTime = 1f / 30f) { EngineLoop.Frame(deltaTime); }
+        public static void Frames(int count, float deltaTime = 1f / 30f) { for (int i = 0; i < count; i++) Frame(deltaTime); }
+
+        public static void Pause(bool paused) { EngineLoop.Broadcast("OnApplicationPause", paused); }
+        public static void SetScreenSize(int width, int height) { Screen.SetResolution(width, height, Screen.fullScreen); }
+
+        static string PathOf(Transform t) { return t.m_Parent == null ? t.name : PathOf(t.m_Parent) + "/" + t.name; }
+
+        /// <summary>The active object at this path from a root, or else the one whose path ends with it.</summary>
+        public static GameObject FindPath(string path)
+        {
+            path = path.Trim('/');
+            GameObject suffix = null;
+            foreach (GameObject root in EngineLoop.Roots())
+                foreach (Transform t in EngineLoop.Walk(root.transform, true))
+                {
+                    string p = PathOf(t);
+                    if (p == path) return t.gameObject;
+                    if (suffix == null && p.EndsWith("/" + path, StringComparison.Ordinal)) suffix = t.gameObject;
+                }
+            return suffix;
+        }
+
+        static bool Deliver<T>(GameObject go, Action<T> call) where T : class
+        {
+            for (Transform t = go.transform; t != null; t = t.m_Parent)
+            {
+                bool any = false;
+                foreach (Component c in t.gameObject.m_Components.ToArray())
+                    if (c is T h && !c.m_Destroyed && (!(c is Behaviour b) || b.isActiveAndEnabled)) { any = true; call(h); }
+                if (any) return true;
+            }
+            return false;
+        }
+
+        static PointerEventData Pointer(GameObject go)
+        {
+            return new PointerEventData(EventSystem.current) { pointerPress = go, pointerEnter = go, position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+        }
+
+        /// <summary>A click on an object: pointer down, up and click, each to the nearest handler upwards.</summary>
+        public static bool Click(string path)
+        {
+            GameObject go = FindPath(path);
+            if (go == null) return false;
+            PointerEventData e = Pointer(go);
+            Deliver<IPointerEnterHandler>(go, h => h.OnPointerEnter(e));
+            Deliver<IPointerDownHandler>(go, h => h.OnPointerDown(e));
+            Deliver<IPointerUpHandler>(go, h => h.OnPointerUp(e));
+            Deliver<IPointerClickHandler>(go, h => h.OnPointerClick(e));
+            Deliver<IPointerExitHandler>(go, h => h.OnPointerExit(e));
+            return true;
+        }
+
+        /// <summary>A drag on an object by the given screen distance, in one move.</summary>
+        public static bool Drag(string path, float dx, float dy)
+        {
+            GameObject go = FindPath(path);
+            if (go == null) return false;
+            PointerEventData e = Pointer(go);
+            e.pressPosition = e.position;
+            Deliver<IPointerDownHandler>(go, h => h.OnPointerDown(e));
+            e.dragging = true;
+            Deliver<IBeginDragHandler>(go, h => h.OnBeginDrag(e));
+            e.delta = new Vector2(dx, dy);
+            e.position += e.delta;
+            Deliver<IDragHandler>(go, h => h.OnDrag(e));
+            Deliver<IEndDragHandler>(go, h => h.OnEndDrag(e));
+            Deliver<IDropHandler>(go, h => h.OnDrop(e));
+            e.dragging = false;
+            Deliver<IPointerUpHandler>(go, h => h.OnPointerUp(e));
+            return true;
+        }
+
+        /// <summary>Text typed into the input field at the path (its change and end-of-edit events fire).</summary>
+        public static bool Type(string path, string text)
+        {
+            GameObject go = FindPath(path);
+            if (go == null) return false;
+            foreach (Component c in go.m_Components.ToArray())
+                if (c is IHostInput input) { input.Enter(text); return true; }
+            return false;
+        }
+
+        /// <summary>Holds a key (a KeyCode name) from the next frame on for the given number of frames.</summary>
+        public static bool Key(string name, int frames = 1)
+        {
+            if (!Enum.TryParse(name, true, out KeyCode key)) return false;
+            Input.Press(key, frames);
+            return true;
+        }
+
+        /// <summary>The active objects under the path (else every root) that show something, with what they show.</summary>
+        public static string Show(string path = null)
+        {
+            var b = new StringBuilder();
+            if (!string.IsNullOrEmpty(path))
+            {
+                GameObject go = FindPath(path);
+                if (go != null) ShowInto(go.transform, 0, b, PathOf(go.transform));
+            }
+            else
+                foreach (GameObject root in EngineLoop.Roots())
+                    if (root.activeInHierarchy && (root.hideFlags & HideFlags.HideInHierarchy) == 0) ShowInto(root.transform, 0, b, root.name);
+            return b.ToString();
+        }
+
+        static bool ShowInto(Transform t, int depth, StringBuilder b, string label)
+        {
+            var parts = new List<string>();
+            foreach (Component c in t.gameObject.m_Components)
+                if (c is IHostView v && !c.m_Destroyed && (!(c is Behaviour be) || be.enabled)) parts.Add(v.Describe());
+            var inner = new StringBuilder();
+            bool anyChild = false;
+            foreach (Transform child in t.m_Children.ToArray())
+                if (child.gameObject.activeSelf && !child.gameObject.m_Destroyed) anyChild |= ShowInto(child, depth + 1, inner, child.name);
+            if (parts.Count == 0 && !anyChild && depth > 0) return false;
+            b.Append(' ', depth * 2).Append(label);
+            if (parts.Count > 0) b.Append("  ").Append(string.Join("  ", parts));
+            b.Append('\n').Append(inner);
+            return true;
+        }
+
+        /// <summary>Runs one line of the host's input language; returns what it prints.</summary>
+        public static string Execute(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line[0] == '#') return "";
+            string[] w = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            string arg = w.Length > 1 ? w[1] : null;
+            switch (w[0])
+            {
+                case "click": return Click(arg) ? "" : "no object " + arg + "\n";
+                case "type": return Type(arg, w.Length > 2 ? w[2] : "") ? "" : "no input field " + arg + "\n";
+                case "drag":
+                    string[] d = (w.Length > 2 ? w[2] : "0 0").Split(' ');
+                    return Drag(arg, float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture)) ? "" : "no object " + arg + "\n";
+                case "key": return Key(arg, w.Length > 2 ? int.Parse(w[2]) : 1) ? "" : "no key " + arg + "\n";
+                case "show": return Show(arg);
+                default: return "unknown command: " + w[0] + "\n";
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Engine stand-in: a camera that renders nothing.
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+    }
+}
