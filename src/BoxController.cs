@@ -1,5 +1,4 @@
 using Engine;
-using Foundation;
 using Game;
 using System;
 using System.Collections.Generic;

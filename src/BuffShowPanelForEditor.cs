@@ -1,5 +1,4 @@
 using Game;
-using UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@
  * Config record for f_pay, keyed by id for PayDataMgr's lookups.
  */
 using Game;
-using Games.GlobeDefine;
 
 public class ConfigPayData : f_pay, IConfig<int>
 {

@@ -6,7 +6,6 @@
  * paired, because the counts live in one singleton dictionary.
  */
 using UnityEngine;
-using Engine.Utility;
 using System.Collections.Generic;
 
 public class DynamicBatchMgr :Singleton<DynamicBatchMgr>

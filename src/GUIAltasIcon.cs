@@ -6,7 +6,6 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
-using lua;
 using UnityEngine.UI;
 
 public class GUIAltasIcon : UnityEngine.MonoBehaviour

@@ -11,9 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Timers;
 using UnityEngine;
-using ProtoBuf;
 using Game;
-using Network;
 
 public class GameScene : Singleton<GameScene>,IUpdate {
     protected uint mSceneId;

@@ -1,12 +1,10 @@
 using UnityEngine;
-using FNSDK;
 using System.Collections.Generic;
 using DG.Tweening;
 using System;
 using Game;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
-using ICSharpCode.SharpZipLib.Zip;
 #if UNITY_EDITOR
 using UnityEditor;
 #endif

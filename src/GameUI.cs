@@ -5,7 +5,6 @@
  * static fields. Loading screens take their format text before progress values are pushed.
  */
 using UnityEngine;
-using UnityQuery;
 using UnityEngine.UI;
 using DG.Tweening;
 

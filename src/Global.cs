@@ -5,7 +5,6 @@
  * lookup. Server time is kept as a value plus the Unity time it was set at, so reads keep
  * advancing between server updates.
  */
-using LuaFramework;
 using System.Collections.Generic;
 using Game;
 using UnityEngine;

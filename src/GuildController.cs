@@ -1,4 +1,3 @@
-using Comdata;
 using DG.Tweening;
 using Game;
 using System;

@@ -1,5 +1,4 @@
 using Game;
-using GameEngine.Framework;
 
 public class LivenessConfig : f_liveness, IConfig<int>
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Game;
-using GameEngine.Framework;
-using ProtoBuf;
 
 public class LivenessDataMgr : Singleton<LivenessDataMgr>
 {

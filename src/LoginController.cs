@@ -1,9 +1,5 @@
-using Arpg;
-using Arpg.DataCache;
-using Arpg.LocalSerialization;
 using DG.Tweening;
 using Game;
-using Kernel.Asset;
 using System;
 using UnityEngine;
 

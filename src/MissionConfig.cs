@@ -1,5 +1,4 @@
 using Game;
-using GameEngine.Framework;
 
 
 public class MissionConfig : f_mission,IConfig<int>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Game;
-using GameEngine.Framework;
 
 public class MissionDataMgr : Singleton<MissionDataMgr>
 {

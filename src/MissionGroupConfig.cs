@@ -1,5 +1,4 @@
 using Game;
-using GameEngine.Framework;
 
 
 	public class MissionGroupConfig: f_mission_group,IConfig<int>

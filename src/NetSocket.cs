@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using Engine;
-using LuaScriptUtils;
 using Game;
 
 //用来和服务器进行连接的socket类 主要用来进行连接

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Game;
-using ProtoBuf;
 using ComponentAce.Compression.Libs.zlib;
 
 public class NetSocketManager : EventDispatcher, IUpdate

@@ -1,7 +1,5 @@
 using LitJson;
 using UnityEngine;
-using Hotfix_LT.UI;
-using Server;
 using Game;
 using UnityEngine.EventSystems;
 

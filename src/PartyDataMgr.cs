@@ -8,7 +8,6 @@
  */
 using System.Collections.Generic;
 using Game;
-using Games.GlobeDefine;
 using UnityEngine;
 
 public class PartyDataMgr : Singleton<PartyDataMgr>

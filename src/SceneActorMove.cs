@@ -1,14 +1,5 @@
 using System;
-using DataTable;
 using DG.Tweening;
-using Logic;
-using Logic.FrameCatch;
-using Logic.FrameCatch.UI;
-using Logic.GameReport;
-using Logic.Message;
-using NetworkData.Base;
-using NetworkData.City;
-using NetworkData.Scene;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 public class SceneActorMove : MonoBehaviour, IAnimationEventHandler

@@ -8,7 +8,6 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
-using LuaInterface;
 using UnityEngine.UI;
 
 public class SkillEditorDriver : MonoBehaviour 

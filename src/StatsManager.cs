@@ -1,7 +1,6 @@
 using System;
 using UnityEngine.UI;
 using UnityEngine;
-using LuaFramework;
 
 //显示网络信息
 public class StatsManager : Singleton<StatsManager> {

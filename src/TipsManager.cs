@@ -7,7 +7,6 @@
  */
 using System;
 using UnityEngine;
-using Config;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;

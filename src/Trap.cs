@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCmd;
 using Game;
 
 public class Trap : CombatUnit

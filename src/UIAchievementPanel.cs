@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
+using Game;
 
 public class UIAchievementPanel : MonoBehaviour {
 

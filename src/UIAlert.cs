@@ -5,10 +5,8 @@
  * the stored argument, to the handler.
  */
 using UnityEngine;
-using UnityQuery;
 using UnityEngine.UI;
 using DG.Tweening;
-using DG.Tweening.Plugins;
 
 public class UIAlert : MonoBehaviour
 {

@@ -1,6 +1,4 @@
 using Engine;
-using Engine.Utility;
-using Foundation;
 using Game;
 using System;
 using System.Collections.Generic;

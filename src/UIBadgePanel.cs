@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Game;
 using Engine;
-using Engine.Utility;
 using UnityEngine.UI;
 using UnityEngine;
 

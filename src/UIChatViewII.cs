@@ -1,7 +1,5 @@
 using Engine;
-using Engine.Utility;
 using Game;
-using Net;
 using System;
 using System.Collections.Generic;
 using System.Linq;

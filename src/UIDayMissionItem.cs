@@ -1,4 +1,3 @@
-using ExcelConfig;
 using Game;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameEngine.Framework;
 using Game;
 
 public class UIDayMissionPanel : MonoBehaviour

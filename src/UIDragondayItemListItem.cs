@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Game;
-using Assets.Scripts.UI.Common;
-using System._System;
 
 public class UIDragondayItemListItem : MonoBehaviour, IDataRenderer
 {

@@ -2,9 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Game;
-using Assets.Scripts.UI.Common;
-using System._System;
-using Hotfix_LT.Data;
 
 public class UIDragondayMissionListItem : MonoBehaviour, IDataRenderer
 {

@@ -3,7 +3,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Engine;
-using Engine.Utility;
 #endregion
 
 public class UIFightAchievementItem : MonoBehaviour,IDataRenderer

@@ -6,7 +6,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using UnityQuery;
 
 public class UIGameLoading : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Game;
 using UnityEngine;
 using UnityEngine.UI;
-using GameEngine.Framework;
 
 public class UIGotoPanel : BaseUI
 {

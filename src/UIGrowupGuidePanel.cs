@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using GameEngine.Framework;
 using Game;
 
 public class UIGrowupGuidePanel : BaseUI

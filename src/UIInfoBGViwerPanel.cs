@@ -17,7 +17,7 @@ public class UIInfoBGViwerPanel : BaseUI
         title = proxy.Get<Text>("Title");
     }
 
-    public void SetViwerInfo(Game.ConfigFeatureData featureData)
+    public void SetViwerInfo(ConfigFeatureData featureData)
     {
         viwerImage.Load(AssetBundleURL.GetInfoBG(featureData.id.ToString()));
         title.text = featureData.name;

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Game;
-using GameUI;
-using Utils;
 
 public class UIIntensifyItem : MonoBehaviour
 {

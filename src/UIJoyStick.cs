@@ -1,10 +1,7 @@
-using BlUtility;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Game;
-using GameUI;
-using Utils;
 
 
 //虚拟摇杆上的移动控制组件
@@ -138,9 +135,9 @@ public class UIJoyStick : SingletonMonoBehaviour<UIJoyStick>
             {
                 if(Input.GetTouch(i).phase == TouchPhase.Began)
                 {
-                    if (GameUI.GameUI.uiCamera != null)
+                    if (GameUI.uiCamera != null)
                     {
-                        var worlPos = GameUI.GameUI.uiCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
+                        var worlPos = GameUI.uiCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
 
                         var localPos = mJoyStickArea.InverseTransformPoint(worlPos);
 
@@ -162,9 +159,9 @@ public class UIJoyStick : SingletonMonoBehaviour<UIJoyStick>
                 else if(Input.GetTouch(i).phase == TouchPhase.Moved && isDrag)
                 {
                     
-                    if (GameUI.GameUI.uiCamera != null)
+                    if (GameUI.uiCamera != null)
                     {
-                        var worlPos = GameUI.GameUI.uiCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
+                        var worlPos = GameUI.uiCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
 
                         var localPos = mJoyStickArea.InverseTransformPoint(worlPos);
 
@@ -214,7 +211,7 @@ public class UIJoyStick : SingletonMonoBehaviour<UIJoyStick>
 
         mDragTouchID = touchID;
 
-        mFirstPos = GameUI.GameUI.uiCamera.WorldToScreenPoint(bgTS.position);
+        mFirstPos = GameUI.uiCamera.WorldToScreenPoint(bgTS.position);
       
         mousePos.z = mFirstPos.z;
 

@@ -1,4 +1,3 @@
-using Cfg;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;

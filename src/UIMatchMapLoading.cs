@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using GameUI;
 using Game;
-using Utils;
 
 public class UIMatchMapLoading : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoBuf;
 using Game;
 using DG.Tweening;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using ExcelConfig;
 using Game;
 using UnityEngine;
 using UnityEngine.Events;

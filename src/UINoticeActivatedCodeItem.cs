@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Common.Util;
 
 
 public class UINoticeActivatedCodeItem : MonoBehaviour 

@@ -3,9 +3,7 @@ using Game;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
-using Hotfix_LT.UI;
 using System;
-using Server;
 
 public class NoticeData : IConfig<int>
 {

@@ -1,4 +1,3 @@
-using System._System;
 using UnityEngine;
 using UnityEngine.UI;
 

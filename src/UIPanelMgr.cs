@@ -1,5 +1,4 @@
 using UnityEngine;
-using Kernel;
 
 public class UIPanelMgr : SingletonMonoBehaviour<UIPanelMgr> {
 

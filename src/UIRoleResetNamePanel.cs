@@ -2,7 +2,6 @@ using UnityEngine;
 using Game;
 using UnityEngine.UI;
 using System;
-using Assets.Scripts.Game.UI;
 
 public class UIRoleResetNamePanel : BaseUI
 {

@@ -1,4 +1,3 @@
-using Kernel;
 using UnityEngine;
 using UnityEngine.UI;
 

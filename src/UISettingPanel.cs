@@ -1,5 +1,4 @@
 using Game;
-using Kernel;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Game;
 using UnityEngine;
-using SDK.Lib;
 using UnityEngine.UI;
 
 public class UISlinePanel : BaseUI

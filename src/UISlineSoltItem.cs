@@ -1,6 +1,5 @@
 using System;
 using Game;
-using SDK.Lib;
 using UnityEngine;
 using UnityEngine.UI;
 

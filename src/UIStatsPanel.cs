@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Text;
-using Client;
 using System.Collections.Generic;
 using Game;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Game;
-using Assets.Scripts.Game;
 
 
 public class UITeamAddPanel : BaseUI

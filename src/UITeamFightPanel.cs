@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Game.UI;
 
 /// <summary>
 /// 组队战斗界面

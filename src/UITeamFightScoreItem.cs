@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Game.UI;
 
 /// <summary>
 /// 团战信息条目显示单个成员

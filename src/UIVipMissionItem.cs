@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Game;
-using Assets.Scripts.UI.Common;
-using System._System;
 
 public class UIVipMissionItem : MonoBehaviour, IDataRenderer
 {

@@ -8,12 +8,9 @@
  * the tile count.
  */
 using DG.Tweening;
-using Framework;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Zalvaren;
-using Zalvaren.Voxel;
 
 /// <summary>
 /// ExecuteInEditMode makes Unity call Awake in the editor as well, so a map asset set in the

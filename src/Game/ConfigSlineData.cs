@@ -47,7 +47,7 @@ namespace Game
             return "f_set";
         }
 
-        public override void read(SDK.Lib.ByteArray _k_ss)
+        public override void read(ByteArray _k_ss)
         {
             base.read(_k_ss);
             this.id = _k_ss.ReadInt();
@@ -56,7 +56,7 @@ namespace Game
             this.coins = _k_ss.ReadString();
         }
 
-        public override void write(SDK.Lib.ByteArray _k_ss)
+        public override void write(ByteArray _k_ss)
         {
             base.write(_k_ss);
             _k_ss.WriteInt(this.id);

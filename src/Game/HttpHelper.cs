@@ -4,9 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO.Compression;
 using LitJson;
-using Engine.Utility;
 using Engine;
-using Game.UI;
 
 
 namespace Game
