@@ -84,6 +84,12 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            foreach (GameObject root in s_Roots)
+                foreach (Transform t in Walk(root.transform, false))
+                {
+                    foreach (Component c in t.m_GameObject.m_Components) c.m_Destroyed = true;
+                    t.m_GameObject.m_Destroyed = true;
+                }
             s_Roots.Clear(); s_Behaviours.Clear(); s_Invokers.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear();
         }
 
