@@ -132,6 +132,7 @@ namespace UnityEngine
         public AssetBundle assetBundle { get { return m_Bundle ?? (m_Bundle = AssetBundle.FromUrl(url)); } }
         public AudioClip GetAudioClip(bool threeD = false, bool stream = false) { return (AudioClip)Placeholder.Make(Path.GetFileNameWithoutExtension(url), typeof(AudioClip)); }
         public AudioClip GetAudioClipCompressed(bool threeD = false) { return GetAudioClip(threeD); }
+        public AudioClip GetAudioClipCompressed(bool threeD, AudioType audioType) { return GetAudioClip(threeD); }
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
         public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
