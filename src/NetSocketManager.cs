@@ -127,7 +127,7 @@ public class NetSocketManager : EventDispatcher, IUpdate
     {
         foreach (var item in m_cacheMsgs)
         {
-            if (item.name == msg.name)
+            if (item.get_name() == msg.get_name())
             {
                 m_cacheMsgs.Remove(item);
                 break;
@@ -235,13 +235,13 @@ public class NetSocketManager : EventDispatcher, IUpdate
                 mNetSocket.Reset();
                 break;
             }
-            if (HasEventListener(msg.name))
+            if (HasEventListener(msg.get_name()))
             {
-                Dispatch(msg.name, msg);
+                Dispatch(msg.get_name(), msg);
             }
             else
             {
-                GLogger.LogError("服务器消息返回，客户端没有监听,协议名称：" + msg.name);
+                GLogger.LogError("服务器消息返回，客户端没有监听,协议名称：" + msg.get_name());
             }
         }
     }
@@ -272,13 +272,13 @@ public class NetSocketManager : EventDispatcher, IUpdate
                 break;
             }
 
-            if (HasEventListener(msg.name))
+            if (HasEventListener(msg.get_name()))
             {
-                Dispatch(msg.name, msg);
+                Dispatch(msg.get_name(), msg);
             }
             else
             {
-                GLogger.LogError("服务器消息返回，客户端没有监听,协议名称：" + msg.name);
+                GLogger.LogError("服务器消息返回，客户端没有监听,协议名称：" + msg.get_name());
             }
         }
     }

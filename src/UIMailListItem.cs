@@ -55,7 +55,7 @@ public class UIMailListItem : MonoBehaviour, IDataRenderer
     {
         mNameText.text = _data.sender_name;
         mTitleText.text = _data.subject;
-        mTimeText.text = TimeFormat.parsePeriodSeconds((uint)Mathf.Max(Global.Instance.systemTime - _data.send_time, 0f));
+        mTimeText.text = TimeFormat.parsePeriodSeconds((uint)Mathf.Max((float)(Global.Instance.systemTime - _data.send_time), 0f));
 
         if (_data.items.Count > 0)
         {
