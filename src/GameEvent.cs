@@ -284,6 +284,14 @@ public class GameEvent
     public const string SHOW_GUILD_SETTING_PANEL = "SHOW_GUILD_SETTING_PANEL";
     public const string SHOW_GUILD_APPLY_PANEL = "SHOW_GUILD_APPLY_PANEL";
     public const string SHOW_GUILD_MB_LIST_PANEL = "SHOW_GUILD_MB_LIST_PANEL";
+    // The guild data events GuildDataMgr dispatches, under the same strings as its own constants.
+    public const string GUILD_LIST_UPDATE = "GUILD_LIST_UPDATE";
+    public const string GUILD_SEARCH_UPDATE = "GUILD_SEARCH_UPDATE";
+    public const string GUILD_INFO_UPDATE = "GUILD_INFO_UPDATE";
+    public const string GUILD_INFO_SET = "GUILD_INFO_SET";
+    public const string GUILD_MB_LIST_UPDATE = "GUILD_MB_LIST_UPDATE";
+    public const string GUILD_MB_INFO_UPDATE = "GUILD_MB_INFO_UPDATE";
+    public const string GUILD_SELF_REQ_LIST_UPDATE = "GUILD_SELF_REQ_LIST_UPDATE";
 
     // EX
     public const string ROLE_EX_UPDATE = "ROLE_EX_UPDATE";

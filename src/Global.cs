@@ -19,6 +19,12 @@ public class Global : Singleton<Global>
 	
 	public Game.p_role role;
 	
+	//当前的游戏场景
+	public static GameScene GAME_SCENE
+	{
+		get { return Singleton<GameScene>.Instance; }
+	}
+	
 	public void InitDatas(){
 		etcs = XMLReader.ReadBinaryConfigs<string , ConfigEtc> ("f_etc");
 		coins = XMLReader.ReadBinaryConfigs<uint , CoinData> ("f_coin");

@@ -17,6 +17,16 @@ public class SocialDataMgr : Singleton<SocialDataMgr>
     public static byte currentSortType;
     public static byte SORT_BOTH_ATT = 99;
     /// <summary>
+    /// 排序下拉框的选项文字，UISocialPanel按文字选择排序类型
+    /// </summary>
+    public const string SORT_TYPE_ONLINE = "在线";
+    public const string SORT_TYPE_ATTENTIONTIME = "关注时间";
+    public const string SORT_TYPE_ACHIEVEMENT = "成就";
+    public const string SORT_TYPE_BOTHATT = "互相关注";
+    public const string SORT_TYPE_FANS = "粉丝数";
+    public const string SORT_TYPE_ATTACKED = "被攻击次数";
+    public const string SORT_TYPE_ATTACKTIME = "攻击时间";
+    /// <summary>
     /// 是否互相关注
     /// </summary>
     private Dictionary<byte, bool> _filterFans = new Dictionary<byte, bool>();

@@ -12,5 +12,6 @@ public class UNIT_TYPE
     public const uint TOWER = 5;
     public const uint TRAP = 6;
     public const uint BALL = 7;
+    public const uint PET = 8; //宠物，由服务器控制，没有创建函数
     public const uint UI_UNIT_VIEWER = 50; //ui中使用的缩略图，主要用于时装预览
 }
