@@ -141,12 +141,16 @@ namespace UnityEngine
         {
             var parts = new List<string>();
             foreach (Component c in t.gameObject.m_Components)
-                if (c is IHostView v && !c.m_Destroyed && (!(c is Behaviour be) || be.enabled)) parts.Add(v.Describe());
+                if (c is IHostView v && !c.m_Destroyed && (!(c is Behaviour be) || be.enabled))
+                {
+                    string d = v.Describe();
+                    if (!string.IsNullOrEmpty(d)) parts.Add(d);
+                }
             var inner = new StringBuilder();
             bool anyChild = false;
             foreach (Transform child in t.m_Children.ToArray())
                 if (child.gameObject.activeSelf && !child.gameObject.m_Destroyed) anyChild |= ShowInto(child, depth + 1, inner, child.name);
-            if (parts.Count == 0 && !anyChild && depth > 0) return false;
+            if (parts.Count == 0 && !anyChild) return false;
             b.Append(' ', depth * 2).Append(label);
             if (parts.Count > 0) b.Append("  ").Append(string.Join("  ", parts));
             b.Append('\n').Append(inner);
