@@ -24,7 +24,7 @@ public class GameController : BaseController<GameController> {
         if (roleInfoChange) {
             SendRoleInfoChange();
         } else {
-            string addStr = CyraRix.current.GetLocationResult();
+            string addStr = FNSdk.current.GetLocationResult();
             SingletonMonoBehaviour<SDKCallBackManager>.Instance.OnLocationSucc(addStr);
         }
     }

@@ -9,7 +9,7 @@
 using System;
 using UnityEngine;
 
-public class GameUtility
+public static class GameUtility
 {
     /// <summary>
     /// Switches the object on or off; a missing (or destroyed) object is skipped.
@@ -26,7 +26,7 @@ public class GameUtility
     /// Like SetActive, but calls SetActive only when the object's own flag differs, so an object
     /// already in that state gets no OnEnable or OnDisable.
     /// </summary>
-    public static void SetActiveSelf(GameObject go, bool active)
+    public static void SetActiveSelf(this GameObject go, bool active)
     {
         if (go != null && go.activeSelf != active)
         {

@@ -285,9 +285,9 @@ public class NetSocketManager : EventDispatcher, IUpdate
 
     public void SendClient(m_hdr message)
     {
-        if (HasEventListener(message.name))
+        if (HasEventListener(message.get_name()))
         {
-            Dispatch(message.name, message);
+            Dispatch(message.get_name(), message);
         }
     }
 

@@ -68,12 +68,12 @@ public class SocialController : BaseController<SocialController>
     }
     public void GetScanQRCode()
     {
-        if (!CyraRix.current.HasBackCamera())
+        if (!FNSdk.current.HasBackCamera())
         {
             SingletonMonoBehaviour<TipsManager>.Instance.Tip("当前设备没有摄像头，无法扫码");
             return;
         }
-        CyraRix.current.OpenCameraScan();
+        FNSdk.current.OpenCameraScan();
     }
     #endregion
     public void RequestSocialAtList()

@@ -113,7 +113,7 @@ public class UIDeadPanel : BaseUI {
         }
 
         string msg;
-        BaseUnit kill_unit = Global.UM.GetUnit(vo.ack_actor.type, vo.ack_actor.id);
+        BaseUnit kill_unit = UnitManager.ms_kSig.GetUnit(vo.ack_actor.type, vo.ack_actor.id);
         string name = string.Empty;
         if (kill_unit != null)
         {

@@ -108,8 +108,15 @@ namespace UnityEngine
         public Object[] allAssets { get; internal set; }
     }
 
+    public struct Hash128
+    {
+        internal bool m_Valid;
+        public bool isValid { get { return m_Valid; } }
+    }
+
     public class AssetBundleManifest : Object
     {
+        public Hash128 GetAssetBundleHash(string assetBundleName) { return new Hash128 { m_Valid = System.Array.IndexOf(GetAllAssetBundles(), assetBundleName) >= 0 }; }
         public string[] GetAllAssetBundles() { return new string[0]; }
         public string[] GetAllAssetBundlesWithVariant() { return new string[0]; }
         public string[] GetAllDependencies(string assetBundleName) { return new string[0]; }
