@@ -1,0 +1,115 @@
+/*
+ * A row of tab buttons (the GUITabButtons under the bar, in their order) of which one is selected.
+ * Setting selectedIndex marks the buttons and calls buttonSelectedChange; -1 selects none. A click on
+ * a button selects it, unless tabButtonCanSelected returns false for its index; a click on the
+ * selected button does nothing, or, with toggle set, selects none. On blank art, buttonGroups[i]
+ * makes the missing buttons up to i as children "Tab0", "Tab1" ... of the bar.
+ */
+using System;
+using UnityEngine;
+
+public class GUITabBar : MonoBehaviour
+{
+    public delegate void ButtonSelectedChange();
+
+    /// <summary>The bar's buttons by index.</summary>
+    public class ButtonList
+    {
+        private GUITabBar bar;
+
+        internal ButtonList(GUITabBar bar)
+        {
+            this.bar = bar;
+        }
+
+        public GUITabButton this[int index]
+        {
+            get
+            {
+                return bar.ButtonAt(index);
+            }
+        }
+    }
+
+    public ButtonSelectedChange buttonSelectedChange;
+    public Func<int, bool> tabButtonCanSelected;
+    public bool toggle;
+
+    private int selected = -1;
+
+    public ButtonList buttonGroups
+    {
+        get
+        {
+            return new ButtonList(this);
+        }
+    }
+
+    public int selectedIndex
+    {
+        get
+        {
+            return selected;
+        }
+        set
+        {
+            selected = value;
+            GUITabButton[] buttons = Buttons();
+            for (int i = 0; i < buttons.Length; i++)
+            {
+                buttons[i].selected = i == selected;
+            }
+            if (buttonSelectedChange != null)
+            {
+                buttonSelectedChange();
+            }
+        }
+    }
+
+    public GUITabButton selectedButton
+    {
+        get
+        {
+            GUITabButton[] buttons = Buttons();
+            return selected >= 0 && selected < buttons.Length ? buttons[selected] : null;
+        }
+    }
+
+    /// <summary>A click on one of the bar's buttons.</summary>
+    internal void OnButtonClick(GUITabButton button)
+    {
+        int index = Array.IndexOf(Buttons(), button);
+        if (index == selected)
+        {
+            if (toggle)
+            {
+                selectedIndex = -1;
+            }
+            return;
+        }
+        if (tabButtonCanSelected != null && !tabButtonCanSelected(index))
+        {
+            return;
+        }
+        selectedIndex = index;
+    }
+
+    private GUITabButton[] Buttons()
+    {
+        return GetComponentsInChildren<GUITabButton>(true);
+    }
+
+    private GUITabButton ButtonAt(int index)
+    {
+        for (int i = Buttons().Length; i <= index; i++)
+        {
+            Transform t = transform.Find("Tab" + i);
+            if (t == null || t.GetComponent<GUITabButton>() == null)
+            {
+                break;
+            }
+        }
+        GUITabButton[] buttons = Buttons();
+        return index >= 0 && index < buttons.Length ? buttons[index] : null;
+    }
+}

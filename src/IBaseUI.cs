@@ -1,0 +1,6 @@
+/*
+ * Marks a screen component (BaseUI implements it).
+ */
+public interface IBaseUI
+{
+}
