@@ -64,7 +64,7 @@ public class AllyController : BaseController<AllyController>
 
         if (Singleton<GameScene>.Instance.mainRole != null)
         {
-            var unit = UnitManager.ms_kSig.GetUnit((uint)UnitTypeId_param.UNIT_TYPE_ID_ROLE, GetAllyId());
+            var unit = UnitManager.ms_kSig.GetUnit((uint)UNIT_TYPE.ROLE, GetAllyId());
             if (unit != null && Vector3.Distance(unit.position, Singleton<GameScene>.Instance.mainRole.position) < 6)
             {
                 GameUtility.SetActiveSelf(arrow.gameObject, false);
@@ -145,9 +145,9 @@ public class AllyController : BaseController<AllyController>
         var vo = hdr as m_vmap_ball_pickup_toc;
         if (Errors.ErrorTips(vo.errno, vo.strerrno)) { return; }
 
-        if (UnitManager.ms_kSig.GetUnit((uint)UnitTypeId_param.UNIT_TYPE_ID_ROLE, vo.role_id) != null)
+        if (UnitManager.ms_kSig.GetUnit((uint)UNIT_TYPE.ROLE, vo.role_id) != null)
         {
-            var unit = UnitManager.ms_kSig.GetUnit((uint)UnitTypeId_param.UNIT_TYPE_ID_BALL, vo.id) as Ball;
+            var unit = UnitManager.ms_kSig.GetUnit((uint)UNIT_TYPE.BALL, vo.id) as Ball;
             if (unit != null)
             {
                 unit.JumpToPicker(vo.id);
@@ -155,7 +155,7 @@ public class AllyController : BaseController<AllyController>
         }
         else
         {
-            var unit = UnitManager.ms_kSig.GetUnit((uint)UnitTypeId_param.UNIT_TYPE_ID_BALL, vo.id);
+            var unit = UnitManager.ms_kSig.GetUnit((uint)UNIT_TYPE.BALL, vo.id);
             if (unit != null)
             {
                 unit.Release(true);

@@ -65,7 +65,7 @@ public class Ball : BaseUnit
         if (src != Vector3.zero)
         {
             mState = UNIT_STATE.DEAD;
-            Game.p_vmap_ball minfo = (this as _ISceneUnit).GetElementData<Game.p_vmap_ball>();
+            Game.p_vmap_ball minfo = this.GetElementData<Game.p_vmap_ball>();
             Vector3 _pose = new Vector3(minfo.pos.tx, 0, minfo.pos.tz);
             _pose = XPathUtil.GetHitGroundPoint(_pose) + Vector3.up * 0.2f;
 

@@ -238,7 +238,7 @@ public class Buff : IConfig<int>
     {
         for (int i = 0; i < this.buffData.effects.Count; i++)
         {
-            Game.p_effect p_effect = this.buffData.effects[i];
+            Game.p_buff_effect p_effect = this.buffData.effects[i];
             if (p_effect.id == 67)
             {
                 this.caster.SetHUDShield(p_effect.val);
@@ -252,7 +252,7 @@ public class Buff : IConfig<int>
         {
             for (int i = 0; i < this.buffData.effects.Count; i++)
             {
-                Game.p_effect p_effect = this.buffData.effects[i];
+                Game.p_buff_effect p_effect = this.buffData.effects[i];
                 if (p_effect.id == 67)
                 {
                     this.caster.SetHUDShield(0.0);

@@ -342,7 +342,7 @@ public class BuffDataMgrForEditor : Singleton<BuffDataMgrForEditor>
         }
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("time", buffEffectAction.time.ToString()));
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("attachName", buffEffectAction.attachName));
-        if (buffEffectAction.locationType == BuffMotionEffectLocationType.None)
+        if (buffEffectAction.locationType == BuffEffectLocationType.None)
         {
             this.DisplayDialog("Error Saving", "保存失败 特效位置类型不能为空", "Ok");
             this.isSaveOK = false;

@@ -33,6 +33,7 @@ public enum BuffEffectTriggerType
 /// </summary>
 public enum BuffEffectLocationType
 {
+    None = 0,
     LOCAL = 1,//将特效挂载到本地空间中会被父节点的位置旋转等影响
     WORLD = 2,//在Buff实例化时返回一个空节点，每一帧都将当前宿主父节点变化计算到节点上，让节点的位置旋转时刻于父节点匹配，但本身不受影响
     SELF_TOP = 3, //将特效挂载到本地空间中（父节点是当前Buff的顶层节点位置旋转大小等正常初始化），但不受缩放等影响
@@ -46,6 +47,7 @@ public enum BuffActionExecuteTiming
 
 public enum BuffActionType
 {
+    UnKnown = 0,
     ANIMATION = 1,//动作播放类型
     EFFECT = 2,//特效播放类型
     SOUND = 3,//声音播放类型

@@ -323,7 +323,7 @@ public class BuffMotionEffectAction : BuffAction
 
     public string GetEffectURL()
     {
-        if (buff.attacher.type == (uint)UNIT_TYPE.PLAYER)
+        if (buff.attacher.type == (uint)UNIT_TYPE.ROLE)
         {
             int skinID = (buff.attacher as Role).GetCurrentSkinID();
             if (skinID == 0)

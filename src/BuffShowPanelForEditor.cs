@@ -60,7 +60,7 @@ public class BuffShowPanelForEditor : MonoBehaviour
         viewData.resource = resource;
         if (viewer == null)
         {
-            viewer = UnitManager.ms_kSig.CreateUnit(UnitType.E_UT_MONSTER, viewData.id, true) as UIUnitViewer;
+            viewer = UnitManager.ms_kSig.CreateUnit(UNIT_TYPE.UI_UNIT_VIEWER, viewData.id, true) as UIUnitViewer;
             viewer.openReflection = true;
             viewer.showAnimation = 41;
             viewer.InitDataModel(viewData);

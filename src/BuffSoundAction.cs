@@ -45,7 +45,7 @@ public class BuffSoundAction : BuffAction
 
         eventParam = null;
 
-        if (triggerType == BuffSoundTriggerType.IMMIDATELY)
+        if (triggerType == BuffSoundTriggerType.AUTO)
         {
             PlaySound();
         }

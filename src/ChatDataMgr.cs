@@ -7,7 +7,7 @@ using Game;
 /// <summary>
 /// 聊天数据
 /// </summary>
-public class ChatDataMgr : EventDispatcher
+public class ChatDataMgr : BaseChatDataMgr
 {
     #region MAP
     /// <summary>

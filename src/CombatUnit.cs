@@ -72,7 +72,7 @@ public class CombatUnit : MotionUnit
         {
             RoleHUDText roleText = mHUDText as RoleHUDText;
             roleText.SetHP(player.hp, player.max_hp, false);
-            roleText.CheckMainRole((type == (uint)SceneEntry.OBJECT_TYPE.human) && (id == Singleton<Global>.Instance.role.id));
+            roleText.CheckMainRole((type == (uint)UNIT_TYPE.ROLE) && (id == Singleton<Global>.Instance.role.id));
         }
 
         //设置客户端不受操作的Unit的方向数据
@@ -267,7 +267,7 @@ public class CombatUnit : MotionUnit
 
     public virtual void OnTauntUpdate(float dt)
     {
-        if (mTauntBuff != null && mTauntBuff.state == BUFF_STATE.NORNAL && mDefaultSkillID != 0 && isMainRole)
+        if (mTauntBuff != null && mTauntBuff.state == BuffState.READY && mDefaultSkillID != 0 && isMainRole)
         {
             if (mTauntBuff.caster != null && !mTauntBuff.caster.IsDeActiveState())
             {
@@ -342,7 +342,7 @@ public class CombatUnit : MotionUnit
             Skill rawSkill = Singleton<SkillManager>.Instance.GetRawSkill(skillId);
             if (rawSkill.spellType == SkillCastType.TARGET || rawSkill.spellType == SkillCastType.TARGET_POINT)
             {
-                BaseUnit firstTarget = UnitManager.ms_kSig.FindUnit(this, position, forward, SkillRangeType.CIRCLE, (int)SceneEntry.OBJECT_TYPE.monster, float.MaxValue, 0, 0, 0, null);
+                BaseUnit firstTarget = UnitManager.ms_kSig.FindUnit(this, position, forward, SkillRangeType.CIRCLE, (int)SkillTargetType.Target_Foe, float.MaxValue, 0, 0, 0, null);
                 if (rawSkill.spellType == SkillCastType.TARGET)
                 {
                     target = firstTarget;
@@ -786,7 +786,7 @@ public class CombatUnit : MotionUnit
 
     public override void SetPath(List<Vector3> path, Vector3 dir, bool autoChangeIdle, bool isManual, bool fromAstar = false)
     {
-        if (mTauntBuff != null && type == (uint)SceneEntry.OBJECT_TYPE.human && !IsServerControlAI())
+        if (mTauntBuff != null && type == (uint)UNIT_TYPE.ROLE && !IsServerControlAI())
         {
             autoChangeIdle = true;
         }
@@ -1114,7 +1114,7 @@ public class CombatUnit : MotionUnit
         materialUpdateMgr.Update(dt);
         OnTauntUpdate(dt);//嘲讽需要在角色移动之前调用，不然会出现嘲讽BUFF的目标点跟着角色一起移动
 
-        if (checkBuffAnimation && animatorControl.IsInState(AnimationID.ATTACK))
+        if (checkBuffAnimation && animatorControl.IsInState(ANIM_STATE.ATTACK_1))
         {
             checkBuffAnimation = false;
             RePlayBuffAnimation();
@@ -1134,7 +1134,7 @@ public class CombatUnit : MotionUnit
         bool res = base.IsOverrideRunAnimationState();
         if (!res && mCurrentSkill != null && mCurrentSkill.skillData != null && mCurrentSkill.skillData.keep_walk)
         {
-            if (mAnimatorControl.InEnterState(AnimationID.ATTACK))
+            if (mAnimatorControl.InEnterState(ANIM_STATE.ATTACK_1))
             {
                 return false;
             }
@@ -1157,7 +1157,7 @@ public class CombatUnit : MotionUnit
 
     virtual protected void SetHUDPosition()
     {
-        if (mHUDText != null && mHUDText.state == HUDTextState.NORMAL)
+        if (mHUDText != null && mHUDText.state == BaseHUDText.HudTextState.SHOW)
         {
             mHUDText.Set3DPosition(GetHeightOffset(1.0f) + Vector3.up * 0.6f);
         }

@@ -149,7 +149,7 @@ public class FightController : BaseController<FightController>
 
             RequestEndSkill(attacker, (int)data.skill_id, data.match_id);
             ConfigSkillData skillConfig = SceneConfigMgr.Instance.GetSkillConfig(data.skill_id);
-            if (skillConfig != null && skillConfig.type == (int)SkillType.passive)   //被动技能
+            if (skillConfig != null && skillConfig.type == Game.k_fight.KSKILL_TYPE_PASSIVE)   //被动技能
             {
                 attacker.UsePassiveSkill(data.skill_id, data.match_id);
             }

@@ -612,7 +612,7 @@ public class GameScene : Singleton<GameScene>,IUpdate {
         else
         {
             if(null != mainRole)
-                mainRole.command.Set(RoleActionCommand.CommandType.SPEED_UP);
+                mainRole.command.Set(RoleActionCommand.CommandType.SPEED_UP, 0);
         }
     }
 

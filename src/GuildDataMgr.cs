@@ -921,19 +921,19 @@ public class GuildDataMgr : Singleton<GuildDataMgr>
     public string ParseConds(Dictionary<byte, byte> conds)
     {
         List<string> items = new List<string>();
-        if (conds.ContainsKey((byte)p_guild_cond.LV))
+        if (conds.ContainsKey((byte)GuildSetEnum.Lv))
         {
-            items.Add(string.Format("<color='#09920CFF'>{0}级</color>", conds[(byte)p_guild_cond.LV]));
+            items.Add(string.Format("<color='#09920CFF'>{0}级</color>", conds[(byte)GuildSetEnum.Lv]));
         }
-        if (conds.ContainsKey((byte)p_guild_cond.SECTION))
+        if (conds.ContainsKey((byte)GuildSetEnum.Stage))
         {
             // The SECTION value is a stage id that is looked up in StageDataMgr.
-            items.Add(string.Format("<color='#09920CFF'>{0}</color>", Singleton<StageDataMgr>.Instance.GetStage(conds[(byte)p_guild_cond.SECTION]).name));
+            items.Add(string.Format("<color='#09920CFF'>{0}</color>", Singleton<StageDataMgr>.Instance.GetStage(conds[(byte)GuildSetEnum.Stage]).name));
         }
 
         string matchCondStrs = string.Join("、", items.ToArray());
 
-        if (conds.ContainsKey((byte)p_guild_cond.AGREE))
+        if (conds.ContainsKey((byte)GuildSetEnum.Apply))
         {
             if (string.IsNullOrEmpty(matchCondStrs))
             {

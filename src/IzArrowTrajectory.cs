@@ -271,7 +271,7 @@ public class IzArrowTrajectory : IzNeedTargetTrajectory {
         m_fHasMoveDistXZ += Mathf.Sqrt(_diff) ;
     }//OnUpdate
     public override void OnTriggerEnter( Collider kOther ) {
-        if ( m_eState != STATE.RUN ) return ;        
+        if ( m_eState != STATE.ACTIVE ) return ;        
         if ( !m_bPenetrateObstruct ) {
             int nGameObjLayer = 1 << kOther.gameObject.layer ;
             if ( (nGameObjLayer & OBSTRUCT_LAYER_MASK) != 0 ) {

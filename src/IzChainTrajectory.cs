@@ -117,7 +117,7 @@ public class IzChainTrajectory : IzBaseTrajectory {
         }//if
     }//OnUpdate
     public override void OnTriggerEnter( Collider kOther ) {
-        if ( m_eState != STATE.RUN ) return ;
+        if ( m_eState != STATE.ACTIVE ) return ;
         try {
             // ignore
             int nEffectLayer = LayerMask.NameToLayer( "Effect" ) ;

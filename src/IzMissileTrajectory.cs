@@ -273,7 +273,7 @@ public class IzMissileTrajectory : IzNeedTargetTrajectory {
         m_fHasMoveDist += _fStep ;
     }//OnUpdate
     public override void OnTriggerEnter( Collider kOther ) {
-        if ( m_eState != STATE.RUN ) return ;
+        if ( m_eState != STATE.ACTIVE ) return ;
         int nEffectLayer = LayerMask.NameToLayer( "Effect" ) ;
         if ( kOther.gameObject.layer == nEffectLayer ) {
             return ;

@@ -55,7 +55,7 @@ public class Monster : CombatUnit
     }
 
     public override BaseHUDText NewBloodText(string text, UnityEngine.Vector3 startPos, UnityEngine.Color color, int size, float speed, float yAcceleration,
-            float yAccelerationScaleFactor, HUDTextManager.Guidance movement, int height, string font = "HUD")
+            float yAccelerationScaleFactor, Guidance movement, int height, string font = "HUD")
     {
         if(monsterConfig.id > 60000)
         {

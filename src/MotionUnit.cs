@@ -30,7 +30,7 @@ public class MotionUnit : BaseUnit, IAnimationEventHandler
     public override void InitDataModel(Game.p_vmap_object mModel)
     {
         base.InitDataModel(mModel);
-        Game.p_vmap_human mRecord = (this as _ISceneUnit).GetElementData<Game.p_vmap_human>();
+        Game.p_vmap_human mRecord = this.GetElementData<Game.p_vmap_human>();
         if (mRecord != null)
         {
             if (mRecord.pos != null)
@@ -88,7 +88,7 @@ public class MotionUnit : BaseUnit, IAnimationEventHandler
 
     protected virtual void OnRelive()
     {
-        Game.p_vmap_human mRecord = (this as _ISceneUnit).GetElementData<Game.p_vmap_human>();
+        Game.p_vmap_human mRecord = this.GetElementData<Game.p_vmap_human>();
         if (mRecord.pos != null)
         {
             Vector3 m_pos = new Vector3(mRecord.pos.tx, 0, mRecord.pos.tz);
@@ -476,7 +476,7 @@ public class MotionUnit : BaseUnit, IAnimationEventHandler
 
     protected virtual void SetRunAnimationBySpeed()
     {
-        Game.p_vmap_role mRecord = (this as _ISceneUnit).GetElementData<Game.p_vmap_role>();
+        Game.p_vmap_role mRecord = this.GetElementData<Game.p_vmap_role>();
         if (mRecord != null)
         {
             if (mRecord.speedup == 0)
@@ -500,7 +500,7 @@ public class MotionUnit : BaseUnit, IAnimationEventHandler
 
     protected virtual int GetNormalStateBuffMoveAnimation()
     {
-        Game.p_vmap_human m_record = (this as _ISceneUnit).GetElementData<Game.p_vmap_human>();
+        Game.p_vmap_human m_record = this.GetElementData<Game.p_vmap_human>();
         if(m_record.move > 2.9f)
         {
             return 9991;

@@ -25,8 +25,8 @@ public class NoticeController : BaseController<NoticeController>
     protected override void InitListeners()
     {
         base.InitListeners();
-        GameDispatcher.AddEventListener(EventName.OPEN_NOTICE_PANEL, ShowNoticePanel);
-        GameDispatcher.AddEventListener(EventName.LOGIN_SUCC, OnEnterGame);
+        GameDispatcher.AddEventListener(GameEvent.OPEN_NOTICE_PANEL, ShowNoticePanel);
+        GameDispatcher.AddEventListener(GameEvent.LOGIN_SUCC, OnEnterGame);
     }
 
     void OnEnterGame()

@@ -24,7 +24,7 @@ public class QualityManager : SingletonMonoBehaviour<QualityManager>
 			
 			// Only VERY_LOW takes the low-resolution path with a 250 dpi target. Other levels use
 			// the fitted resolution, built with a 200 dpi target and a 0.1 widescreen tolerance.
-			if ( value == QualityLevel.VERY_LOW)
+			if ( value == QualityLevel.Low)
 			{
 				ApplyLowResolutionSetting();
 			}

@@ -103,7 +103,7 @@ public class RankController : BaseController<RankController> {
                 {
                     if (topRanks[i] != 0 && !topHash.Contains(topRanks[i]))
                     {
-                        Role unit = UnitManager.ms_kSig.GetUnit(EntityType.ET_Role, topRanks[i]) as Role;
+                        Role unit = UnitManager.ms_kSig.GetUnit(UNIT_TYPE.ROLE, topRanks[i]) as Role;
                         if (unit != null)
                         {
                             unit.SetKingIcon(-1);
@@ -114,7 +114,7 @@ public class RankController : BaseController<RankController> {
                 }
                 if (list[i].role_id != topRanks[i] && !topHash.Contains(topRanks[i]))
                 {
-                    Role unit = UnitManager.ms_kSig.GetUnit(EntityType.ET_Role, topRanks[i]) as Role;
+                    Role unit = UnitManager.ms_kSig.GetUnit(UNIT_TYPE.ROLE, topRanks[i]) as Role;
                     if (unit != null)
                     {
                         unit.SetKingIcon(-1);
@@ -123,7 +123,7 @@ public class RankController : BaseController<RankController> {
                 topRanks[i] = list[i].role_id;
                 topHash.Add(topRanks[i]);
 
-                Role unit1 = UnitManager.ms_kSig.GetUnit(EntityType.ET_Role, topRanks[i]) as Role;
+                Role unit1 = UnitManager.ms_kSig.GetUnit(UNIT_TYPE.ROLE, topRanks[i]) as Role;
                 if (unit1 != null)
                 {
                     unit1.SetKingIcon(i);
@@ -136,7 +136,7 @@ public class RankController : BaseController<RankController> {
     {
         for (int i = 0; i < topRanks.Count; i++)
         {
-            Role unit = UnitManager.ms_kSig.GetUnit(EntityType.ET_Role, topRanks[i]) as Role;
+            Role unit = UnitManager.ms_kSig.GetUnit(UNIT_TYPE.ROLE, topRanks[i]) as Role;
             if (unit != null)
             {
                 unit.SetKingIcon(-1);

@@ -120,12 +120,12 @@ public class SceneController : BaseController<SceneController>
         m_vmap_pickup_toc message = hdr as m_vmap_pickup_toc;
         if (!Errors.ErrorTips(message.errno, message.strerrno))
         {
-            BaseUnit role = UnitManager.ms_kSig.GetUnit((uint)Game.GameEntry.ObjectType.OT_ROLE, message.id);
+            BaseUnit role = UnitManager.ms_kSig.GetUnit((uint)UNIT_TYPE.ROLE, message.id);
             if (role != null)
             {
                 for (int i = 0; i < message.objects.Count; i++)
                 {
-                    StaticObject staticObject = UnitManager.ms_kSig.GetUnit((uint)Game.GameEntry.ObjectType.OT_STATIC, message.objects[i]) as StaticObject;
+                    StaticObject staticObject = UnitManager.ms_kSig.GetUnit((uint)UNIT_TYPE.UNIT_STATIC, message.objects[i]) as StaticObject;
                     if (staticObject != null)
                     {
                         staticObject.JumpToPicker(message.id);
@@ -136,7 +136,7 @@ public class SceneController : BaseController<SceneController>
             {
                 for (int i = 0; i < message.objects.Count; i++)
                 {
-                    BaseUnit staticObject = UnitManager.ms_kSig.GetUnit((uint)Game.GameEntry.ObjectType.OT_STATIC, message.objects[i]);
+                    BaseUnit staticObject = UnitManager.ms_kSig.GetUnit((uint)UNIT_TYPE.UNIT_STATIC, message.objects[i]);
                     if (staticObject != null)
                     {
                         staticObject.Release(true);
@@ -340,11 +340,11 @@ public class SceneController : BaseController<SceneController>
             SceneDataManager.Instance.sceneId = message.id;
             SceneDataManager.Instance.currentScene.InitGlassNodes();
             BaseController<GameController>.Instance.ShowGameUI();
-            UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_role>((uint)Game.GameEntry.ObjectType.OT_ROLE, message.roles);
-            UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_monster>((uint)Game.GameEntry.ObjectType.OT_MONSTER, message.monsters);
-            UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_static>((uint)Game.GameEntry.ObjectType.OT_STATIC, message.statics);
-            UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_tower>((uint)Game.GameEntry.ObjectType.OT_TOWER, message.towers);
-            UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_trap>((uint)Game.GameEntry.ObjectType.OT_TRAP, message.traps);
+            UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_role>((uint)UNIT_TYPE.ROLE, message.roles);
+            UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_monster>((uint)UNIT_TYPE.MONSTER, message.monsters);
+            UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_static>((uint)UNIT_TYPE.UNIT_STATIC, message.statics);
+            UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_tower>((uint)UNIT_TYPE.TOWER, message.towers);
+            UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_trap>((uint)UNIT_TYPE.TRAP, message.traps);
             GameDispatcher.Dispatch("ENTER_GAME_SCENE");
             return;
         }
@@ -620,7 +620,7 @@ public class SceneController : BaseController<SceneController>
             SoundManager.Instance.PlaySound(Singleton<SceneConfigMgr>.Instance.GetSoundName((int)GameEntry.AudioEnum.AudioRoleLevelUp));
         }
 
-        UnitManager.ms_kSig.CreateUpdateUnit((uint)GameEntry.ObjectType.OT_ROLE, message.actor);
+        UnitManager.ms_kSig.CreateUpdateUnit((uint)UNIT_TYPE.ROLE, message.actor);
     }
 
     private void OnResponseSetMonster(m_base hdr)
@@ -630,7 +630,7 @@ public class SceneController : BaseController<SceneController>
             return;
         }
         m_vmap_set_monster_toc message = hdr as m_vmap_set_monster_toc;
-        UnitManager.ms_kSig.CreateUpdateUnit((uint)Game.GameEntry.ObjectType.OT_MONSTER, message.actor);
+        UnitManager.ms_kSig.CreateUpdateUnit((uint)UNIT_TYPE.MONSTER, message.actor);
     }
 
     private void OnResponseSetStatic(m_base hdr)
@@ -640,7 +640,7 @@ public class SceneController : BaseController<SceneController>
             return;
         }
         m_vmap_set_static_toc message = hdr as m_vmap_set_static_toc;
-        UnitManager.ms_kSig.CreateUpdateUnit((uint)Game.GameEntry.ObjectType.OT_STATIC, message.actor);
+        UnitManager.ms_kSig.CreateUpdateUnit((uint)UNIT_TYPE.UNIT_STATIC, message.actor);
     }
 
     private void OnResponseBall(m_base hdr)
@@ -652,7 +652,7 @@ public class SceneController : BaseController<SceneController>
         }
         if (!Errors.ErrorTips(message.errno, message.strerrno))
         {
-            UnitManager.ms_kSig.CreateUpdateUnit((uint)Game.GameEntry.ObjectType.OT_BALL, message.actor);
+            UnitManager.ms_kSig.CreateUpdateUnit((uint)UNIT_TYPE.BALL, message.actor);
         }
     }
 
@@ -663,7 +663,7 @@ public class SceneController : BaseController<SceneController>
             return;
         }
         m_vmap_set_static_src_toc message = hdr as m_vmap_set_static_src_toc;
-        StaticObject unit = UnitManager.ms_kSig.CreateUpdateUnit((uint)Game.GameEntry.ObjectType.OT_STATIC, message.actor) as StaticObject;
+        StaticObject unit = UnitManager.ms_kSig.CreateUpdateUnit((uint)UNIT_TYPE.UNIT_STATIC, message.actor) as StaticObject;
         unit.ShowCreateEffect(message.src);
     }
 
@@ -674,7 +674,7 @@ public class SceneController : BaseController<SceneController>
             return;
         }
         m_vmap_set_tower_toc message = hdr as m_vmap_set_tower_toc;
-        UnitManager.ms_kSig.CreateUpdateUnit((uint)Game.GameEntry.ObjectType.OT_TOWER, message.actor);
+        UnitManager.ms_kSig.CreateUpdateUnit((uint)UNIT_TYPE.TOWER, message.actor);
     }
 
     private void OnResponseSetTrap(m_base hdr)
@@ -684,7 +684,7 @@ public class SceneController : BaseController<SceneController>
             return;
         }
         m_vmap_set_trap_toc message = hdr as m_vmap_set_trap_toc;
-        UnitManager.ms_kSig.CreateUpdateUnit((uint)Game.GameEntry.ObjectType.OT_TRAP, message.actor);
+        UnitManager.ms_kSig.CreateUpdateUnit((uint)UNIT_TYPE.TRAP, message.actor);
     }
 
     private void OnResponseUpdateSlice(m_base hdr)
@@ -694,16 +694,16 @@ public class SceneController : BaseController<SceneController>
             return;
         }
         m_vmap_upd_slice_toc message = hdr as m_vmap_upd_slice_toc;
-        UnitManager.ms_kSig.DeleteUnits((uint)Game.GameEntry.ObjectType.OT_ROLE, message.del_roles);
-        UnitManager.ms_kSig.DeleteUnits((uint)Game.GameEntry.ObjectType.OT_MONSTER, message.del_monsters);
-        UnitManager.ms_kSig.DeleteUnits((uint)Game.GameEntry.ObjectType.OT_STATIC, message.del_statics);
-        UnitManager.ms_kSig.DeleteUnits((uint)Game.GameEntry.ObjectType.OT_TOWER, message.del_towers);
-        UnitManager.ms_kSig.DeleteUnits((uint)Game.GameEntry.ObjectType.OT_TRAP, message.del_traps);
-        UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_role>((uint)Game.GameEntry.ObjectType.OT_ROLE, message.add_roles);
-        UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_monster>((uint)Game.GameEntry.ObjectType.OT_MONSTER, message.add_monsters);
-        UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_static>((uint)Game.GameEntry.ObjectType.OT_STATIC, message.add_statics);
-        UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_tower>((uint)Game.GameEntry.ObjectType.OT_TOWER, message.add_towers);
-        UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_trap>((uint)Game.GameEntry.ObjectType.OT_TRAP, message.add_traps);
+        UnitManager.ms_kSig.DeleteUnits((uint)UNIT_TYPE.ROLE, message.del_roles);
+        UnitManager.ms_kSig.DeleteUnits((uint)UNIT_TYPE.MONSTER, message.del_monsters);
+        UnitManager.ms_kSig.DeleteUnits((uint)UNIT_TYPE.UNIT_STATIC, message.del_statics);
+        UnitManager.ms_kSig.DeleteUnits((uint)UNIT_TYPE.TOWER, message.del_towers);
+        UnitManager.ms_kSig.DeleteUnits((uint)UNIT_TYPE.TRAP, message.del_traps);
+        UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_role>((uint)UNIT_TYPE.ROLE, message.add_roles);
+        UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_monster>((uint)UNIT_TYPE.MONSTER, message.add_monsters);
+        UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_static>((uint)UNIT_TYPE.UNIT_STATIC, message.add_statics);
+        UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_tower>((uint)UNIT_TYPE.TOWER, message.add_towers);
+        UnitManager.ms_kSig.CreateUpdateUnits<p_vmap_trap>((uint)UNIT_TYPE.TRAP, message.add_traps);
     }
 
     private void OnResponseFinish(m_base hdr)

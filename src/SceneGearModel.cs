@@ -46,7 +46,7 @@ public class SceneGearModel : SceneBaseModel
 					}
 				}
 
-				if (c.conditionType == GearDeactiveConditionType.KILL_CERTAIN_AMOUNT_MONSTER
+				if (c.conditionType == GearDeactiveConditionType.KILL_MONSTER_COUNT
 					&& !c.conditionOk)
 				{
 					c.condition_killMonsterCount++;

@@ -5,7 +5,7 @@ public class ScenePointEdit : BaseSceneEdit
 {
     public string pointName = "出生点";
     public int pointID; //出生点ID
-    public PointType pointType = PointType.LAND; //出生点类型 陆地 飞行
+    public PointType pointType = PointType.BORN_POINT; //出生点类型 陆地 飞行
     public float radius;
 
     private void OnDrawGizmos()

@@ -396,13 +396,13 @@ public class Skill : IConfig<int>
             {
 				FightController.Instance.RequestBeginSkill(this);
 				if (attacker.isMainRole) {
-					GameDispatcher.Dispatch (CombatConst.BEGIN_USE_SKILL, id);
+					GameDispatcher.Dispatch (GameEvent.BEGIN_USE_SKILL, id);
 					SkillManager.Instance.LockWaitServer (id);
 				}
             }
 
 			if ((object)attacker == GameScene.Instance.mainRole && skillType == SkillType.Immediately)
-				GameDispatcher.Dispatch(CombatConst.BEGIN_CONTINUS_SKILL,id,continuousTime,continuousBreakTime);
+				GameDispatcher.Dispatch(GameEvent.BEGIN_CONTINUS_SKILL,id,continuousTime,continuousBreakTime);
 
 			for (int i = 0, count = skillActions.Length; i < count; i++)
             {
@@ -631,7 +631,7 @@ public class Skill : IConfig<int>
 
 	protected virtual void ReallyEndSkill(){
 		if ((object)attacker == GameScene.Instance.mainRole)
-			GameDispatcher.Dispatch(CombatConst.END_CONTINUS_SKILL,id);
+			GameDispatcher.Dispatch(GameEvent.END_CONTINUS_SKILL,id);
 
 		if (state != SkillState.WAITING_RELEASE)
 		{
@@ -729,7 +729,7 @@ public class Skill : IConfig<int>
         actionConditionMatch = true;
 
 		if ((object)attacker == GameScene.Instance.mainRole && skillType == SkillType.Immediately)
-			GameDispatcher.Dispatch (CombatConst.END_CONTINUS_SKILL, id, continuousTime);
+			GameDispatcher.Dispatch (GameEvent.END_CONTINUS_SKILL, id, continuousTime);
 
 		mState = SkillState.RELEASE;
 	}

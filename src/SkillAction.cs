@@ -570,7 +570,7 @@ public class SkillAttackEffectAction : SkillEffectAction
 	}
 	public float GetScaleByScaleMode(bool setParent)
 	{
-		if (this.scaleMode == SkillEffectScaleMode.FIXED || this.scaleBaseSize == 0f)
+		if (this.scaleMode == SkillEffectScaleMode.MATCH_PARENT || this.scaleBaseSize == 0f)
 		{
 			if (setParent)
 			{
@@ -979,7 +979,7 @@ public class SkillBuffAction : SkillAction
 		{
 			return;
 		}
-		if (timing == SkillActionBeginTiming.ON_SKILL_BEGIN && this.attachType == SkillExecutorType.SELF)
+		if (timing == SkillActionBeginTiming.ON_SKILL_BEGIN && this.attachType == SkillExecutorType.CASTER)
 		{
 			base.Begin(timing);
 		}
@@ -991,7 +991,7 @@ public class SkillBuffAction : SkillAction
 	protected override void OnRealBegin()
 	{
 		base.OnRealBegin();
-		if (this.attachType == SkillExecutorType.SELF)
+		if (this.attachType == SkillExecutorType.CASTER)
 		{
 			this.skill.attacker.AddBuff(this.buffID, this.CreateBuffData(this.buffID), true);
 		}

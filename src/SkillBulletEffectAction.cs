@@ -199,7 +199,7 @@ public class SkillBulletEffectAction : SkillAction
 		else if (trajectoryType == TrajectoryType.STRIGHT_LINE)
 		{
 			IzStrightLineTrajectory kSetAT = (IzStrightLineTrajectory)kAT;
-			kSetAT.SetHitType(isCrossHit ? (IzStrightLineTrajectory.HIT_TYPE.ALL) : (IzStrightLineTrajectory.HIT_TYPE.FIRST_ONE));
+			kSetAT.SetHitType(isCrossHit ? (IzStrightLineTrajectory.HIT_TYPE.RIFT) : (IzStrightLineTrajectory.HIT_TYPE.FIRST_HIT));
 			kSetAT.SetMoveDest((maxMoveDest + SkillUtils.GetRealRangle(skill.attacker.scale)) * skill.storeageCapacityPercent);
 			Vector3 shotDir = Quaternion.Euler(0, offsetAngle, 0) * skill.attacker.forward;
 			kSetAT.SetShotDir(shotDir);

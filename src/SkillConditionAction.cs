@@ -38,7 +38,7 @@ public class SkillConditionAction : SkillAction
 		{
 			if (skill.attacker.controlBySelf || skill.attacker.isProxySeverControl)
 			{
-				if (effectType == SkillConditionEffectType.ON_TARGEMATCH)
+				if (effectType == SkillConditionEffectType.ACTION)
 				{
                     skill.actionConditionMatch = false;
 					if (CheckCondition())
@@ -72,7 +72,7 @@ public class SkillConditionAction : SkillAction
 				timeTick -= dt;
 				if (skill.attacker.controlBySelf || skill.attacker.isProxySeverControl)
 				{
-					if (effectType == SkillConditionEffectType.ON_TARGEMATCH)
+					if (effectType == SkillConditionEffectType.ACTION)
 					{
                         skill.actionConditionMatch = false;
 						if (CheckCondition())
@@ -101,7 +101,7 @@ public class SkillConditionAction : SkillAction
 
 	protected bool CheckCondition()
 	{
-		if (conditionType == SkillActionConditionType.CHECK_DEMAGE)
+		if (conditionType == SkillActionConditionType.HAS_TARGET)
 		{
 			if (skill.hasHitTarget)
 			{

@@ -592,7 +592,7 @@ public class SkillDataMgrForEditor : Singleton<SkillDataMgrForEditor>
         parentNode.AppendChild(CreateProps("time", action.time.ToString()));
         parentNode.AppendChild(CreateProps("attachName", action.attachName));
 		
-		if(action.locationType == SkillEffectLocationType.NONE)
+		if(action.locationType == SkillLocationType.NONE)
 		{
 			DisplayDialog("Error Saving", "保存失败 特效位置类型不能为空" , "Ok");
 			isSaveOK = false;

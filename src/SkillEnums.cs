@@ -25,6 +25,7 @@ public enum SkillActionState
 
 public enum SkillActionType
 {
+    NONE = 0,
     ATTACK_ANIMATION = 1,
     ATTACK_EFFECT = 2,
     ATTACK_SOUND = 3,
@@ -47,6 +48,7 @@ public enum SkillActionType
 
 public enum SkillCastType
 {
+    None = -1,
     FACE_DIRECTION = 0,
     TARGET = 1,
     TARGET_POINT = 2,
@@ -91,6 +93,7 @@ public enum SkillExecutorType
 
 public enum SkillLocationType
 {
+    NONE = 0,
     LOCAL = 1,
     WORLD = 2,
 }

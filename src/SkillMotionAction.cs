@@ -166,7 +166,7 @@ public class SkillMotionAction : SkillAction
         Vector3 actTargetPos = Vector3.zero;
 
 
-        if (dirType == SkillMotionDirType.FORWARD)
+        if (dirType == SkillMotionDirType.FACE)
         {
             actTargetPos = executor.position + (executor.forward * realMoveDist);           
         }

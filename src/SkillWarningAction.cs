@@ -112,7 +112,7 @@ public class SkillWarningAction : SkillAction
                 sectorRenderer = effect.transform.gameObject.AddComponent<GeometryMeshRenderer>();
 
             }
-            if (warningType == SkillWarningType.WARRING_RECT)
+            if (warningType == SkillWarningType.RECT)
             {
                 sectorRenderer.geometryType = GeometryMeshRenderer.GeometryType.RECT;
                 sectorRenderer.width = GetRealSize(width);

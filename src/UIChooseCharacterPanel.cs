@@ -474,10 +474,10 @@ public class UIChooseCharacterPanel : BaseUI
 
         if (mShowCarViewer == null)
         {
-            mShowCarViewer = UnitManager.ms_kSig.CreateUnit((uint)SCENE_ELEMENTS.VIEWR_PLAYER
+            mShowCarViewer = UnitManager.ms_kSig.CreateUnit((uint)UNIT_TYPE.UI_UNIT_VIEWER
                 , mShowCarData.id, true) as UIUnitViewer;
             mShowCarViewer.openReflection = true;
-            mShowCarViewer.showAnimation = (int)Game.PlayerActionName.Default;
+            mShowCarViewer.showAnimation = (int)ANIM_STATE.READY;
             mShowCarViewer.OnLoaded = OnLoadedHandler;
             mShowCarViewer.InitDataModel(mShowCarData);
         }

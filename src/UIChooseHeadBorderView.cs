@@ -106,15 +106,15 @@ public class UIChooseHeadBorderView : MonoBehaviour
                         GameUtility.SetActiveSelf(coinItem.gameObject, true);
                         GameUtility.SetActiveSelf(useButton.gameObject, true);
                         ChangeUseButtonLabel(false);
-                        if (coins[0] == ((int)MONEY_TYPE.gold).ToString())
+                        if (coins[0] == ((int)EAttrID.COIN_SILVER).ToString())
                         {
                             coinIcon.SetSprite("tex_common_jinbi");
                         }
-                        else if (coins[0] == ((int)MONEY_TYPE.pill).ToString())
+                        else if (coins[0] == ((int)EAttrID.COIN_EGG).ToString())
                         {
                             coinIcon.SetSprite("tex_common_dan");
                         }
-                        else if (coins[0] == ((int)MONEY_TYPE.diamond).ToString())
+                        else if (coins[0] == ((int)EAttrID.COIN_GOLD).ToString())
                         {
                             coinIcon.SetSprite("tex_common_zuan");
                         }
@@ -137,7 +137,7 @@ public class UIChooseHeadBorderView : MonoBehaviour
         }
         else
         {
-            if (Singleton<FeatureDataMgr>.Instance.IsCurrentUseFeature(currentFeatureData.id, (FeatureType)currentFeatureData.type))
+            if (Singleton<FeatureDataMgr>.Instance.IsCurrentUseFeature(currentFeatureData.id, currentFeatureData.type))
             {
                 GameUtility.SetActiveSelf(useButton.gameObject, false);
             }

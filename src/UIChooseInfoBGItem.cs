@@ -145,15 +145,15 @@ public class UIChooseInfoBGItem : MonoBehaviour, IDataRenderer
 
                         ChangeUseButtonLabel(ButtonState.buy);
                         //货币类型
-                        if (coins[0] == ((int)UnitType.coin).ToString())
+                        if (coins[0] == ((int)EAttrID.COIN_SILVER).ToString())
                         {
                             coinIcon.SetSprite("tex_common_jinbi");
                         }
-                        else if (coins[0] == ((int)UnitType.dan).ToString())
+                        else if (coins[0] == ((int)EAttrID.COIN_EGG).ToString())
                         {
                             coinIcon.SetSprite("tex_common_dan");
                         }
-                        else if (coins[0] == ((int)UnitType.gold).ToString())
+                        else if (coins[0] == ((int)EAttrID.COIN_GOLD).ToString())
                         {
                             coinIcon.SetSprite("tex_common_zuan");
                         }

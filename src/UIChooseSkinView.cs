@@ -117,11 +117,11 @@ public class UIChooseSkinView : MonoBehaviour
 				}
 				else
 				{
-					if(uint.Parse(coins[0]) == (uint)MoneyType.MONEY_TYPE_COIN)
+					if(uint.Parse(coins[0]) == (uint)EAttrID.COIN_SILVER)
 					{
 						TipsManager.Instance.Tip("金币不足");
 					}
-					else if(uint.Parse(coins[0]) == (uint)MoneyType.MONEY_TYPE_CHUNZI)
+					else if(uint.Parse(coins[0]) == (uint)EAttrID.COIN_EGG)
 					{
 						BaseController<ShareController>.Instance.ShowSharePanel();
 					}
@@ -130,7 +130,7 @@ public class UIChooseSkinView : MonoBehaviour
 		}
 		else if(currentSkin.convert == (int)ROLE_SKIN_CONVERT_TYPE.CONVERT_BY_GOODS)
 		{
-			Game.GoodsData good = Singleton<GoodsDataMgr>.Instance.GetGoodsDataById(currentSkin.getArgs[0]);
+			GoodsData good = Singleton<GoodsDataMgr>.Instance.GetGoodsDataById(currentSkin.getArgs[0]);
 			if(Singleton<PackDataMgr>.Instance.HasGoodsNumByTypeID((uint)currentSkin.getArgs[0], currentSkin.getArgs[1]))
 			{
 				BaseController<GameController>.Instance.ShowActiveSkinPanel(currentSkin.id, currentSkin.show_img, currentSkin.name, good.icon, currentSkin.getArgs[1].ToString());
@@ -242,15 +242,15 @@ public class UIChooseSkinView : MonoBehaviour
 							
 							GameUtility.SetActiveSelf(unlockButton.gameObject, true);
 							GameUtility.SetActiveSelf(eggIcon.gameObject, true);
-							if(coins[0] == ((int)MoneyType.MONEY_TYPE_COIN).ToString() )
+							if(coins[0] == ((int)EAttrID.COIN_SILVER).ToString() )
 							{
 								eggIcon.SetSprite("tex_common_jinbi");
 							}
-							else if(coins[0] == ((int)MoneyType.MONEY_TYPE_CHUNZI).ToString())
+							else if(coins[0] == ((int)EAttrID.COIN_EGG).ToString())
 							{
 								eggIcon.SetSprite("tex_common_dan");
 							}
-							else if(coins[0] == ((int)MoneyType.MONEY_TYPE_ZUAN).ToString())
+							else if(coins[0] == ((int)EAttrID.COIN_GOLD).ToString())
 							{
 								eggIcon.SetSprite("tex_common_zuan");
 							}
@@ -265,7 +265,7 @@ public class UIChooseSkinView : MonoBehaviour
 					{
 						if(currentSkin.convert == (int)ROLE_SKIN_CONVERT_TYPE.CONVERT_BY_GOODS)
 						{
-							Game.GoodsData good = Singleton<GoodsDataMgr>.Instance.GetGoodsDataById(currentSkin.getArgs[0]);
+							GoodsData good = Singleton<GoodsDataMgr>.Instance.GetGoodsDataById(currentSkin.getArgs[0]);
 							GameUtility.SetActiveSelf(unlockButton.gameObject, true);
 							GameUtility.SetActiveSelf(fragGoodsIcon.gameObject,true);
 							GameUtility.SetActiveSelf(eggIcon.gameObject, false);
@@ -320,7 +320,7 @@ public class UIChooseSkinView : MonoBehaviour
 		data.carrer = (uint)currentSkin.carrer;
 		if (unitViewer == null)
 		{
-			unitViewer = UnitManager.ms_kSig.CreateUnit((uint)UNIT_SIG.USIG_VIEWER, data.id, true) as UIUnitViewer;
+			unitViewer = UnitManager.ms_kSig.CreateUnit((uint)UNIT_TYPE.UI_UNIT_VIEWER, data.id, true) as UIUnitViewer;
 			unitViewer.openReflection = true;
 			unitViewer.InitDataModel(data);
 		}

@@ -54,7 +54,7 @@ public class UIDayMissionItem : MonoBehaviour, IDataRenderer
         List<string[]> tmpCoins = ConditionUtil.ParseCondition(missionConfig.coins);
         if (tmpCoins.Count > 0)
         {
-            if (int.Parse(tmpCoins[0][0]) == (int)GoodsType.Goods)
+            if (int.Parse(tmpCoins[0][0]) == (int)EAttrID.Coin_GoodsId)
             {
                 GoodsData goodData = Singleton<GoodsDataMgr>.Instance.GetGoodsDataById(int.Parse(tmpCoins[0][1]));
                 this.UIGoodsItem.SetNum(uint.Parse(tmpCoins[0][2]));

@@ -25,13 +25,13 @@ public class UIDragondayItem : MonoBehaviour
 
     void OnEnable()
     {
-        GameDispatcher.AddEventListener(EventName.PARTY_DATA_UPDATE, UpdateUI);
+        GameDispatcher.AddEventListener(GameEvent.PARTY_DATA_UPDATE, UpdateUI);
         UpdateUI();
     }
 
     void OnDisable()
     {
-        GameDispatcher.RemoveEventListener(EventName.PARTY_DATA_UPDATE, UpdateUI);
+        GameDispatcher.RemoveEventListener(GameEvent.PARTY_DATA_UPDATE, UpdateUI);
     }
 
     void UpdateUI()

@@ -34,7 +34,7 @@ public class UIDragondayItemListItem : MonoBehaviour, IDataRenderer
 
     void OnBtnClick()
     {
-        if (_data != null && _data.state == (int)TaskState.FINISH)
+        if (_data != null && _data.state == (int)MissionState.FINISHED)
         {
             BaseController<PartyController>.Instance.RequestPartyRecy(PartyDataMgr.DRAGONDAYS_ITEM, _data.id);
         }
@@ -45,11 +45,11 @@ public class UIDragondayItemListItem : MonoBehaviour, IDataRenderer
     {
         if (_data != null)
         {
-            BG.enabled = _data.state == (int)TaskState.FINISH;
-            GameUtility.SetActiveSelf(Btn.gameObject, _data.state == (int)TaskState.FINISH);
-            GameUtility.SetActiveSelf(FinishImg.gameObject, _data.state == (int)TaskState.GETED);
+            BG.enabled = _data.state == (int)MissionState.FINISHED;
+            GameUtility.SetActiveSelf(Btn.gameObject, _data.state == (int)MissionState.FINISHED);
+            GameUtility.SetActiveSelf(FinishImg.gameObject, _data.state == (int)MissionState.COMMIT);
 
-            if (_data.state == (int)TaskState.GETED)
+            if (_data.state == (int)MissionState.COMMIT)
             {
                 StateText.text = string.Format("{0}/{1}", config.conds[0].cnt, config.conds[0].cnt);
             }
@@ -59,7 +59,7 @@ public class UIDragondayItemListItem : MonoBehaviour, IDataRenderer
             }
             
 
-            if (_data.state == (int)TaskState.FINISH || _data.state == (int)TaskState.GETED)
+            if (_data.state == (int)MissionState.FINISHED || _data.state == (int)MissionState.COMMIT)
             {
                 JianImg.SetSprite("lock");
                 UIGoodsItem.SetIconAphla(1.0f);

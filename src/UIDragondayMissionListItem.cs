@@ -45,14 +45,14 @@ public class UIDragondayMissionListItem : MonoBehaviour, IDataRenderer
     {
         if (_data != null && config != null)
         {
-            GameUtility.SetActiveSelf(FinishImg.gameObject, _data.state == (int)TaskState.GETED);
+            GameUtility.SetActiveSelf(FinishImg.gameObject, _data.state == (int)MissionState.COMMIT);
             
-            if (_data.state == (int)TaskState.FINISH)
+            if (_data.state == (int)MissionState.FINISHED)
             {
                 GameUtility.SetActiveSelf(GetBtn.gameObject, true);
                 GameUtility.SetActiveSelf(GoBtn.gameObject, false);
             }
-            else if (_data.state == (int)TaskState.GETED)
+            else if (_data.state == (int)MissionState.COMMIT)
             {
                 GameUtility.SetActiveSelf(GetBtn.gameObject, false);
                 GameUtility.SetActiveSelf(GoBtn.gameObject, false);
@@ -65,7 +65,7 @@ public class UIDragondayMissionListItem : MonoBehaviour, IDataRenderer
             
             InfoText.text = config.desc;
 
-            if (_data.state == (int)TaskState.GETED)
+            if (_data.state == (int)MissionState.COMMIT)
             {
                 StateText.text = string.Format("{0}/{1}", config.conds[0].cnt, config.conds[0].cnt);
             }

@@ -121,12 +121,12 @@ public class UIGuildApplyItem : MonoBehaviour
     {
         if (currentGuild != null)
         {
-            if (currentGuild.conds.ContainsKey((byte)GuildCondType.GUILD_COND_LVUP) && Singleton<Global>.Instance.role.lv < currentGuild.conds[(byte)GuildCondType.GUILD_COND_LVUP])
+            if (currentGuild.conds.ContainsKey((byte)GuildSetEnum.Lv) && Singleton<Global>.Instance.role.lv < currentGuild.conds[(byte)GuildSetEnum.Lv])
             {
                 SingletonMonoBehaviour<TipsManager>.Instance.Tip("不满足等级条件");
                 return;
             }
-            if (currentGuild.conds.ContainsKey((byte)GuildCondType.GUILD_COND_STAGE) && Singleton<Global>.Instance.role.stage_lv < currentGuild.conds[(byte)GuildCondType.GUILD_COND_STAGE])
+            if (currentGuild.conds.ContainsKey((byte)GuildSetEnum.Stage) && Singleton<Global>.Instance.role.stage_lv < currentGuild.conds[(byte)GuildSetEnum.Stage])
             {
                 SingletonMonoBehaviour<TipsManager>.Instance.Tip("不满足段位条件");
                 return;

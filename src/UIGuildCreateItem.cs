@@ -41,13 +41,13 @@ public class UIGuildCreateItem : MonoBehaviour
 	{
 		BaseController<GuildController>.Instance.CheckCreateTip();
 
-		GameDispatcher.AddEventListener(EventName.GUILD_LOCAL_ICON_UPDATE, OnIconUpdate);
+		GameDispatcher.AddEventListener(GuildDataMgr.GUILD_LOCAL_ICON_UPDATE, OnIconUpdate);
 		OnIconUpdate();
 	}
 
 	void OnDisable()
 	{
-		GameDispatcher.RemoveEventListener(EventName.GUILD_LOCAL_ICON_UPDATE, OnIconUpdate);
+		GameDispatcher.RemoveEventListener(GuildDataMgr.GUILD_LOCAL_ICON_UPDATE, OnIconUpdate);
 	}
 
 	void OnIconUpdate()
@@ -58,7 +58,7 @@ public class UIGuildCreateItem : MonoBehaviour
 	
 	void OnSkinBtnClick()
 	{
-		GameDispatcher.Dispatch(EventName.SHOW_GUILD_SKIN_DIY_PANEL);
+		GameDispatcher.Dispatch(GameEvent.SHOW_GUILD_SKIN_DIY_PANEL);
 	}
 
 	void OnCreateBtnClick()

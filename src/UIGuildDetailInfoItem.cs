@@ -47,18 +47,18 @@ public class UIGuildDetailInfoItem : MonoBehaviour
 	
 	void OnEnable()
 	{
-		GameDispatcher.AddEventListener(EventName.GUILD_INFO_SET, OnGuildInfoUpdate);
-		GameDispatcher.AddEventListener(EventName.GUILD_INFO_UPDATE, OnGuildInfoUpdate);
-		GameDispatcher.AddEventListener(EventName.GUILD_HOT_UPDATE, OnGuildInfoUpdate);
+		GameDispatcher.AddEventListener(GameEvent.GUILD_INFO_SET, OnGuildInfoUpdate);
+		GameDispatcher.AddEventListener(GameEvent.GUILD_INFO_UPDATE, OnGuildInfoUpdate);
+		GameDispatcher.AddEventListener(GuildDataMgr.GUILD_HOT_UPDATE, OnGuildInfoUpdate);
 
 		UpdateUI();
 	}
 
 	void OnDisable()
 	{
-		GameDispatcher.RemoveEventListener(EventName.GUILD_INFO_SET, OnGuildInfoUpdate);
-		GameDispatcher.RemoveEventListener(EventName.GUILD_INFO_UPDATE, OnGuildInfoUpdate);
-		GameDispatcher.RemoveEventListener(EventName.GUILD_HOT_UPDATE, OnGuildInfoUpdate);
+		GameDispatcher.RemoveEventListener(GameEvent.GUILD_INFO_SET, OnGuildInfoUpdate);
+		GameDispatcher.RemoveEventListener(GameEvent.GUILD_INFO_UPDATE, OnGuildInfoUpdate);
+		GameDispatcher.RemoveEventListener(GuildDataMgr.GUILD_HOT_UPDATE, OnGuildInfoUpdate);
 	}
 	
 	void OnGuildInfoUpdate()
@@ -109,17 +109,17 @@ public class UIGuildDetailInfoItem : MonoBehaviour
 	
 	void OnApplyListBtnClick()
 	{
-		GameDispatcher.Dispatch(EventName.SHOW_GUILD_APPLY_PANEL);
+		GameDispatcher.Dispatch(GameEvent.SHOW_GUILD_APPLY_PANEL);
 	}
 
 	void OnSettingBtnClick()
 	{
-		GameDispatcher.Dispatch(EventName.SHOW_GUILD_SETTING_PANEL);
+		GameDispatcher.Dispatch(GameEvent.SHOW_GUILD_SETTING_PANEL);
 	}
 
 	void OnMBListBtnClick()
 	{
-		GameDispatcher.Dispatch(EventName.SHOW_GUILD_MB_LIST_PANEL);
+		GameDispatcher.Dispatch(GameEvent.SHOW_GUILD_MB_LIST_PANEL);
 	}
 
 	void OnQuitBtnClick()

@@ -20,7 +20,7 @@ public class UIGuildDisposeApplyItem : MonoBehaviour
 	
 	void OnEnable()
 	{
-		GameDispatcher.AddEventListener(EventName.GUILD_GUILD_REQ_LIST_UPDATE, OnReqListUpdate);
+		GameDispatcher.AddEventListener(GuildDataMgr.GUILD_GUILD_REQ_LIST_UPDATE, OnReqListUpdate);
 
 		BaseController<GuildController>.Instance.RequestGuildReqList();
 		UpdateUI();
@@ -28,7 +28,7 @@ public class UIGuildDisposeApplyItem : MonoBehaviour
 
 	void OnDisable()
 	{
-		GameDispatcher.RemoveEventListener(EventName.GUILD_GUILD_REQ_LIST_UPDATE, OnReqListUpdate);
+		GameDispatcher.RemoveEventListener(GuildDataMgr.GUILD_GUILD_REQ_LIST_UPDATE, OnReqListUpdate);
 	}
 	
 	void OnReqListUpdate()

@@ -28,16 +28,16 @@ public class UIGuildHomeItem : MonoBehaviour
 	
 	void OnEnable()
 	{
-		GameDispatcher.AddEventListener(EventName.GUILD_INFO_SET, OnGuildInfoUpdate);
-		GameDispatcher.AddEventListener(EventName.GUILD_INFO_UPDATE, OnGuildInfoUpdate);
+		GameDispatcher.AddEventListener(GameEvent.GUILD_INFO_SET, OnGuildInfoUpdate);
+		GameDispatcher.AddEventListener(GameEvent.GUILD_INFO_UPDATE, OnGuildInfoUpdate);
 
 		UpdateUI();
 	}
 	
 	void OnDisable()
 	{
-		GameDispatcher.RemoveEventListener(EventName.GUILD_INFO_SET, OnGuildInfoUpdate);
-		GameDispatcher.RemoveEventListener(EventName.GUILD_INFO_UPDATE, OnGuildInfoUpdate);
+		GameDispatcher.RemoveEventListener(GameEvent.GUILD_INFO_SET, OnGuildInfoUpdate);
+		GameDispatcher.RemoveEventListener(GameEvent.GUILD_INFO_UPDATE, OnGuildInfoUpdate);
 	}
 
 	void OnGuildInfoUpdate()

@@ -68,7 +68,7 @@ public class UIGuildSettingItem : MonoBehaviour
             GuildHeadItem.SetHeadIcon(Singleton<GuildDataMgr>.Instance.guildInfo.icon.crest, Singleton<GuildDataMgr>.Instance.guildInfo.icon.border, Singleton<GuildDataMgr>.Instance.guildInfo.icon.board);
             
 			Dictionary<byte, byte> conds = Singleton<GuildDataMgr>.Instance.guildInfo.conds;
-			if (conds.ContainsKey((byte)GuildConditonEnum.IsApply) == false || conds[(byte)GuildConditonEnum.IsApply] == 0)
+			if (conds.ContainsKey((byte)GuildSetEnum.Apply) == false || conds[(byte)GuildSetEnum.Apply] == 0)
 			{
 				ApplyToggle.isOn = false;
 			}
@@ -76,17 +76,17 @@ public class UIGuildSettingItem : MonoBehaviour
 			{
 				ApplyToggle.isOn = true;
 			}
-			if (conds.ContainsKey((byte)GuildConditonEnum.StageId))
+			if (conds.ContainsKey((byte)GuildSetEnum.Stage))
 			{
-				StageDropDown.value = Mathf.Max(0, (int)conds[(byte)GuildConditonEnum.StageId] - 1);
+				StageDropDown.value = Mathf.Max(0, (int)conds[(byte)GuildSetEnum.Stage] - 1);
 			}
 			else
 			{
 				StageDropDown.value = 0;
 			}
-			if (conds.ContainsKey((byte)GuildConditonEnum.Lv))
+			if (conds.ContainsKey((byte)GuildSetEnum.Lv))
 			{
-				lvInputField.text = Convert.ToString(conds[(byte)GuildConditonEnum.Lv]);
+				lvInputField.text = Convert.ToString(conds[(byte)GuildSetEnum.Lv]);
 			}
 			else
 			{

@@ -237,15 +237,15 @@ public class UILoginPanel : BaseUI
         mShowCarData.resource = GetSkinResource();
         if (mShowCarViewer == null)
         {
-            mShowCarViewer = UnitManager.ms_kSig.CreateUnit((uint)UnitType.VIEW_PLAYER, mShowCarData.id, true) as UIUnitViewer;
+            mShowCarViewer = UnitManager.ms_kSig.CreateUnit((uint)UNIT_TYPE.UI_UNIT_VIEWER, mShowCarData.id, true) as UIUnitViewer;
             mShowCarViewer.cameraLookAtOffsetFactor = 0.6f;
-            mShowCarViewer.showAnimation = (int)GAction.LOGIN;
+            mShowCarViewer.showAnimation = (int)ANIM_STATE.SHOW1;
             mShowCarViewer.OnLoaded = OnViewerLoaded;
             mShowCarViewer.InitDataModel(mShowCarData);
         }
         else
         {
-            mShowCarViewer.showAnimation = (int)GAction.LOGIN;
+            mShowCarViewer.showAnimation = (int)ANIM_STATE.SHOW1;
             mShowCarViewer.UpdateDataModel(mShowCarData);
         }
         mShowCarImage.enabled = true;

@@ -80,7 +80,7 @@ public class UIManager : Singleton<UIManager>
             ui.gameObject.transform.SetAsLastSibling();
             hasPopUpUI = true;
 		}
-		else if (ui.showType == UI_SHOW_TYPE.NORMAL)
+		else if (ui.showType == UI_SHOW_TYPE.ONLY)
 		{
             ui.gameObject.SetActiveSelf(true);
 
@@ -175,7 +175,7 @@ public class UIManager : Singleton<UIManager>
         foreach (var curKV in mCurrentUIList)
         {
             List<BaseUI> list = curKV.Value;
-            if (curKV.Key != UI_SHOW_TYPE.NORMAL)
+            if (curKV.Key != UI_SHOW_TYPE.ONLY)
             {
                 if (list != null && list.Count > 0)
                 {

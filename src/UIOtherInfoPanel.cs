@@ -227,22 +227,22 @@ public class UIOtherInfoPanel : BaseUI
     {
         if (Singleton<SocialDataMgr>.Instance.IsAttention(mRole.id))
         {
-            BaseController<SocialController>.Instance.RequestSocialDel(mRole.id, (byte)SocialType.SOCIAL_TYPE_ATTENTION);
+            BaseController<SocialController>.Instance.RequestSocialDel(mRole.id, (byte)SocialGroupType.Attended);
         }
         else
         {
-            BaseController<SocialController>.Instance.RequestSocialSet(mRole.id, (byte)SocialType.SOCIAL_TYPE_ATTENTION);
+            BaseController<SocialController>.Instance.RequestSocialSet(mRole.id, (byte)SocialGroupType.Attended);
         }
     }
     private void OnBlackBtnClick()
     {
         if (Singleton<SocialDataMgr>.Instance.IsBlack(mRole.id))
         {
-            BaseController<SocialController>.Instance.RequestSocialDel(mRole.id, (byte)SocialType.SOCIAL_TYPE_BLACK);
+            BaseController<SocialController>.Instance.RequestSocialDel(mRole.id, (byte)SocialGroupType.BlackList);
         }
         else
         {
-            BaseController<SocialController>.Instance.RequestSocialSet(mRole.id, (byte)SocialType.SOCIAL_TYPE_BLACK);
+            BaseController<SocialController>.Instance.RequestSocialSet(mRole.id, (byte)SocialGroupType.BlackList);
         }
     }
 

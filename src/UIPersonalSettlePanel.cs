@@ -85,15 +85,15 @@ public class UIPersonalSettlePanel : BaseUI
 
     void OnEnable()
     {
-        GameDispatcher.AddEventListener<uint, int>(GameEvents.MAP_LIKE, OnMapLike);
-        GameDispatcher.AddEventListener(GameEvents.SHOW_SETTLE_INFO, OnShowSettleInfo);
+        GameDispatcher.AddEventListener<uint, int>(GameEvent.MAP_LIKE, OnMapLike);
+        GameDispatcher.AddEventListener(GameEvent.SHOW_SETTLE_INFO, OnShowSettleInfo);
 
     }
 
     void OnDisable()
     {
-        GameDispatcher.RemoveEventListener<uint, int>(GameEvents.MAP_LIKE, OnMapLike);
-        GameDispatcher.RemoveEventListener(GameEvents.SHOW_SETTLE_INFO, OnShowSettleInfo);
+        GameDispatcher.RemoveEventListener<uint, int>(GameEvent.MAP_LIKE, OnMapLike);
+        GameDispatcher.RemoveEventListener(GameEvent.SHOW_SETTLE_INFO, OnShowSettleInfo);
     }
 
     private void OnIconItemBtnClick()

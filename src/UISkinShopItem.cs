@@ -246,11 +246,11 @@ public class UISkinShopItem : MonoBehaviour, IDataRenderer {
                 {
                     coins = coinsAry[0];
                     GameUtility.SetActiveSelf(eggIcon.gameObject, true);
-                    if (coins[0] == ((int)MONEY_TYPE.MONEY_JIN).ToString())
+                    if (coins[0] == ((int)EAttrID.COIN_SILVER).ToString())
                         eggIcon.SetSprite("tex_common_jinbi");
-                    else if (coins[0] == ((int)MONEY_TYPE.MONEY_DAN).ToString())
+                    else if (coins[0] == ((int)EAttrID.COIN_EGG).ToString())
                         eggIcon.SetSprite("tex_common_dan");
-                    else if (coins[0] == ((int)MONEY_TYPE.MONEY_ZUAN).ToString())
+                    else if (coins[0] == ((int)EAttrID.COIN_GOLD).ToString())
                         eggIcon.SetSprite("tex_common_zuan");
                     eggText.text = coins[1];
                 }

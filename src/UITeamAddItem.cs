@@ -45,20 +45,20 @@ public class UITeamAddItem : MonoBehaviour, IDataRenderer, IPointerClickHandler
 
     void OnEnable()
     {
-        GameDispatcher.AddEventListener(GameEvents.SOCIAL_STATE_UPDATE, OnSocialStateUpdate);
-        GameDispatcher.AddEventListener(GameEvents.ROLE_EX_UPDATE, OnSocialStateUpdate);
-        GameDispatcher.AddEventListener<uint, string>(GameEvents.PLAYER_NOTE_NAME_UPDATE, OnNoteNameUpdate);
-        GameDispatcher.AddEventListener(GameEvents.TEAM_INVITE_UPDATE, OnTeamInviteUpdate);
-        GameDispatcher.AddEventListener(GameEvents.TEAM_INFO_UPDATE, OnTeamInfoUpdate);
+        GameDispatcher.AddEventListener(GameEvent.SOCIAL_STATE_UPDATE, OnSocialStateUpdate);
+        GameDispatcher.AddEventListener(GameEvent.ROLE_EX_UPDATE, OnSocialStateUpdate);
+        GameDispatcher.AddEventListener<uint, string>(GameEvent.PLAYER_NOTE_NAME_UPDATE, OnNoteNameUpdate);
+        GameDispatcher.AddEventListener(GameEvent.TEAM_INVITE_UPDATE, OnTeamInviteUpdate);
+        GameDispatcher.AddEventListener(GameEvent.TEAM_INFO_UPDATE, OnTeamInfoUpdate);
     }
 
     void OnDisable()
     {
-        GameDispatcher.RemoveEventListener(GameEvents.SOCIAL_STATE_UPDATE, OnSocialStateUpdate);
-        GameDispatcher.RemoveEventListener(GameEvents.ROLE_EX_UPDATE, OnSocialStateUpdate);
-        GameDispatcher.RemoveEventListener<uint, string>(GameEvents.PLAYER_NOTE_NAME_UPDATE, OnNoteNameUpdate);
-        GameDispatcher.RemoveEventListener(GameEvents.TEAM_INVITE_UPDATE, OnTeamInviteUpdate);
-        GameDispatcher.RemoveEventListener(GameEvents.TEAM_INFO_UPDATE, OnTeamInfoUpdate);
+        GameDispatcher.RemoveEventListener(GameEvent.SOCIAL_STATE_UPDATE, OnSocialStateUpdate);
+        GameDispatcher.RemoveEventListener(GameEvent.ROLE_EX_UPDATE, OnSocialStateUpdate);
+        GameDispatcher.RemoveEventListener<uint, string>(GameEvent.PLAYER_NOTE_NAME_UPDATE, OnNoteNameUpdate);
+        GameDispatcher.RemoveEventListener(GameEvent.TEAM_INVITE_UPDATE, OnTeamInviteUpdate);
+        GameDispatcher.RemoveEventListener(GameEvent.TEAM_INFO_UPDATE, OnTeamInfoUpdate);
     }
 
     void OnTeamInfoUpdate()

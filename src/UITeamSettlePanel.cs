@@ -169,7 +169,7 @@ public class UITeamSettlePanel : BaseUI {
             SingletonMonoBehaviour<TipsManager>.Instance.Tip("只能点赞一次");
             return;
         }
-        ChatController.Instance.RequestChatPraise((byte)ChatTargetType.CTT_MAP, currentMvp.id);
+        ChatController.Instance.RequestChatPraise((byte)BaseChatDataMgr.KCHAT_CHANNEL_MAP, currentMvp.id);
         LickBtnHasClick = true;
         SingletonMonoBehaviour<TipsManager>.Instance.Tip("点赞成功");
     }
@@ -265,7 +265,7 @@ public class UITeamSettlePanel : BaseUI {
         mShowCarData.carrer = currentMvp.carrer;
 
         if (mShowCarViewer == null) {
-            mShowCarViewer = UnitManager.ms_kSig.CreateUnit(UNIT_TYPE.UNIT_TYPE_UI_VIEWER, mShowCarData.id, true) as UIUnitViewer;
+            mShowCarViewer = UnitManager.ms_kSig.CreateUnit(UNIT_TYPE.UI_UNIT_VIEWER, mShowCarData.id, true) as UIUnitViewer;
             mShowCarViewer.cameraLookAtOffsetFactor = 0.4f;
             mShowCarViewer.InitDataModel(mShowCarData);
         } else {

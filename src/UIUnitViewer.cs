@@ -417,7 +417,7 @@ public class UIUnitViewer : CombatUnit, IEvolutionUnit
     {
         base.OnStateChange(_currentState, playAnim);
 
-        if (playAnim && mState == UNIT_STATE.NORMAL)// 播放idle动作.
+        if (playAnim && mState == UNIT_STATE.IDLE)// 播放idle动作.
         {
             SetAnimatorState(1);
         }

@@ -55,14 +55,14 @@ public class UIVipMissionItem : MonoBehaviour, IDataRenderer
             GLogger.LogError("多条件任务");
         }
 
-        GameUtility.SetActiveSelf(GetButton.gameObject, _data.state == (int)TaskState.FINISH);
-        GameUtility.SetActiveSelf(GoButton.gameObject, _data.state == (int)TaskState.DOING);
+        GameUtility.SetActiveSelf(GetButton.gameObject, _data.state == (int)MissionState.FINISHED);
+        GameUtility.SetActiveSelf(GoButton.gameObject, _data.state == (int)MissionState.CURRENT);
 
-        if (_data.state == (int)TaskState.DOING)
+        if (_data.state == (int)MissionState.CURRENT)
         {
             StateText.text = "进行中";
         }
-        else if (_data.state == (int)TaskState.GETED)
+        else if (_data.state == (int)MissionState.COMMIT)
         {
             StateText.text = "已完成";
         }

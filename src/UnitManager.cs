@@ -73,13 +73,13 @@ public class UnitManager
     /// </summary>
     public void RegsiterAllCreator()
     {
-        m_mapCreator[EUnitType.PLAYER_MAIN] = Role.Create;
-        m_mapCreator[EUnitType.UIUNIT_VIEWER] = UIUnitViewer.Create;
-        m_mapCreator[EUnitType.MONSTER] = Monster.Create;
-        m_mapCreator[EUnitType.STATIC_OBJECT] = StaticObject.Create;
-        m_mapCreator[EUnitType.BALL] = Ball.Create;
-        m_mapCreator[EUnitType.TOWER] = Tower.Create;
-        m_mapCreator[EUnitType.TRAP] = Trap.Create;
+        m_mapCreator[UNIT_TYPE.ROLE] = Role.Create;
+        m_mapCreator[UNIT_TYPE.UI_UNIT_VIEWER] = UIUnitViewer.Create;
+        m_mapCreator[UNIT_TYPE.MONSTER] = Monster.Create;
+        m_mapCreator[UNIT_TYPE.UNIT_STATIC] = StaticObject.Create;
+        m_mapCreator[UNIT_TYPE.BALL] = Ball.Create;
+        m_mapCreator[UNIT_TYPE.TOWER] = Tower.Create;
+        m_mapCreator[UNIT_TYPE.TRAP] = Trap.Create;
     }
 
   
@@ -384,7 +384,7 @@ public class UnitManager
         float dis;  //target离范围圆心的距离
         bool bCanAddDead = false;   //是否能够加死亡的攻击目标进入返回值中
         Game.p_object trap = null;
-        if (searcher.type == EUnitType.TRAP)
+        if (searcher.type == UNIT_TYPE.TRAP)
         {
             Game.p_vmap_trap vmap_trap = searcher.modelData as Game.p_vmap_trap;
             trap = vmap_trap.host;
@@ -402,10 +402,10 @@ public class UnitManager
             }
 
             //检索动态单位：玩家 NPC
-            if (target.type == EUnitType.BALL
-                || target.type == EUnitType.STATIC_OBJECT
-                || target.type == EUnitType.TRAP
-                || target.type == EUnitType.UIUNIT_VIEWER
+            if (target.type == UNIT_TYPE.BALL
+                || target.type == UNIT_TYPE.UNIT_STATIC
+                || target.type == UNIT_TYPE.TRAP
+                || target.type == UNIT_TYPE.UI_UNIT_VIEWER
                 || searcher.IsTeamAlliance(target)
                 || !target.CanBeAttack()
                 || target == searcher
@@ -425,14 +425,14 @@ public class UnitManager
             //测试目标攻击类型敌对（邪恶阵营攻击中立等等）或者阵营不同（怪物之间的pk)
             if ((findTargetType & SkillTargetType.Target_Foe) == SkillTargetType.Target_Foe)
             {
-                if ((searcher.camp != target.camp || searcher.camp == ECamp.NONE))
+                if ((searcher.camp != target.camp || searcher.camp == (int)SceneCampType.KCAMP_NONE))
                 {
                     bTypeOK = true;
                 }
             }
             //测试己方,自己所属阵营并且不是中立
             if (((findTargetType & SkillTargetType.Target_Team) == SkillTargetType.Target_Team) &&
-                searcher.camp == target.camp && searcher.camp != ECamp.NONE)
+                searcher.camp == target.camp && searcher.camp != (int)SceneCampType.KCAMP_NONE)
             {
                 bTypeOK = true;
             }
@@ -480,7 +480,7 @@ public class UnitManager
                 }
                 if ((findTargetType & SkillTargetType.Target_Foe) == SkillTargetType.Target_Foe)
                 {
-                    if ((searcher.camp != target.camp || target.camp == ECamp.NONE))
+                    if ((searcher.camp != target.camp || target.camp == (int)SceneCampType.KCAMP_NONE))
                     {
                         bCanAddDead = true;
                     }
@@ -545,7 +545,7 @@ public class UnitManager
 
     protected bool CanRemoveUnit(BaseUnit unit)
     {
-        if (unit.type == EUnitType.UIUNIT_VIEWER)
+        if (unit.type == UNIT_TYPE.UI_UNIT_VIEWER)
         {
             return false;
         }
