@@ -28,8 +28,8 @@ public enum BuffEffectTriggerType
 
 
 /// <summary>
-/// Values start at 1, so default(BuffEffectLocationType), which is 0, names no member; the same
-/// holds for BuffActionType, whose values run 1 to 9.
+/// The named values start at 1; default(BuffEffectLocationType), 0, is None, as is UnKnown for
+/// BuffActionType, whose named values run 1 to 9.
 /// </summary>
 public enum BuffEffectLocationType
 {

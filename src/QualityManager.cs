@@ -22,7 +22,7 @@ public class QualityManager : SingletonMonoBehaviour<QualityManager>
 			
 			QualitySettings.SetQualityLevel( (int)value );
 			
-			// Only VERY_LOW takes the low-resolution path with a 250 dpi target. Other levels use
+			// Only Low takes the low-resolution path with a 250 dpi target. Other levels use
 			// the fitted resolution, built with a 200 dpi target and a 0.1 widescreen tolerance.
 			if ( value == QualityLevel.Low)
 			{
