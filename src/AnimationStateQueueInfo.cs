@@ -9,7 +9,7 @@ public class AnimationStateQueueInfo{
 	public int _animStateName;
 	public float _playTime;
 	public float _speed = 1.0f;
-	public AnimatorParamter paramter = null;	
+	public AnimatorParamter paramter = AnimatorParamter.Trigger;	
 	
 	static public AnimationStateQueueInfo Creator()
 	{

@@ -377,7 +377,7 @@ public class Buff : IConfig<int>
         }
         for (int j = 0; j < list.Count; j++)
         {
-            IzModelCache.ms_kSig.PreLoadAsset(list[j], null, false, false, null);
+            IzModelCache.ms_kSig.PreLoadAsset(list[j]);
         }
     }
 

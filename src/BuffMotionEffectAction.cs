@@ -267,7 +267,7 @@ public class BuffMotionEffectAction : BuffAction
 
                         Skill skill = SkillManager.Instance.RegisterSkill(skillid);
                         skill.attacker = buff.attacher;
-                        skill.DemageTargets(units);
+                        skill.DemageTargets(units, 0);
                     }
                 }
             }

@@ -41,7 +41,7 @@ public class BuffShowPanelForEditor : MonoBehaviour
     {
         if (Singleton<BuffDataMgrForEditor>.Instance.currentBuff != null)
         {
-            viewer.AddBuff(Singleton<BuffDataMgrForEditor>.Instance.currentBuff.id);
+            viewer.AddBuff(Singleton<BuffDataMgrForEditor>.Instance.currentBuff.id, null);
         }
     }
 

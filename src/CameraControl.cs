@@ -218,7 +218,7 @@ public class CameraControl : Singleton<CameraControl>
     /// <param name="startTime"></param>
     /// <param name="endTime"></param>
     /// <param name="lastTime"></param>
-    public void SetOffsetMotion(Vector3 value, float startTime, float endTime, float lastTime)
+    public void SetOffsetMotion(Vector3 value, float startTime, float endTime, float lastTime = 0)
     {
         _solidOffsetTargetValue = value;
         _solidOffsetStartTime = _solidOffsetTimer = startTime;

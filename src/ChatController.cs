@@ -390,7 +390,7 @@ public class ChatController : BaseController<ChatController>, IUpdate
         SendSocketMessage(protocol);
     }
 
-    public void ChatInChannel(string msg, int chatChannel, uint role = 0)
+    public void ChatInChannel(string msg, int chatChannel = BaseChatDataMgr.KCHAT_CHANNEL_WORLD, uint role = 0)
     {
         m_chat_msg_tos protocol = new m_chat_msg_tos();
         protocol.id = (byte)chatChannel;

@@ -274,7 +274,7 @@ public class CombatUnit : MotionUnit
                 ConfigSkillData skillData = Singleton<SceneConfigMgr>.Instance.GetSkillConfig(mDefaultSkillID);
                 if (skillData != null)
                 {
-                    float tauntDistance = skillData.distance;
+                    float tauntDistance = (float)skillData.distance;
                     float minDis = radius + mTauntBuff.caster.radius;
                     float dist = SkillUtils.Dist(position, mTauntBuff.caster.position);
 
@@ -1062,7 +1062,7 @@ public class CombatUnit : MotionUnit
 
     }
 
-    public virtual SoundAudio PlaySound(string soundName, bool loop, float delayed, float playSpeed = 1f)
+    public virtual SoundAudio PlaySound(string soundName, bool loop, float delayed = 0, float playSpeed = 1f)
     {
         //怪物和其他角色说话声音要越来越小
         float volume = 1f;

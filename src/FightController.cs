@@ -327,7 +327,7 @@ public class FightController : BaseController<FightController>
                         if (pathDis >= 0.4f && pathDis <= 1f)
                         {
                             float moveTime = pathDis / 0.1f;
-                            target.BeginMotion(moveTime, moveTime, 0.1f, false, targetpos);
+                            target.BeginMotion(moveTime, moveTime, 0.1f, false, targetpos, null, null);
                             return;
                         }
                         else

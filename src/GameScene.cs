@@ -417,7 +417,7 @@ public class GameScene : Singleton<GameScene>,IUpdate {
             {
                 mWaitMainRoleLoaded = true;
                 mCameraControl.lookAtOffset = defaultCameraOffset;
-                mCameraControl.InitCameraLookAt(mMainRole.position,false,mMainRole.scoreConfig.camera_dist);
+                mCameraControl.InitCameraLookAt(mMainRole.position,false,(float)mMainRole.scoreConfig.camera_dist);
             }
         }
     }

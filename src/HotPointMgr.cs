@@ -80,7 +80,7 @@ public class HotPointMgr :Singleton<HotPointMgr>
     /// object and replace the stored button and condition, so only the most recent button and
     /// condition are kept.
     /// </summary>
-    public HotPoint RegisterHotPoint(string group, object hotKey, GameObject gameObject,Button button, UnityEngine.Events.UnityAction clickCallBack = null,ConditionCheck conditionCall=null)
+    public HotPoint RegisterHotPoint(string group, object hotKey, GameObject gameObject,Button button = null, UnityEngine.Events.UnityAction clickCallBack = null,ConditionCheck conditionCall=null)
     {
         string key = group +"_" +hotKey;
         HotPoint hotPoint;

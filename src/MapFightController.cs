@@ -57,7 +57,7 @@ public class MapFightController : BaseController<MapFightController>, IUpdate
 		if (msg.honor_type != 0)
 		{
 			ConfigFightMsg data = Singleton<SceneConfigMgr>.Instance.GetFightMsg(msg.honor_type);
-			SingletonMonoBehaviour<UIRoot>.Instance.uiGamePanel.ShowUIHonorEffect(data.effect, data.effect_time);
+			SingletonMonoBehaviour<UIRoot>.Instance.uiGamePanel.ShowUIHonorEffect(data.effect, (float)data.effect_time);
 		}
 		
 		//反馈消息

@@ -121,7 +121,7 @@ public class MaterialUpdateMgr
     /// Fades from an explicit startValue; returns null and queues nothing when the array is null or
     /// empty.
     /// </summary>
-    public MaterialUpdateMgr.MaterialProperties BeginUpdateProperty(Material[] materials, string propName, float startValue, float endValue, float fadeTime, float durtaion, Action finishCall)
+    public MaterialUpdateMgr.MaterialProperties BeginUpdateProperty(Material[] materials, string propName, float startValue, float endValue, float fadeTime, float durtaion, Action finishCall = null)
     {
         if (materials != null && materials.Length > 0)
         {

@@ -138,7 +138,7 @@ public class Role : CombatUnit, IEvolutionUnit
     {
         GameDispatcher.AddEventListener<string>("StartEvolution", OnStartEvolution);
         roleModel = mModel as p_vmap_role;
-        mCarrerConfig = SceneConfigMgr.Instance.GetCarrerConfig((int)roleModel.carrer);
+        mCarrerConfig = SceneConfigMgr.Instance.GetCarrerConfig((uint)roleModel.carrer);
         mAnimatorControl.isTransformState = mCarrerConfig.extend;
         mCarrerVolumeData = SceneConfigMgr.Instance.GetCarrerVolumeConfig(roleModel.carrer, roleModel.score_lv);
         mRoleScore = RoleDataMgr.Instance.GetRoleScore(roleModel.score_lv);
@@ -182,7 +182,7 @@ public class Role : CombatUnit, IEvolutionUnit
         base.OnUpdateDataModel(oldData, newData);
         roleModel = newData as p_vmap_role;
         p_vmap_role oldRoleModel = oldData as p_vmap_role;
-        mCarrerConfig = SceneConfigMgr.Instance.GetCarrerConfig((int)roleModel.carrer);
+        mCarrerConfig = SceneConfigMgr.Instance.GetCarrerConfig((uint)roleModel.carrer);
         mAnimatorControl.isTransformState = mCarrerConfig.extend;
         mRoleScore = RoleDataMgr.Instance.GetRoleScore(roleModel.score_lv);
         mCarrerVolumeData = SceneConfigMgr.Instance.GetCarrerVolumeConfig(roleModel.carrer, roleModel.score_lv);
@@ -304,7 +304,7 @@ public class Role : CombatUnit, IEvolutionUnit
         {
             LoadElement(GetSkinResource(), false);
 
-            float toScale = mCarrerVolumeData.volume;
+            float toScale = (float)mCarrerVolumeData.volume;
             if (scale != toScale)
                 BeginScale(toScale);
 
@@ -456,7 +456,7 @@ public class Role : CombatUnit, IEvolutionUnit
 
         if (mEvolutionTimeTick <= 0)
         {
-            float toScale = mCarrerVolumeData.volume;
+            float toScale = (float)mCarrerVolumeData.volume;
             if (scale != toScale)
             {
                 if (tweenScale)
@@ -476,7 +476,7 @@ public class Role : CombatUnit, IEvolutionUnit
     {
         if (roleModel.speedup == 0)
         {
-            turningSpeed = mCarrerVolumeData.rotate;
+            turningSpeed = (float)mCarrerVolumeData.rotate;
             int targetState = GetNormalStateBuffMoveAnimation();
             if (mState == UNIT_STATE.MOVE && mAnimatorControl.currentSetState != targetState)
             {
@@ -488,7 +488,7 @@ public class Role : CombatUnit, IEvolutionUnit
         }
         else if (roleModel.speedup == 1)
         {
-            turningSpeed = mCarrerVolumeData.half_rotate;
+            turningSpeed = (float)mCarrerVolumeData.half_rotate;
             if (mState == UNIT_STATE.MOVE && mAnimatorControl.currentSetState != 9991)
             {
                 if (!IsOverrideRunAnimationState())
@@ -499,7 +499,7 @@ public class Role : CombatUnit, IEvolutionUnit
         }
         else if (roleModel.speedup == 2)
         {
-            turningSpeed = mCarrerVolumeData.full_rotate;
+            turningSpeed = (float)mCarrerVolumeData.full_rotate;
             if (mState == UNIT_STATE.MOVE && mAnimatorControl.currentSetState != 9992)
             {
                 BeginFastRunBlur();
@@ -659,7 +659,7 @@ public class Role : CombatUnit, IEvolutionUnit
                 if (mCurrentSkill.isCanCancelSkill && mCurrentSkill.isCanUseSkill)
                 {
                     if (mCurrentSkill.id != skillID)
-                        CancelSkill(true);
+                        CancelSkill(true, false);
                     else
                         return;
                 }
@@ -839,7 +839,7 @@ public class Role : CombatUnit, IEvolutionUnit
         if (isMainRole)
         {
             mSyncNode = XPathUtil.GetNode(position.x, position.z);
-            SceneController.Instance.RequestMove(position, null, angle, angle);
+            SceneController.Instance.RequestMove(position, null, angle, angle, mMovePathControl.isManual);
         }
         SetTrailsLimitMaxScale();
     }
@@ -875,11 +875,11 @@ public class Role : CombatUnit, IEvolutionUnit
     {
         if (roleModel.speedup == 2)
         {
-            return mRoleScore.camera_dist + 1;
+            return (float)mRoleScore.camera_dist + 1;
         }
         else
         {
-            return mRoleScore.camera_dist;
+            return (float)mRoleScore.camera_dist;
         }
     }
     protected override void OnPositionChange()

@@ -84,7 +84,7 @@ public class RoleDataMgr : Singleton<RoleDataMgr>
 			if (skinid != 0) {
 				skin = Singleton<SceneConfigMgr>.Instance.GetRoleSkin(skinid);
 			} else {
-				skin = Singleton<SceneConfigMgr>.Instance.GetCarrerDefaultSkin(Singleton<Global>.Instance.role.carrer);
+				skin = Singleton<SceneConfigMgr>.Instance.GetCarrerDefaultSkin(Singleton<Global>.Instance.role.carrer, 1);
 			}
 			return skin;
 		} 

@@ -29,7 +29,7 @@ public class Tower : CombatUnit
 		AddDefaultBuff(towerConfig);
 
 		RoleHUDText towerHudText = mHUDText as RoleHUDText;
-		scale = towerConfig.scale;
+		scale = (float)towerConfig.scale;
 		if (towerConfig.id == 6011)
 		{
 			towerHudText.Hide();

@@ -35,7 +35,7 @@ public class Trap : CombatUnit
         trapConfig = SceneConfigMgr.Instance.GetTrapConfig((int)aModel.typeid);
         base.InitDataModel(mModel);
         
-        mainEffect.scale = trapConfig.scale;
+        mainEffect.scale = (float)trapConfig.scale;
         mainEffect.Play(trapConfig.resource, -1);
     }
 

@@ -291,7 +291,7 @@ public class UIChatViewII : BaseUI
         GLogger.LogError(Mathf.CeilToInt(Singleton<ChatVoiceMgr>.Instance.talkTime));
         if (Singleton<ChatVoiceMgr>.Instance.isTalking && ChatDataMgr.Instance.GetChannelState(GetTrueChannel(currentChannel)).state != CHAT_INPUT_STATE.CD)
         {
-            Singleton<ChatVoiceMgr>.Instance.StopVoiceInput();
+            Singleton<ChatVoiceMgr>.Instance.StopVoiceInput(false);
             OnInputVoiceEnd();
         }
     }

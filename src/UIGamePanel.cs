@@ -522,7 +522,7 @@ public class UIGamePanel : BaseUI
     void OnBuffChangeNormalSkill(Buff buff)
     {
         this.mSkill1.useCount = buff.changeNormalSkillUseCount;
-        this.mSkill1.ChangeSkill(buff.changeNormalSkillID, buff.configBuff.cnt,0, UISkillButton.CHANGE_SKILL_RESULT_TYPE.BUFF_CHANGE_NORMAL_SKILL);
+        this.mSkill1.ChangeSkill(buff.changeNormalSkillID, (float)buff.configBuff.cnt,0, UISkillButton.CHANGE_SKILL_RESULT_TYPE.BUFF_CHANGE_NORMAL_SKILL);
     }
 
     void OnBuffListChange()
@@ -1075,7 +1075,7 @@ public class UIGamePanel : BaseUI
         {
             this.batteryDelay = 500;
             // update battery
-            int power_percent = FNSdk.current.GetPower();
+            int power_percent = (int)FNSdk.current.GetPower();
 
             this.batteryTS.localScale = new Vector3((float)power_percent / 100, this.batteryTS.localScale.y, this.batteryTS.localScale.z);
         }

@@ -45,7 +45,7 @@ public class UIGuildApplyItem : MonoBehaviour
 
     void OnStartChangeHandler(int index)
     {
-        uint page = Singleton<GuildDataMgr>.Instance.CheckNeedGetPage(index);
+        uint page = Singleton<GuildDataMgr>.Instance.CheckNeedGetPage(index, (uint)GuildListType.guild_list_exist);
         if (page > 0)
         {
             BaseController<GuildController>.Instance.RequestGuildList((uint)GuildListType.guild_list_exist, page);

@@ -566,11 +566,11 @@ public class UILoginPanel : BaseUI
         }
         if (Singleton<Global>.Instance.role.lv >= OpenLVMgr.ALLY)
         {
-            EnterGame(SceneDataManager.NORMAL_FIGHT_MAP);
+            EnterGame((int)SceneDataManager.NORMAL_FIGHT_MAP);
         }
         else
         {
-            EnterGame(SceneDataManager.NEW_PLAYER_FIGHT_MAP);
+            EnterGame((int)SceneDataManager.NEW_PLAYER_FIGHT_MAP);
         }
     }
 
@@ -580,11 +580,11 @@ public class UILoginPanel : BaseUI
         {
             if (Singleton<Global>.Instance.role.lv >= OpenLVMgr.ALLY)
             {
-                EnterGame(SceneDataManager.NORMAL_FIGHT_MAP);
+                EnterGame((int)SceneDataManager.NORMAL_FIGHT_MAP);
             }
             else
             {
-                EnterGame(SceneDataManager.NEW_PLAYER_FIGHT_MAP);
+                EnterGame((int)SceneDataManager.NEW_PLAYER_FIGHT_MAP);
             }
         }
     }
@@ -616,12 +616,12 @@ public class UILoginPanel : BaseUI
 
     private void OnFightGame()
     {
-        BaseController<LoginController>.Instance.LoginWithStartGame(SceneDataManager.TEAM_FIGHT_MAP, true, isSimplyMode: true);
+        BaseController<LoginController>.Instance.LoginWithStartGame(SceneDataManager.TEAM_FIGHT_MAP, true, matchMap: true);
     }
 
     private void EnterGame(int mapId)
     {
-        BaseController<LoginController>.Instance.LoginWithStartGame((uint)mapId, true, isSimplyMode: true);
+        BaseController<LoginController>.Instance.LoginWithStartGame((uint)mapId, true, matchMap: true);
     }
 
     public override void ShowUI()

@@ -124,7 +124,7 @@ public class UITeamInvitePanel : BaseUI
     private void OnSendButtonClick()
     {
         CloseUI(false);
-        BaseController<TeamController>.Instance.RequestTeamInvitRsp(data.team_id, data.invite.id, (uint)mSortDropDown.value + 1, data.map_id);
+        BaseController<TeamController>.Instance.RequestTeamInvitRsp(data.team_id, data.invite.id, (int)mSortDropDown.value + 1, data.map_id);
     }
 
     float timeOut = 30.0f;
