@@ -18,9 +18,7 @@ public class ContextManager
     const string SETTINGS_FILE = "settings.json";
     const string LANGUAGE_PREF = "language";
 
-    // Addresses the code used before they came from the settings file; each key overrides its own.
-    const string AUTH_WEB_SITE_STABLE = "api.game.example";
-    const string AUTH_WEB_SITE_TEST = "api-debug.game.example";
+    // The image-review address the code used before it came from the settings file.
     const string IMAGE_REVIEW_URL = "http://api.upload-review.example/service/upload/check";
 
     public static bool inited;
@@ -29,8 +27,8 @@ public class ContextManager
     public static string language = SystemLanguage.Chinese.ToString();
 
     /// <summary>
-    /// The sign-in site's host (and port), without the scheme: the requests put "http://" before
-    /// it. Stable and test builds use different sites unless the settings file names one.
+    /// The sign-in site's host (and port) from the settings file, without the scheme: the requests
+    /// put "http://" before it. Null without the setting, and HttpLoginData keeps its own sites.
     /// </summary>
     public static string authWebSite;
     public static string imageReviewUrl = IMAGE_REVIEW_URL;
@@ -38,7 +36,6 @@ public class ContextManager
     static ContextManager()
     {
         string path = Application.streamingAssetsPath + "/" + SETTINGS_FILE;
-        string site = null;
         if (File.Exists(path))
         {
             LitJson.JsonData settings = LitJson.JsonMapper.ToObject(File.ReadAllText(path));
@@ -56,7 +53,7 @@ public class ContextManager
             }
             if (settings.Keys.Contains("authWebSite"))
             {
-                site = settings["authWebSite"].ToString();
+                authWebSite = settings["authWebSite"].ToString();
             }
             if (settings.Keys.Contains("imageReviewUrl"))
             {
@@ -64,12 +61,6 @@ public class ContextManager
             }
             inited = true;
         }
-
-        if (site == null)
-        {
-            site = versionType == VERSION_STABLE ? AUTH_WEB_SITE_STABLE : AUTH_WEB_SITE_TEST;
-        }
-        authWebSite = site;
 
         string saved = PlayerPrefs.GetString(LANGUAGE_PREF);
         if (!string.IsNullOrEmpty(saved))

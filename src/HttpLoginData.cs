@@ -28,6 +28,10 @@ public class HttpLoginData
         {
             platform = "1";
         }
+        if (ContextManager.authWebSite != null)
+        {
+            authWebSite = ContextManager.authWebSite;
+        }
     }
 
 }

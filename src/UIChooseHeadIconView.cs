@@ -117,7 +117,7 @@ public class UIChooseHeadIconView : MonoBehaviour
     void CheckImageState(string url)
     {
         checkState = 100;
-        Singleton<HttpManager>.Instance.WebHttpGet("http://api.upload-review.example/service/upload/check", string.Format("url={0}&client_id={1}", url, "YOUR_UPLOAD_CLIENT_ID"), OnCheckImageState);
+        Singleton<HttpManager>.Instance.WebHttpGet(ContextManager.imageReviewUrl, string.Format("url={0}&client_id={1}", url, "YOUR_UPLOAD_CLIENT_ID"), OnCheckImageState);
     }
 
     void OnCheckImageState(string result)
