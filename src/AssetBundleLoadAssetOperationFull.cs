@@ -39,11 +39,16 @@ public class AssetBundleLoadAssetOperationFull : AssetBundleLoadAssetOperation
         }
     }
 
+    /// <summary>
+    /// The requested asset as a T; when it was loaded as another type, the bundle's asset of that
+    /// name and type.
+    /// </summary>
     public override T GetAsset<T>()
     {
         if (m_Request != null && m_Request.isDone)
         {
-            return m_Request.asset as T;
+            T asset = m_Request.asset as T;
+            return asset != null ? asset : LoadAsset<T>(m_AssetName);
         }
         return null;
     }

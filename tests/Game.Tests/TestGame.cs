@@ -32,3 +32,26 @@ public static class TestGame
         return screen;
     }
 }
+
+public static class TestGameRun
+{
+    /// <summary>Runs frames (in real time, for the loading threads and the network) until the condition holds.</summary>
+    public static bool RunUntil(System.Func<bool> done, double seconds = 20)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (clock.Elapsed.TotalSeconds < seconds)
+        {
+            EngineHost.Frame();
+            if (done()) return true;
+            System.Threading.Thread.Sleep(5);
+        }
+        return false;
+    }
+
+    /// <summary>Starts the game as the example host does: the first scene's object with GameStarter.</summary>
+    public static void StartGame()
+    {
+        TestGame.StartEngine();
+        new GameObject("GameStarter").AddComponent<GameStarter>();
+    }
+}

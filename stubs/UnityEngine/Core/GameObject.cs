@@ -17,6 +17,8 @@ namespace UnityEngine
         /// <summary>Blank art: Transform.Find makes missing children and GetComponent adds missing components.</summary>
         internal bool m_Placeholder;
         internal bool m_DontDestroy;
+        /// <summary>Set once a script shows or hides the object.</summary>
+        internal bool m_ActiveSetByScript;
 
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
@@ -56,6 +58,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            m_ActiveSetByScript = true;
             if (m_ActiveSelf == value || m_Destroyed) return;
             bool was = activeInHierarchy;
             m_ActiveSelf = value;
@@ -76,11 +79,27 @@ namespace UnityEngine
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (t != null && FindComponent(t) == null && !t.IsAbstract) AddComponent(t);
+            // Blank art cannot say which parts start hidden. The game's screens and loading screens (its
+            // BaseUI and ...Loading components) stand hidden in the art until a script shows them, so a
+            // blank part that no script has shown or hidden yet is hidden before one is put on it.
+            if (m_Placeholder && !m_ActiveSetByScript && IsScreen(componentType))
+            {
+                SetActive(false);
+                m_ActiveSetByScript = false;
+            }
             var c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
             m_Components.Add(c);
             if (c is MonoBehaviour mb) EngineLoop.Added(mb);
             return c;
+        }
+
+        static bool IsScreen(Type type)
+        {
+            if (type.Name.EndsWith("Loading", StringComparison.Ordinal)) return true;
+            for (Type t = type; t != null; t = t.BaseType)
+                if (t.Name == "BaseUI") return true;
+            return false;
         }
 
         internal Component FindComponent(Type type)

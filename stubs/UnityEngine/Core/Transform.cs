@@ -99,7 +99,13 @@ namespace UnityEngine
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
         public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount { get { return m_Children.Count; } }
-        public Transform GetChild(int index) { return m_Children[index]; }
+        /// <summary>On blank art the missing children up to the index are made empty, as Find makes a named one.</summary>
+        public Transform GetChild(int index)
+        {
+            if (gameObject.m_Placeholder && index >= m_Children.Count)
+                for (int i = m_Children.Count; i <= index; i++) Find("Child" + i);
+            return m_Children[index];
+        }
         public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
         public bool IsChildOf(Transform parent) { for (Transform t = this; t != null; t = t.m_Parent) if (t == parent) return true; return false; }
         public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true); }

@@ -1,0 +1,47 @@
+// The short example that does Unity's part: it makes the first scene's object, adds GameStarter, runs the
+// stand-in engine's frame loop about 30 times a second until it is stopped, and hands the engine what the
+// player types on standard input: click PATH, type PATH TEXT, drag PATH DX DY, key NAME [FRAMES], show [PATH],
+// frames N (the next lines wait N frames), quit.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string data = args.Length > 0 ? args[0] : Path.Combine("src", "Assets");
+        EngineHost.Init(data, ".run");
+
+        var lines = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) lines.Add(line);
+        }) { IsBackground = true }.Start();
+
+        new GameObject("GameStarter").AddComponent<GameStarter>();
+
+        var clock = Stopwatch.StartNew();
+        double last = 0;
+        int wait = 0;
+        while (!Application.quitRequested)
+        {
+            while (wait == 0 && lines.TryTake(out string line))
+            {
+                string[] words = line.Trim().Split(' ');
+                if (words[0] == "frames") wait = int.Parse(words[1]);
+                else if (words[0] == "quit") return;
+                else Console.Write(EngineHost.Execute(line));
+            }
+            double now = clock.Elapsed.TotalSeconds;
+            EngineHost.Frame((float)Math.Min(now - last, 0.1));
+            last = now;
+            if (wait > 0) wait--;
+            Thread.Sleep(Math.Max(0, (int)(1000.0 / 30 - (clock.Elapsed.TotalSeconds - now) * 1000)));
+        }
+    }
+}
