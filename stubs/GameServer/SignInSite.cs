@@ -1,0 +1,102 @@
+/*
+ * Part of the plain stand-in for the game's server and sign-in site: the sign-in site's pages that
+ * the client asks for (src/HttpServerListRequest.cs). auth.php and super_auth.php answer the JSON that
+ * ParseServerListJson reads, with every key it looks for: the account echoed from the query and one
+ * server whose address is this stand-in's game port; update_history.php answers a small ok. A
+ * scenario entry named after the page replaces the answer's fields of the same name (for example
+ * "code": 3 for a failed sign-in). Other paths answer 404.
+ */
+using System;
+using System.Collections.Specialized;
+using System.Net;
+using System.Text;
+using LitJson;
+
+namespace GameServer
+{
+    public class SignInSite
+    {
+        Server server;
+
+        public SignInSite(Server server)
+        {
+            this.server = server;
+        }
+
+        public void Answer(HttpListenerContext context)
+        {
+            string page = context.Request.Url.AbsolutePath.TrimStart('/');
+            NameValueCollection query = context.Request.QueryString;
+            JsonData answer = null;
+            if (page == "auth.php" || page == "super_auth.php")
+            {
+                answer = ServerList(query);
+            }
+            else if (page == "update_history.php")
+            {
+                answer = new JsonData();
+                answer["code"] = 0;
+                answer["msg"] = "ok";
+            }
+            if (answer != null)
+            {
+                JsonData entry = server.scenario.Entry(page);
+                if (entry != null)
+                {
+                    foreach (string key in entry.Keys)
+                    {
+                        answer[key] = entry[key];
+                    }
+                }
+            }
+            string text = answer != null ? answer.ToJson() : "";
+            server.PageAsked(page, context.Request.RawUrl, answer != null ? text : "404");
+
+            byte[] body = Encoding.UTF8.GetBytes(text);
+            context.Response.StatusCode = answer != null ? 200 : 404;
+            context.Response.ContentType = "application/json; charset=utf-8";
+            context.Response.ContentLength64 = body.Length;
+            context.Response.OutputStream.Write(body, 0, body.Length);
+            context.Response.Close();
+        }
+
+        JsonData ServerList(NameValueCollection query)
+        {
+            string name = query["name"] != null ? query["name"] : "";
+            string uid = query["uid"] != null ? query["uid"] : "";
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+            JsonData answer = new JsonData();
+            answer["code"] = 0;
+            answer["uid"] = uid;
+            answer["name"] = name;
+            answer["suid"] = uid;
+            answer["timestamp"] = now;
+            answer["channel"] = 0;
+            answer["ticket"] = "ticket-" + uid;
+            JsonData oauth = new JsonData();
+            oauth["uid"] = uid;
+            answer["oauth"] = oauth;
+            JsonData history = new JsonData();
+            history["server"] = 1;
+            history["time"] = now;
+            answer["history"] = history;
+
+            JsonData entry = new JsonData();
+            entry["server"] = 1;
+            entry["name"] = "Stand-in server";
+            entry["ip"] = server.Host;
+            entry["port"] = server.TcpPort;
+            entry["bgp_ip"] = server.Host;
+            entry["bgp_port"] = server.TcpPort;
+            entry["flag"] = 0;
+            entry["marks"] = 0;
+            entry["app_host"] = server.Host + ":" + server.HttpPort;
+            entry["tips"] = "";
+            JsonData list = new JsonData();
+            list.Add(entry);
+            answer["server_list"] = list;
+            return answer;
+        }
+    }
+}
