@@ -11,7 +11,8 @@
  * that name in turn, the last one repeating; "push" lists messages sent right after the reply, in
  * order; "close" closes the connection after them. A string "$x" stands for the value of the
  * request's field x (or, if the request has none, of the latest earlier request that had one).
- * For a page, the entry's fields replace those of the built answer.
+ * For a page, the entry's fields replace those of the built answer. "include": [ "signin.json" ]
+ * takes the entries of other scenario files first.
  */
 using System;
 using System.Collections;
@@ -34,11 +35,44 @@ namespace GameServer
         public Scenario(string pathOrJson)
         {
             string text = pathOrJson == null ? "{}" : pathOrJson.Trim();
+            string folder = Directory.GetCurrentDirectory();
             if (!text.StartsWith("{"))
             {
+                folder = Path.GetDirectoryName(Path.GetFullPath(text));
                 text = File.ReadAllText(text);
             }
-            root = JsonMapper.ToObject(text);
+            root = Read(text, folder);
+        }
+
+        // "include": other scenario files (beside this one) whose entries come first; this one's
+        // entries replace theirs.
+        static JsonData Read(string text, string folder)
+        {
+            JsonData own = JsonMapper.ToObject(text);
+            if (!own.ContainsKey("include"))
+            {
+                return own;
+            }
+            JsonData merged = new JsonData();
+            merged.SetJsonType(JsonType.Object);
+            JsonData include = own["include"];
+            for (int i = 0; i < include.Count; i++)
+            {
+                string path = Path.Combine(folder, (string)include[i]);
+                JsonData part = Read(File.ReadAllText(path), Path.GetDirectoryName(path));
+                foreach (string key in part.Keys)
+                {
+                    merged[key] = part[key];
+                }
+            }
+            foreach (string key in own.Keys)
+            {
+                if (key != "include")
+                {
+                    merged[key] = own[key];
+                }
+            }
+            return merged;
         }
 
         public JsonData Entry(string name)

@@ -4,7 +4,8 @@
  * ParseServerListJson reads, with every key it looks for: the account echoed from the query and one
  * server whose address is this stand-in's game port; update_history.php answers a small ok. A
  * scenario entry named after the page replaces the answer's fields of the same name (for example
- * "code": 3 for a failed sign-in). Other paths answer 404.
+ * "code": 3 for a failed sign-in); for any other page (such as the game host's api/safe/set) a
+ * scenario entry is the whole answer. Other paths answer 404.
  */
 using System;
 using System.Collections.Specialized;
@@ -38,15 +39,17 @@ namespace GameServer
                 answer["code"] = 0;
                 answer["msg"] = "ok";
             }
-            if (answer != null)
+            JsonData entry = server.scenario.Entry(page);
+            if (entry != null)
             {
-                JsonData entry = server.scenario.Entry(page);
-                if (entry != null)
+                if (answer == null)
                 {
-                    foreach (string key in entry.Keys)
-                    {
-                        answer[key] = entry[key];
-                    }
+                    answer = new JsonData();
+                    answer.SetJsonType(JsonType.Object);
+                }
+                foreach (string key in entry.Keys)
+                {
+                    answer[key] = entry[key];
                 }
             }
             string text = answer != null ? answer.ToJson() : "";
@@ -91,7 +94,7 @@ namespace GameServer
             entry["bgp_port"] = server.TcpPort;
             entry["flag"] = 0;
             entry["marks"] = 0;
-            entry["app_host"] = server.Host + ":" + server.HttpPort;
+            entry["app_host"] = "http://" + server.Host + ":" + server.HttpPort;
             entry["tips"] = "";
             JsonData list = new JsonData();
             list.Add(entry);

@@ -59,7 +59,12 @@ namespace UnityEngine
             {
                 bool any = false;
                 foreach (Component c in t.gameObject.m_Components.ToArray())
-                    if (c is T h && !c.m_Destroyed && (!(c is Behaviour b) || b.isActiveAndEnabled)) { any = true; call(h); }
+                    if (c is T h && !c.m_Destroyed && (!(c is Behaviour b) || b.isActiveAndEnabled))
+                    {
+                        any = true;
+                        try { call(h); }
+                        catch (Exception e) { Debug.LogException(e); }
+                    }
                 if (any) return true;
             }
             return false;
@@ -110,7 +115,12 @@ namespace UnityEngine
             GameObject go = FindPath(path);
             if (go == null) return false;
             foreach (Component c in go.m_Components.ToArray())
-                if (c is IHostInput input) { input.Enter(text); return true; }
+                if (c is IHostInput input)
+                {
+                    try { input.Enter(text); }
+                    catch (Exception e) { Debug.LogException(e); }
+                    return true;
+                }
             return false;
         }
 

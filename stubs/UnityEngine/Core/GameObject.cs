@@ -135,6 +135,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
         public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+        /// <summary>On blank art, when nothing below has a T, the object itself gets one, as GetComponent does.</summary>
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             foreach (Transform t in EngineLoop.Walk(m_Transform, !includeInactive))
@@ -142,7 +143,7 @@ namespace UnityEngine
                 Component c = t.gameObject.FindComponent(type);
                 if (c != null) return c;
             }
-            return null;
+            return m_Placeholder ? GetComponent(type) : null;
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); GetComponentsInChildren(includeInactive, l); return l.ToArray(); }

@@ -1,4 +1,5 @@
-// Engine stand-in: a sprite is a rectangle of a texture; nothing is drawn. Blank-art sprites have no texture and no size.
+// Engine stand-in: a sprite is a rectangle of a texture; nothing is drawn. A blank-art sprite has a blank
+// texture of its own, as every sprite has a texture.
 namespace UnityEngine
 {
     public sealed class Sprite : Object
@@ -10,7 +11,7 @@ namespace UnityEngine
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { m_Texture = texture, m_Rect = rect }; }
 
-        public Texture2D texture { get { return m_Texture; } }
+        public Texture2D texture { get { return m_Texture ?? (m_Texture = new Texture2D { name = name }); } }
         public Rect rect { get { return m_Rect; } }
     }
 }
