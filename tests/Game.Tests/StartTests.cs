@@ -6,6 +6,7 @@ public class StartTests
     [Fact]
     public void StartShowsTheSimulatedSignInWithTheTablesLoaded()
     {
+        if (TestGame.Fresh()) return;
         TestGameRun.StartGame();
 
         Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("sdk_login_simulate_ui(Clone)/Btn_LoginGame") != null));

@@ -1,5 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +20,35 @@ public static class TestGame
         string dir = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(dir, "Game.slnx"))) dir = Path.GetDirectoryName(dir);
         return dir;
+    }
+
+    /// <summary>
+    /// The game keeps its state in statics, as a Unity game may, since each run is a new process. A test
+    /// that starts the game begins with `if (TestGame.Fresh()) return;`: the test then runs again on fresh
+    /// copies of the game's assemblies (and this one), as in a new process, and the first call returns.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static bool Fresh()
+    {
+        if (AssemblyLoadContext.GetLoadContext(typeof(TestGame).Assembly) != AssemblyLoadContext.Default) return false;
+        MethodBase test = new StackFrame(1).GetMethod();
+        var context = new FreshContext(Path.GetDirectoryName(typeof(TestGame).Assembly.Location));
+        Assembly tests = context.LoadFromAssemblyName(typeof(TestGame).Assembly.GetName());
+        Type type = tests.GetType(test.DeclaringType.FullName, true);
+        try { type.GetMethod(test.Name).Invoke(Activator.CreateInstance(type), null); }
+        catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+        return true;
+    }
+
+    sealed class FreshContext : AssemblyLoadContext
+    {
+        static readonly string[] Own = { "Game", "Game.Tests", "UnityEngine", "DOTween", "Sdks", "GameServer" };
+        readonly string m_Folder;
+        public FreshContext(string folder) { m_Folder = folder; }
+        protected override Assembly Load(AssemblyName name)
+        {
+            return Array.IndexOf(Own, name.Name) >= 0 ? LoadFromAssemblyPath(Path.Combine(m_Folder, name.Name + ".dll")) : null;
+        }
     }
 
     public static string StartEngine()
@@ -53,5 +87,48 @@ public static class TestGameRun
     {
         TestGame.StartEngine();
         new GameObject("GameStarter").AddComponent<GameStarter>();
+    }
+}
+
+/// <summary>The server stand-in on free ports, with the client pointed at it; stopped on Dispose.</summary>
+public sealed class TestServer : System.IDisposable
+{
+    public readonly GameServer.Server Server;
+
+    /// <summary>A scenario file of stubs/GameServer/scenarios, or JSON text (its "include" paths are from that folder).</summary>
+    public TestServer(string scenario)
+    {
+        string folder = System.IO.Path.Combine(TestGame.Repo, "stubs", "GameServer", "scenarios");
+        if (!scenario.TrimStart().StartsWith("{")) scenario = System.IO.Path.Combine(folder, scenario);
+        else scenario = scenario.Replace("\"include\": [\"", "\"include\": [\"" + folder.Replace("\\", "/") + "/");
+        Server = new GameServer.Server(new GameServer.Settings { host = "127.0.0.1", httpPort = 0, tcpPort = 0 }, scenario, System.IO.TextWriter.Null);
+        Server.Start();
+        ContextManager.authWebSite = "127.0.0.1:" + Server.HttpPort;
+    }
+
+    public System.Collections.Generic.List<string> Received()
+    {
+        return Server.Received.ConvertAll(m => m.Name);
+    }
+
+    public void Dispose() { Server.Stop(); }
+}
+
+public static class TestSignIn
+{
+    /// <summary>Starts the game and signs in with the name, as a player does on the simulated sign-in screen.</summary>
+    public static void SignIn(string name)
+    {
+        TestGameRun.StartGame();
+        Xunit.Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("sdk_login_simulate_ui(Clone)/Btn_LoginGame") != null));
+        EngineHost.Execute("type Input_NickName " + name);
+        EngineHost.Execute("click Btn_LoginGame");
+    }
+
+    /// <summary>Signs in and waits for the lobby.</summary>
+    public static void ToLobby(string name = "tester")
+    {
+        SignIn(name);
+        Xunit.Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("LoginPanel/RoleIDInfoText") != null));
     }
 }
