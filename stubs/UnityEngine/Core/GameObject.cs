@@ -80,9 +80,13 @@ namespace UnityEngine
                 foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (t != null && FindComponent(t) == null && !t.IsAbstract) AddComponent(t);
             // Blank art cannot say which parts start hidden. The game's screens and loading screens (its
-            // BaseUI and ...Loading components) stand hidden in the art until a script shows them, so a
-            // blank part that no script has shown or hidden yet is hidden before one is put on it.
-            if (m_Placeholder && !m_ActiveSetByScript && IsScreen(componentType))
+            // BaseUI and ...Loading components) stand hidden in the art until a script shows them: a blank
+            // part of a larger art that no script has shown or hidden yet is hidden before one is put on
+            // it. A screen that is the root of its own prefab is saved active, so it wakes as Unity wakes
+            // a component put on an active object (its Awake sets what showing it needs), and then stands
+            // hidden as well.
+            bool screen = m_Placeholder && !m_ActiveSetByScript && IsScreen(componentType);
+            if (screen && m_Transform.m_Parent != null)
             {
                 SetActive(false);
                 m_ActiveSetByScript = false;
@@ -91,6 +95,11 @@ namespace UnityEngine
             c.m_GameObject = this;
             m_Components.Add(c);
             if (c is MonoBehaviour mb) EngineLoop.Added(mb);
+            if (screen && m_ActiveSelf)
+            {
+                SetActive(false);
+                m_ActiveSetByScript = false;
+            }
             return c;
         }
 
