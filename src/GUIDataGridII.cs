@@ -6,8 +6,10 @@
  * the ScrollRect on the list object (the list object itself when it has no ScrollRect), and the
  * content is sized to them, so the ScrollRect drags over them.
  * Setting dataProvider shows a new list from its start with no row selected; UpdateDataProvider
- * keeps the scroll position and the selection. While the list is inactive its rows are made when
- * it is next enabled.
+ * keeps the scroll position and the selection. A row is told it is selected or not when the
+ * selection changes (and the selected row again when it gets new data), so a renderer may mark
+ * itself from its data otherwise. While the list is inactive its rows are made when it is next
+ * enabled.
  * Clicking a row selects it unless beforeItemClickHandler returns false for its item. Setting
  * selectIndex (by a click or by code) marks the rows and calls selectedChangeHandler with the
  * selected item, when the index names an item.
@@ -56,6 +58,10 @@ public class GUIDataGridII : MonoBehaviour
         {
             Setup();
             wasAtEnd = IsAtEnd();
+            if (selected >= 0 && selected < rows.Count)
+            {
+                Renderer(rows[selected]).SetSelected(false);
+            }
             data = value;
             selected = -1;
             Refresh();
@@ -217,7 +223,10 @@ public class GUIDataGridII : MonoBehaviour
             IDataRenderer row = Renderer(rows[i]);
             row.data = data[i];
             row.index = i;
-            row.SetSelected(i == selected);
+            if (i == selected)
+            {
+                row.SetSelected(true);
+            }
         }
         Layout();
     }
