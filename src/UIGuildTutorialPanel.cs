@@ -25,7 +25,8 @@ public class UIGuildTutorialPanel : BaseUI
 		snap = prop.GetGameObject("ScrollView").AddComponent<GUIScrollRectSnap>();
 
         RectTransform content = snap.GetComponent<ScrollRect>().content;
-		int c = content.childCount;
+		// The seven tip pages of the art, which Show names by index (blank art makes them empty).
+		int c = 7;
 		tips = new List<GameObject>();
 		for (int i = 0; i < c; i++)
 		{
