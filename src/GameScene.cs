@@ -256,11 +256,14 @@ public class GameScene : Singleton<GameScene>,IUpdate {
                 UnityEngine.Object.DontDestroyOnLoad(mSceneGo);
 
                 XPathfinder pathfinder = mSceneGo.GetComponent<XPathfinder>();
-                // A prefab that already carries an XPathfinder keeps its own data. Otherwise the
-                // grid is read from the config bytes keyed "astar_" plus the scene id.
-                if (pathfinder == null)
+                // A prefab that already carries an XPathfinder with its grid keeps its own data.
+                // Otherwise the grid is read from the config bytes keyed "astar_" plus the scene id.
+                if (pathfinder == null || pathfinder.Map == null)
                 {
-                    pathfinder = mSceneGo.AddComponent<XPathfinder>();
+                    if (pathfinder == null)
+                    {
+                        pathfinder = mSceneGo.AddComponent<XPathfinder>();
+                    }
                     var bytes = ConfigManager.Instance.GetBytes("astar_" + sceneID);
                     var byteArr = ObjectPool.GetResetObject<ByteArray>();
                     byteArr.InitBytesArray(bytes);
@@ -517,6 +520,7 @@ public class GameScene : Singleton<GameScene>,IUpdate {
             MotionEffectManager.Instance.Update(dt);
             SkillManager.Instance.Update(dt);
             mCameraControl.OnUpdate(dt);
+            Singleton<InputManager>.Instance.Update();
 
             if (mJoyStickBegin)
             {
