@@ -19,6 +19,7 @@ public class UIFightAchievementPanel : BaseUI
         var proxy = this.GetComponent<PropsProxy>();
         ScrollView = proxy.Get<GUIDataTable>("ScrollView");
         ScrollView.tableItemRenderer = typeof(UIFightAchievementItem);
+        proxy.Get<Button>("CloseButton").AddListener(OnCloseButtonClick);
 
 
     }
@@ -55,6 +56,11 @@ public class UIFightAchievementPanel : BaseUI
             }
         }
         ScrollView.dataProvider = targetList.ToArray();
+    }
+
+    void OnCloseButtonClick()
+    {
+        CloseUI();
     }
 
     public override void CloseUI(bool playSound = false)

@@ -254,6 +254,7 @@ public class UIGamePanel : BaseUI
         mStatsPanel = pp.GetGameObject("StatsPanel");
 
         mFightLvXpItem = pp.GetGameObject ("FightXPItem").AddComponent<UIFightLvXpItem>();
+        pp.GetGameObject("IntensifyItem").AddComponent<UIIntensifyItem>();
 
         BaseController<RankController>.Instance.InitUIRankView(mRankView);
         mRedMask = pp.GetGameObject("RedMask");

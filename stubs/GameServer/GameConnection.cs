@@ -107,9 +107,9 @@ namespace GameServer
                 reply.method = method;
                 Send(reply);
             }
-            if (server.scenario.Has(name, "push"))
+            JsonData pushes = server.scenario.NextPushes(name);
+            if (pushes != null)
             {
-                JsonData pushes = server.scenario.Entry(name)["push"];
                 for (int i = 0; i < pushes.Count; i++)
                 {
                     foreach (string pushName in pushes[i].Keys)

@@ -9,8 +9,10 @@
  * "reply" gives the reply's fields by name (numbers, strings, booleans, arrays for lists, objects for
  * nested p_* objects and dictionaries); "replies": [ ... ] instead gives one reply to each request of
  * that name in turn, the last one repeating; "push" lists messages sent right after the reply, in
- * order; "close" closes the connection after them. A string "$x" stands for the value of the
- * request's field x (or, if the request has none, of the latest earlier request that had one).
+ * order; "pushes": [ [ ... ], ... ] instead gives the push list for each request of that name in
+ * turn, the last one repeating; "close" closes the connection after them. A string "$x" stands for
+ * the value of the request's field x (or, if the request has none, of the latest earlier request
+ * that had one).
  * For a page, the entry's fields replace those of the built answer. "include": [ "signin.json" ]
  * takes the entries of other scenario files first.
  */
@@ -91,24 +93,44 @@ namespace GameServer
         {
             if (Has(name, "replies"))
             {
-                JsonData list = Entry(name)["replies"];
-                if (list.Count == 0)
-                {
-                    return null;
-                }
-                int index;
-                lock (counts)
-                {
-                    counts.TryGetValue(name, out index);
-                    counts[name] = index + 1;
-                }
-                return list[Math.Min(index, list.Count - 1)];
+                return Next(name, "replies");
             }
             if (Has(name, "reply"))
             {
                 return Entry(name)["reply"];
             }
             return null;
+        }
+
+        // The messages to push after this request of that name, or null.
+        public JsonData NextPushes(string name)
+        {
+            if (Has(name, "pushes"))
+            {
+                return Next(name, "pushes");
+            }
+            if (Has(name, "push"))
+            {
+                return Entry(name)["push"];
+            }
+            return null;
+        }
+
+        // The item of the entry's list for this request of that name in turn, the last one repeating.
+        JsonData Next(string name, string key)
+        {
+            JsonData list = Entry(name)[key];
+            if (list.Count == 0)
+            {
+                return null;
+            }
+            int index;
+            lock (counts)
+            {
+                counts.TryGetValue(name + " " + key, out index);
+                counts[name + " " + key] = index + 1;
+            }
+            return list[Math.Min(index, list.Count - 1)];
         }
 
         // Sets the target's fields named in the JSON object.
