@@ -23,6 +23,27 @@ public class SignInTests
             Assert.Contains("RoleIDText  \"" + add.role_name + "\"", lobby);
             Assert.Contains("RoleLvText  \"Lv.1\"", lobby);
             Assert.Contains("Btn_EnterGame  [Button]", lobby);
+            Assert.DoesNotContain("GuildBtn", lobby);
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
+    public void TheLobbyOpensItsPartsByLevelAndShowsTheSystemBuffsAndBoxes()
+    {
+        if (TestGame.Fresh()) return;
+        using (var server = new TestServer("lobby.json"))
+        {
+            TestSignIn.ToLobby();
+            Assert.True(TestGameRun.RunUntil(() => EngineHost.Show("LoginPanel").Contains("TipText")));
+
+            string lobby = EngineHost.Show("LoginPanel");
+            Assert.Contains("RoleLvText  \"Lv.10\"", lobby);
+            Assert.Contains("GuildBtn  [Button]", lobby);
+            Assert.Contains("EquipBtn  [Button]", lobby);
+            Assert.Contains("RoleIcon  [Button]", lobby);
+            Assert.Contains("TipText  \"对战获得+150%金币\\n剩余3局\"", lobby);
+            Assert.Contains("BoxView", lobby);
             Assert.Empty(EngineHost.Errors);
         }
     }

@@ -132,7 +132,8 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The active objects under the path (else every root) that show something, with what they show.</summary>
+        /// <summary>The active objects under the path (else every root) that show something, with what they show,
+        /// and the bare parts that a script showed.</summary>
         public static string Show(string path = null)
         {
             var b = new StringBuilder();
@@ -160,7 +161,8 @@ namespace UnityEngine
             bool anyChild = false;
             foreach (Transform child in t.m_Children.ToArray())
                 if (child.gameObject.activeSelf && !child.gameObject.m_Destroyed) anyChild |= ShowInto(child, depth + 1, inner, child.name);
-            if (parts.Count == 0 && !anyChild) return false;
+            // A bare part that a script showed (a red dot, a marker) is listed by its name alone.
+            if (parts.Count == 0 && !anyChild && !t.m_GameObject.m_ActiveSetByScript) return false;
             b.Append(' ', depth * 2).Append(label);
             if (parts.Count > 0) b.Append("  ").Append(string.Join("  ", parts));
             b.Append('\n').Append(inner);
