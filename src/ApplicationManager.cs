@@ -78,9 +78,13 @@ public class ApplicationManager
         return userFnSDK;
     }
 
+    /// <summary>
+    /// The game's own share screen is in every package: UISharePanel shows its copy-link button
+    /// where QQ links are not supported, and the share itself goes through the SDK.
+    /// </summary>
     public static bool IsSupportSelfShare()
     {
-        return userFnSDK;
+        return true;
     }
 
     public static void OpenQQ()
