@@ -53,4 +53,25 @@ public class ConnectionTests
             Assert.Equal(1, server.Received().Count(n => n == "m_system_auth_tos"));
         }
     }
+
+    [Fact]
+    public void WhenTheServerStaysAwayThePlayerChoosesAServerAgain()
+    {
+        if (TestGame.Fresh()) return;
+        var first = new TestServer("lobby.json");
+        TestSignIn.ToLobby();
+        first.Dispose();
+
+        Assert.True(TestGameRun.RunUntil(() => EngineHost.Show().Contains("重选服务器"), 60));
+        using (var again = new TestServer("lobby.json", first.Server.HttpPort, first.Server.TcpPort))
+        {
+            EngineHost.Execute("click AlertPanel/CancelButton");
+            Assert.True(TestGameRun.RunUntil(() => EngineHost.Show().Contains("NameText  \"Stand-in server\"")));
+
+            EngineHost.Execute("click UIChooseServerPanel/Content/ServerItem(Clone)/Button");
+
+            Assert.True(TestGameRun.RunUntil(() => again.Received().Contains("m_system_login_tos")));
+            Assert.Contains("update_history.php", again.Server.Pages);
+        }
+    }
 }

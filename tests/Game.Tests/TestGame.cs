@@ -96,12 +96,12 @@ public sealed class TestServer : System.IDisposable
     public readonly GameServer.Server Server;
 
     /// <summary>A scenario file of stubs/GameServer/scenarios, or JSON text (its "include" paths are from that folder).</summary>
-    public TestServer(string scenario)
+    public TestServer(string scenario, int httpPort = 0, int tcpPort = 0)
     {
         string folder = System.IO.Path.Combine(TestGame.Repo, "stubs", "GameServer", "scenarios");
         if (!scenario.TrimStart().StartsWith("{")) scenario = System.IO.Path.Combine(folder, scenario);
         else scenario = scenario.Replace("\"include\": [\"", "\"include\": [\"" + folder.Replace("\\", "/") + "/");
-        Server = new GameServer.Server(new GameServer.Settings { host = "127.0.0.1", httpPort = 0, tcpPort = 0 }, scenario, System.IO.TextWriter.Null);
+        Server = new GameServer.Server(new GameServer.Settings { host = "127.0.0.1", httpPort = httpPort, tcpPort = tcpPort }, scenario, System.IO.TextWriter.Null);
         Server.Start();
         ContextManager.authWebSite = "127.0.0.1:" + Server.HttpPort;
     }
