@@ -14,10 +14,12 @@ namespace UnityEngine
 
         static string s_Root = Path.Combine(Environment.CurrentDirectory, ".run");
         static string s_DataPath;
+        static bool s_Editor;
 
         /// <summary>Sets the folders: dataPath (the game's Assets folder) and the root under which the others are made.</summary>
-        internal static void SetFolders(string dataPath, string root)
+        internal static void SetFolders(string dataPath, string root, bool editor)
         {
+            s_Editor = editor;
             s_DataPath = Path.GetFullPath(dataPath).Replace('\\', '/');
             s_Root = Path.GetFullPath(root).Replace('\\', '/');
             Directory.CreateDirectory(persistentDataPath);
@@ -30,7 +32,7 @@ namespace UnityEngine
         public static string temporaryCachePath { get { return s_Root.Replace('\\', '/') + "/cache"; } }
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
+        public static bool isEditor { get { return s_Editor; } }
         public static bool isPlaying { get { return true; } }
         public static bool isMobilePlatform { get { return false; } }
         public static bool isFocused { get { return true; } }

@@ -21,12 +21,15 @@ namespace UnityEngine
         public static IList<string> Errors { get { lock (s_Errors) return s_Errors.ToArray(); } }
         internal static void NoteError(LogType type, string text) { lock (s_Errors) s_Errors.Add(type + ": " + text); }
 
-        /// <summary>Starts afresh: no objects, input or errors; dataPath is the game's Assets folder, the other paths go under root.</summary>
-        public static void Init(string dataPath, string root)
+        /// <summary>
+        /// Starts afresh: no objects, input or errors; dataPath is the game's Assets folder, the other paths go under root.
+        /// A host that plays Unity's editor (which runs the editor's tools) says so: Application.isEditor is then true.
+        /// </summary>
+        public static void Init(string dataPath, string root, bool editor = false)
         {
             EngineLoop.Reset();
             lock (s_Errors) s_Errors.Clear();
-            Application.SetFolders(dataPath, root);
+            Application.SetFolders(dataPath, root, editor);
         }
 
         /// <summary>Runs one frame of the given length in seconds.</summary>
@@ -87,6 +90,26 @@ namespace UnityEngine
             Deliver<IPointerClickHandler>(go, h => h.OnPointerClick(e));
             Deliver<IPointerExitHandler>(go, h => h.OnPointerExit(e));
             return true;
+        }
+
+        /// <summary>A click on the immediate-mode GUI button of that label that the object lays out (in its OnGUI) next frame.</summary>
+        public static bool Click(string path, string label)
+        {
+            GameObject go = FindPath(path);
+            if (go == null) return false;
+            ImmediateGUI.Press(go, label);
+            return true;
+        }
+
+        /// <summary>
+        /// Draws the scene view's gizmos as Unity's editor does (OnDrawGizmos of every live script) and returns what
+        /// was drawn, one shape a line: its kind, where (through Gizmos.matrix) and its colour.
+        /// </summary>
+        public static IList<string> DrawGizmos()
+        {
+            Gizmos.Begin();
+            EngineLoop.DrawGizmos();
+            return Gizmos.End();
         }
 
         /// <summary>A drag on an object by the given screen distance, in one move.</summary>
@@ -156,6 +179,7 @@ namespace UnityEngine
                     string d = v.Describe();
                     if (!string.IsNullOrEmpty(d)) parts.Add(d);
                 }
+            parts.AddRange(ImmediateGUI.Drawn(t.gameObject));
             var inner = new StringBuilder();
             bool anyChild = false;
             foreach (Transform child in t.m_Children.ToArray())
@@ -176,7 +200,7 @@ namespace UnityEngine
             string arg = w.Length > 1 ? w[1] : null;
             switch (w[0])
             {
-                case "click": return Click(arg) ? "" : "no object " + arg + "\n";
+                case "click": return (w.Length > 2 ? Click(arg, w[2]) : Click(arg)) ? "" : "no object " + arg + "\n";
                 case "type": return Type(arg, w.Length > 2 ? w[2] : "") ? "" : "no input field " + arg + "\n";
                 case "drag":
                     string[] d = (w.Length > 2 ? w[2] : "0 0").Split(' ');

@@ -91,6 +91,8 @@ namespace UnityEngine
                     t.m_GameObject.m_Destroyed = true;
                 }
             s_Roots.Clear(); s_Behaviours.Clear(); s_Invokers.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear();
+            ImmediateGUI.Reset();
+            Gizmos.Reset();
         }
 
         // ---- scene roots and walking ----
@@ -381,6 +383,18 @@ namespace UnityEngine
                 if (!root.m_DontDestroy) DestroyNow(root);
         }
 
+        /// <summary>Calls OnDrawGizmos on every live script, as the editor's scene view does when it draws.</summary>
+        internal static void DrawGizmos()
+        {
+            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+                if (!mb.m_Destroyed && mb.isActiveAndEnabled)
+                {
+                    Gizmos.color = Color.white;
+                    Gizmos.matrix = Matrix4x4.identity;
+                    Call(mb, "OnDrawGizmos");
+                }
+        }
+
         // ---- the frame ----
         internal static void Frame(float deltaTime)
         {
@@ -398,6 +412,14 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false);
             foreach (MonoBehaviour mb in list) if (Live(mb)) Call(mb, "LateUpdate");
+            ImmediateGUI.BeginPass();
+            foreach (MonoBehaviour mb in list)
+                if (Live(mb) && Find(mb.GetType(), "OnGUI", 0) != null)
+                {
+                    ImmediateGUI.Begin(mb);
+                    Call(mb, "OnGUI");
+                    ImmediateGUI.End();
+                }
             s_InEndOfFrame = true;
             RunCoroutines(true);
             s_InEndOfFrame = false;

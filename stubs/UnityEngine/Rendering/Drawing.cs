@@ -1,4 +1,8 @@
-// Engine stand-in: immediate drawing (GL, Gizmos, Graphics) and batching calls that draw nothing.
+// Engine stand-in: immediate drawing (GL, Gizmos, Graphics) and batching calls that draw nothing; the
+// gizmos that the editor's scene view draws are noted as text while the host draws them.
+using System.Collections.Generic;
+using System.Globalization;
+
 namespace UnityEngine
 {
     public static class GL
@@ -15,16 +19,26 @@ namespace UnityEngine
         public static void MultiTexCoord2(int unit, float x, float y) { }
     }
 
+    /// <summary>The scene view's drawing: while the host draws the gizmos (EngineHost.DrawGizmos) each shape is noted.</summary>
     public static class Gizmos
     {
+        static List<string> s_Drawn;
+
         public static Color color { get; set; } = Color.white;
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
-        public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawRay(Vector3 from, Vector3 direction) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawLine(Vector3 from, Vector3 to) { Note("Line " + At(from) + " " + At(to)); }
+        public static void DrawRay(Vector3 from, Vector3 direction) { Note("Ray " + At(from) + " " + At(from + direction)); }
+        public static void DrawCube(Vector3 center, Vector3 size) { Note("Cube " + At(center) + " " + size); }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { Note("WireCube " + At(center) + " " + size); }
+        public static void DrawSphere(Vector3 center, float radius) { Note("Sphere " + At(center) + " " + radius.ToString(CultureInfo.InvariantCulture)); }
+        public static void DrawWireSphere(Vector3 center, float radius) { Note("WireSphere " + At(center) + " " + radius.ToString(CultureInfo.InvariantCulture)); }
+
+        static string At(Vector3 p) { return matrix.MultiplyPoint(p).ToString(); }
+        static void Note(string shape) { if (s_Drawn != null) s_Drawn.Add(shape + " " + color); }
+
+        internal static void Begin() { s_Drawn = new List<string>(); }
+        internal static List<string> End() { List<string> drawn = s_Drawn; s_Drawn = null; return drawn; }
+        internal static void Reset() { s_Drawn = null; color = Color.white; matrix = Matrix4x4.identity; }
     }
 
     public static class Graphics
