@@ -95,6 +95,13 @@ public class SkillEditorDriver : MonoBehaviour
 
         GameUI.InitBaseUI(wwwWrapper.GetAsset<GameObject>());
         GameUI.ShowGameLoading("正在初始化游戏{0}%", 0);
+        // The skill editor runs in Unity's editor, which holds the editor's Skill.xml and Buff.xml;
+        // elsewhere it only says so.
+        if (Application.isEditor)
+        {
+            LoadGameAssets();
+            return;
+        }
         GameUI.Alert("非技能编辑器模式下",
               "确定", UIAlert.OK, null,
              "确定",
@@ -130,10 +137,8 @@ public class SkillEditorDriver : MonoBehaviour
 
         mGameAssets.Add(AssetBundleURL.REFLECT_PLANE);
 
-        if (!ApplicationManager.userFnSDK)
-        {
-            mGameAssets.Add(AssetBundleURL.SDK_LOGIN_SIMULATE_UI_PATH);
-        }
+        // No simulated sign-in screen: the editor signs its test role in itself, and that screen goes
+        // under the game's UIRoot, which the editor's scene does not have.
 
         mGameAssets.Add(AssetBundleURL.ACTOR_SHADOW);
 

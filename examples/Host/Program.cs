@@ -1,7 +1,8 @@
 // The short example that does Unity's part: it makes the first scene's object, adds GameStarter, runs the
 // stand-in engine's frame loop about 30 times a second until it is stopped, and hands the engine what the
 // player types on standard input: click PATH, type PATH TEXT, drag PATH DX DY, key NAME [FRAMES], show [PATH],
-// frames N (the next lines wait N frames), quit.
+// frames N (the next lines wait N frames), quit. With --skill-editor it plays Unity's editor and opens the
+// skill editor's scene (SkillEditorDriver) instead.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -13,8 +14,10 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        string data = args.Length > 0 ? args[0] : Path.Combine("src", "Assets");
-        EngineHost.Init(data, ".run");
+        bool skillEditor = Array.IndexOf(args, "--skill-editor") >= 0;
+        string[] rest = Array.FindAll(args, a => a != "--skill-editor");
+        string data = rest.Length > 0 ? rest[0] : Path.Combine("src", "Assets");
+        EngineHost.Init(data, ".run", skillEditor);
 
         var lines = new BlockingCollection<string>();
         new Thread(() =>
@@ -23,7 +26,8 @@ public static class Program
             while ((line = Console.ReadLine()) != null) lines.Add(line);
         }) { IsBackground = true }.Start();
 
-        new GameObject("GameStarter").AddComponent<GameStarter>();
+        if (skillEditor) SkillEditorScene.Make();
+        else new GameObject("GameStarter").AddComponent<GameStarter>();
 
         var clock = Stopwatch.StartNew();
         double last = 0;
