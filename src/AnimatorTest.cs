@@ -20,7 +20,7 @@ public class AnimatorTest : MonoBehaviour
 		{
 			animator.runtimeAnimatorController = controller1;
 		}
-		if (GUILayout.Button("切换形态1"))
+		if (GUILayout.Button("切换形态2"))
 		{
 			animator.runtimeAnimatorController = controller2;
 		}

@@ -397,7 +397,9 @@ public class Skill : IConfig<int>
 				FightController.Instance.RequestBeginSkill(this);
 				if (attacker.isMainRole) {
 					GameDispatcher.Dispatch (GameEvent.BEGIN_USE_SKILL, id);
-					SkillManager.Instance.LockWaitServer (id);
+					// In the skill editor no server answers the cast, which would unlock the skill.
+					if (!FightController.isSkillEditor)
+						SkillManager.Instance.LockWaitServer (id);
 				}
             }
 

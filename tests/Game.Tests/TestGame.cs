@@ -42,7 +42,7 @@ public static class TestGame
 
     sealed class FreshContext : AssemblyLoadContext
     {
-        static readonly string[] Own = { "Game", "Game.Tests", "UnityEngine", "DOTween", "Sdks", "GameServer" };
+        static readonly string[] Own = { "Game", "Game.Tests", "UnityEngine", "DOTween", "Sdks", "GameServer", "Host" };
         readonly string m_Folder;
         public FreshContext(string folder) { m_Folder = folder; }
         protected override Assembly Load(AssemblyName name)
