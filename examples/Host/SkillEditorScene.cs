@@ -1,7 +1,8 @@
 // The skill editor's scene, as Unity's editor opens it: its art is missing, so its objects are blank, and
 // the components that the scene holds are put on them. The driver's object holds GamePanel, the test screen
-// (SkillEditorMainUI), whose first child is the tool panel with the parameter panel (ParametertTest), and the
-// buff show panel (CTShowPanel, BuffShowPanelForEditor with the parts the scene gives it), hidden until opened.
+// (SkillEditorMainUI): its first child is the tool panel with the parameter panel (ParametertTest), then
+// its cast progress bar, and the buff show panel (CTShowPanel, BuffShowPanelForEditor with the parts the
+// scene gives it), hidden until opened.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,6 +25,9 @@ public static class SkillEditorScene
         show.changeBodyBtn = ct.Find("ChangeBodyBtn").GetComponent<Button>();
         show.playShowBtn = ct.Find("PlayShowBtn").GetComponent<Button>();
 
+        // The cast progress bar holds its fill and its label.
+        panel.Find("SkillProgressBar/SkillLoadingBar");
+        panel.Find("SkillProgressBar/SkillPrgoressText");
         panel.gameObject.AddComponent<SkillEditorMainUI>();
         driver.AddComponent<SkillEditorDriver>();
         return driver;
