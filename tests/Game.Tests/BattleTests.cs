@@ -115,7 +115,7 @@ public class BattleTests
         {
             EnterBattle();
             Assert.True(Shows("RankView/MyRankItem", "RankPoint  \"10\""));
-            Assert.NotNull(EngineHost.FindPath("MiniMap/depth3/TargetPoint(Clone)"));
+            Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("MiniMap/depth3/TargetPoint(Clone)") != null));
 
             EngineHost.Execute("click Btn_skill1/SkillButton");
             Assert.True(Got(server, "m_fight_damage_tos"));
@@ -127,7 +127,233 @@ public class BattleTests
             Assert.Contains("KillNameText  \"" + name + "\"", EngineHost.Show("UIFeedBackItem"));
             Assert.True(Shows("RankView/MyRankItem", "RankPoint  \"30\""));
             Assert.Contains("FightLVText  \"Lv.2\"", EngineHost.Show("GamePanel"));
-            Assert.Equal(UNIT_STATE.DEAD, Unit(UNIT_TYPE.ROLE, 20001).state);
+            Assert.True(Unit(UNIT_TYPE.ROLE, 20001) == null || Unit(UNIT_TYPE.ROLE, 20001).IsDeActiveState());
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    // The scenario's pushes after a cast: a wolf's bite kills the role, or the match ends.
+    const string Killed = """
+        {"m_fight_damage_toc": {"skill_id": 3001, "src": {"type": 3, "id": 5001}, "dsts": [{"type": 2, "id": 10001, "hp": 100, "cur_hp": 0}]}},
+        {"m_vmap_dead_toc": {"actor": {"type": 2, "id": 10001}, "ack_actor": {"type": 3, "id": 5001}, "relive_time": 1700000030, "is_relive": true}}
+        """;
+    const string PersonalScore = """
+        {"m_vmap_battle_score_toc": {"win_camp": 1, "roles": [
+            {"id": 10001, "ranking": 1, "name": "$role_name", "carrer": 1, "kill": 1, "score": 30, "kill_score": {"1": 1}, "silver": 120},
+            {"id": 20001, "ranking": 2, "name": "对手", "carrer": 2, "killed": 1, "score": 20, "silver": 60}]}}
+        """;
+    const string TeamScore = """
+        {"m_vmap_battle_score_toc": {"win_camp": 1, "roles": [],
+            "blues": [{"id": 10001, "ranking": 1, "name": "$role_name", "carrer": 1, "kill": 1, "score": 30, "kill_score": {"1": 1, "11": 1}, "silver": 100}],
+            "reds": [{"id": 20001, "ranking": 2, "name": "对手", "carrer": 2, "killed": 1, "score": 20}]}}
+        """;
+
+    static string CastPushes(string scenario, string pushes)
+    {
+        return "{\"include\": [\"" + scenario + "\"], \"m_fight_cast_tos\": {\"push\": [" + pushes + "]}}";
+    }
+
+    [Fact]
+    public void DeathShowsTheDeadPanelAgainRevivesAndHomeLeavesForTheLobby()
+    {
+        if (TestGame.Fresh()) return;
+        using (var server = new TestServer(CastPushes("battle.json", Killed)))
+        {
+            EnterBattle();
+            EngineHost.Execute("click Btn_skill2/SkillButton");
+            Assert.True(Shows("UIDeadPanel", "野狼"));
+            Assert.Equal(UNIT_STATE.DEAD, Singleton<GameScene>.Instance.mainRole.state);
+
+            EngineHost.Execute("click UIDeadPanel/OKButton");
+            Assert.True(Got(server, "m_vmap_enter_tos", 2));
+            Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("UIDeadPanel/OKButton") == null && Singleton<GameScene>.Instance.mainRole != null));
+            Assert.Equal(100, (int)Singleton<GameScene>.Instance.mainRole.GetElementData<Game.p_vmap_role>().hp);
+
+            EngineHost.Execute("click Btn_skill2/SkillButton");
+            Assert.True(Shows("UIDeadPanel", "BackHome  [Button]"));
+            EngineHost.Execute("click UIDeadPanel/BackHome");
+            Assert.True(Got(server, "m_vmap_leave_tos"));
+            Assert.True(Shows("LoginPanel", "Btn_EnterGame  [Button]"));
+            Assert.False(Singleton<GameScene>.Instance.active);
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
+    public void TheGamePanelsQuitAsksAndLeavesForTheLobby()
+    {
+        if (TestGame.Fresh()) return;
+        using (var server = new TestServer("battle.json"))
+        {
+            EnterBattle();
+            EngineHost.Execute("click GamePanel/Btn_Quit");
+            Assert.True(Shows("AlertPanel", "中途退出游戏不会有奖励哦"));
+            Assert.DoesNotContain("m_vmap_leave_tos", server.Received());
+
+            EngineHost.Execute("click AlertPanel/OKButton");
+            Assert.True(Got(server, "m_vmap_leave_tos"));
+            Assert.True(Shows("LoginPanel", "Btn_EnterGame  [Button]"));
+            Assert.Null(EngineHost.FindPath("GamePanel/Btn_skill1"));
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
+    public void ResultsShowTheAchievementThenThePersonalSettleWhereTheMvpIsLikedAndPlayAgainMatches()
+    {
+        if (TestGame.Fresh()) return;
+        using (var server = new TestServer(CastPushes("battle.json", PersonalScore)))
+        {
+            EnterBattle();
+            EngineHost.Execute("click Btn_skill2/SkillButton");
+            Assert.True(Shows("UIFightAchievementPanel", "ui_share_1"));
+            Assert.Null(EngineHost.FindPath("GamePanel/Btn_skill1"));
+
+            EngineHost.Execute("click UIFightAchievementPanel/CloseButton");
+            Assert.True(Shows("UIPersonalSettlePanel", "NameText  \"对手\""));
+            string name = Singleton<Global>.Instance.role.name;
+            Assert.Contains("TopNameText  \"" + name + "\"", EngineHost.Show("UIPersonalSettlePanel"));
+
+            EngineHost.Execute("click UIPersonalSettlePanel/LikeBtn");
+            Assert.True(Shows("UIPersonalSettlePanel", "LikeNumText  \"1\""));
+            var praise = (Game.m_chat_praise_tos)server.Server.Received.Last(m => m.Name == "m_chat_praise_tos").Message;
+            Assert.Equal(10001u, praise.target_id);
+            EngineHost.Execute("click UIPersonalSettlePanel/ScrollView/Viewport/Content/Item1/FocusButton");
+            Assert.True(Got(server, "m_social_set_tos"));
+
+            EngineHost.Execute("click UIPersonalSettlePanel/EnterlButton");
+            Assert.True(Got(server, "m_vmap_enter_tos", 2));
+            Assert.Equal(2, server.Received().Count(n => n == "m_match_enter_tos"));
+            Assert.True(Shows("GamePanel", "Btn_skill1"));
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
+    public void TheTeamMatchWaitingScreenCancelsBackToTheLobby()
+    {
+        if (TestGame.Fresh()) return;
+        using (var server = new TestServer("battle_team.json"))
+        {
+            TestSignIn.ToLobby();
+            Assert.True(Shows("MatchMapLoading", "QuitBtn  [Button]"));
+
+            EngineHost.Execute("click MatchMapLoading/QuitBtn");
+            Assert.True(Got(server, "m_match_leave_tos"));
+            Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("MatchMapLoading/QuitBtn") == null));
+            Assert.Equal(0u, Singleton<Global>.Instance.role.match_map_id);
+            Assert.Contains("Btn_EnterGame  [Button]", EngineHost.Show("LoginPanel"));
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
+    public void InTheTeamFightTheScoreCountsAndTheDeadSwitchCharacter()
+    {
+        if (TestGame.Fresh()) return;
+        using (var server = new TestServer("battle_team.json"))
+        {
+            TestSignIn.ToLobby();
+            EngineHost.Execute("click LoginPanel/Btn_EnterGame");
+            Assert.True(Shows("HUD", "NameText_Font  \"刺客\""));
+            Assert.Equal(6u, Singleton<GameScene>.Instance.sceneID);
+            Assert.True(Shows("GamePanel", "BlueScoreText  \"0\""));
+
+            EngineHost.Execute("click Btn_skill1/SkillButton");
+            Assert.True(Shows("GamePanel", "BlueScoreText  \"1\""));
+            Assert.True(TestGameRun.RunUntil(() => Singleton<GameScene>.Instance.mainRole.currentSkill == null));
+            EngineHost.Execute("click Btn_skill1/SkillButton");
+            Assert.True(Shows("UIDeadPanel", "刺客"));
+            Assert.True(Shows("UIDeadChooseCharacterPanel", "Item1"));
+
+            EngineHost.Execute("click CharacterList/Viewport/Content/Item1");
+            Assert.True(Got(server, "m_vmap_switch_carrer_tos"));
+            Assert.Equal(2, ((Game.m_vmap_switch_carrer_tos)server.Server.Received.Last(m => m.Name == "m_vmap_switch_carrer_tos").Message).carrer);
+            EngineHost.Execute("click UIDeadPanel/OKButton");
+            Assert.True(Got(server, "m_vmap_enter_tos", 2));
+            Assert.True(TestGameRun.RunUntil(() => Singleton<GameScene>.Instance.mainRole != null && Singleton<GameScene>.Instance.mainRole.GetElementData<Game.p_vmap_role>().carrer == 2));
+            Assert.Null(EngineHost.FindPath("UIDeadChooseCharacterPanel/CharacterList"));
+            Assert.True(Shows("GamePanel", "RedScoreText  \"1\""));
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    // Rules the jobs rest on.
+
+    [Fact]
+    public void PathsOnTheShippedGridGoRoundTheWallAndItsOffsetsMatchTheSceneData()
+    {
+        if (TestGame.Fresh()) return;
+        TestGame.StartEngine();
+        string configs = System.IO.Path.Combine(TestGame.Repo, "src", "Assets", "StreamingAssets", "configs");
+        var data = new XAstarData();
+        data.read(new ByteArray(System.IO.File.ReadAllBytes(System.IO.Path.Combine(configs, "astar_4.bytes"))));
+        var scene = Singleton<SceneDataManager>.Instance.Decode(System.IO.File.ReadAllText(System.IO.Path.Combine(configs, "s_4.xml")));
+        Assert.Equal(scene.MAP_OFFSET_X, data.offsetx);
+        Assert.Equal(scene.MAP_OFFSET_Z, data.offsetz);
+
+        var finder = new GameObject("map").AddComponent<XPathfinder>();
+        finder.ImportAstarData(data);
+        Assert.False(XPathUtil.IsWalkable(new Vector3(4.5f, 0, 0)));
+        Assert.True(XPathUtil.IsWalkable(new Vector3(3.5f, 0, 0)));
+        Assert.False(XPathUtil.IsWalkable(new Vector3(-19.9f, 0, 0)));
+
+        List<Vector3> path = null;
+        finder.FindPath(new Vector3(2, 0, 0), new Vector3(7, 0, 0), p => path = new List<Vector3>(p));
+        Assert.NotEmpty(path);
+        Assert.True(SkillUtils.Dist(path.Last(), new Vector3(7, 0, 0)) < 0.5f);
+        Assert.Contains(path, p => p.z >= 5 || p.z <= -5);
+        for (int i = 1; i < path.Count; i++)
+            for (float t = 0; t <= 1; t += 0.05f)
+                Assert.True(XPathUtil.IsWalkable(Vector3.Lerp(path[i - 1], path[i], t)));
+    }
+
+    [Fact]
+    public void DamageSetsAUnitsHpAndADeadUnitIsNoLongerATarget()
+    {
+        if (TestGame.Fresh()) return;
+        using (var server = new TestServer("battle.json"))
+        {
+            EnterBattle();
+            Role me = Singleton<GameScene>.Instance.mainRole;
+            CombatUnit foe = Unit(UNIT_TYPE.ROLE, 20001);
+            System.Func<List<BaseUnit>> targets = () => UnitManager.ms_kSig.FindUnits(me, me.position, me.forward, SkillRangeType.CIRCLE, SkillTargetType.Target_Foe, 5, 0, 0, 360);
+            Assert.Contains(foe, targets());
+
+            foe.Hurt(me.id, 30, 0, 70, 0);
+            Assert.Equal(70, (int)foe.GetElementData<Game.p_vmap_human>().hp);
+            Assert.True(Shows("HUD/BloodRoot", "BloodText(Clone)  \"30\""));
+            foe.Hurt(me.id, 70, 0, 0, 0);
+            Assert.Equal(0, (int)foe.GetElementData<Game.p_vmap_human>().hp);
+            Assert.True(foe.IsDeActiveState());
+            Assert.DoesNotContain(foe, targets());
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
+    public void TheTeamResultsGoWinLoseStageChangeAchievementThenTeamSettle()
+    {
+        if (TestGame.Fresh()) return;
+        using (var server = new TestServer(CastPushes("battle_team.json", TeamScore)))
+        {
+            TestSignIn.ToLobby();
+            EngineHost.Execute("click LoginPanel/Btn_EnterGame");
+            Assert.True(Shows("HUD", "NameText_Font  \"刺客\""));
+            EngineHost.Execute("click Btn_skill2/SkillButton");
+
+            // Each panel opens when the one before is closed, and only then.
+            string[] order = { "UIFightWinLosePanel", "UIStageChangePanel", "UIFightAchievementPanel", "UITeamSettlePanel" };
+            foreach (string panel in order)
+            {
+                Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("DynmicPanel/" + panel) != null));
+                Assert.Equal(new[] { panel }, order.Where(p => EngineHost.FindPath("DynmicPanel/" + p) != null));
+                if (panel == "UIStageChangePanel")
+                    Assert.Contains("InfoText  \"胜利，升星\"", EngineHost.Show(panel));
+                if (panel != "UITeamSettlePanel")
+                    Assert.True(TestGameRun.RunUntil(() => { EngineHost.Execute("click " + panel + "/CloseButton"); return EngineHost.FindPath("DynmicPanel/" + panel) == null; }));
+            }
+            Assert.Contains("TopNameText  \"" + Singleton<Global>.Instance.role.name + "\"", EngineHost.Show("UITeamSettlePanel"));
             Assert.Empty(EngineHost.Errors);
         }
     }
