@@ -94,5 +94,20 @@ namespace UnityEngine
             o.name = name;
             return o;
         }
+
+        /// <summary>Blank art with the parts that a ".parts" file lists, one a line: the part's path under the
+        /// root, then the full names of the engine components on it ('#' starts a comment line).</summary>
+        internal static GameObject Shaped(string name, string[] lines)
+        {
+            var go = new GameObject(name, true, true);
+            foreach (string line in lines)
+            {
+                string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0 || words[0][0] == '#') continue;
+                GameObject part = go.transform.Find(words[0]).gameObject;
+                for (int i = 1; i < words.Length; i++) part.AddComponent(typeof(Placeholder).Assembly.GetType(words[i], true));
+            }
+            return go;
+        }
     }
 }
