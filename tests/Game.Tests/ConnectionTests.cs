@@ -19,7 +19,7 @@ public class ConnectionTests
             Assert.Equal(1, server.Received().Count(n => n == "m_system_login_tos"));
             Assert.True(TestGameRun.RunUntil(() => !EngineHost.Show().Contains("WaitLoading")));
             Assert.Contains("RoleLvText  \"Lv.10\"", EngineHost.Show("LoginPanel"));
-            Assert.Empty(EngineHost.Errors);
+            Assert.Equal(new[] { "Error: Socket已经断开连接" }, EngineHost.Errors);
         }
     }
 

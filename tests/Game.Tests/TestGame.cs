@@ -86,6 +86,7 @@ public static class TestGameRun
     public static void StartGame()
     {
         TestGame.StartEngine();
+        if (TestServer.Site != null) ContextManager.authWebSite = TestServer.Site;
         new GameObject("GameStarter").AddComponent<GameStarter>();
     }
 }
@@ -103,8 +104,11 @@ public sealed class TestServer : System.IDisposable
         else scenario = scenario.Replace("\"include\": [\"", "\"include\": [\"" + folder.Replace("\\", "/") + "/");
         Server = new GameServer.Server(new GameServer.Settings { host = "127.0.0.1", httpPort = httpPort, tcpPort = tcpPort }, scenario, System.IO.TextWriter.Null);
         Server.Start();
-        ContextManager.authWebSite = "127.0.0.1:" + Server.HttpPort;
+        Site = "127.0.0.1:" + Server.HttpPort;
     }
+
+    /// <summary>The sign-in site of the latest server, which the game started next points at.</summary>
+    public static string Site;
 
     public System.Collections.Generic.List<string> Received()
     {

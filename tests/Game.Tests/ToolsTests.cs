@@ -212,6 +212,7 @@ public class ToolsTests
         using (var server = new TestServer("lobby.json"))
         {
             TestSignIn.ToLobby();
+            Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("UINoticePanel") != null));
             // A map with this player's role and another player's, as the map's messages make them.
             bool loaded = false;
             SceneController.Instance.LoadGameScene(() =>
