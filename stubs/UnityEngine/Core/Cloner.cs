@@ -28,6 +28,7 @@ namespace UnityEngine
             foreach (var pair in map)
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, c.GetType(), map, false);
             go.name = srcGo.name + "(Clone)";
+            go.m_CopiedRoot = srcGo.m_IsAsset && srcGo.m_Transform.m_Parent == null;
             Transform t = go.m_Transform, st = srcGo.m_Transform;
             if (parent != null)
             {

@@ -19,6 +19,8 @@ namespace UnityEngine
         internal bool m_DontDestroy;
         /// <summary>Set once a script shows or hides the object.</summary>
         internal bool m_ActiveSetByScript;
+        /// <summary>The root of a copy that Instantiate made of a whole prefab.</summary>
+        internal bool m_CopiedRoot;
 
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
@@ -81,8 +83,11 @@ namespace UnityEngine
                     if (t != null && FindComponent(t) == null && !t.IsAbstract) AddComponent(t);
             // Blank art cannot say which parts start hidden. The game's screens and loading screens (its
             // BaseUI and ...Loading components) stand hidden in the art until a script shows them, so a
-            // blank part that no script has shown or hidden yet is hidden before one is put on it.
-            if (m_Placeholder && !m_ActiveSetByScript && IsScreen(componentType))
+            // blank part that no script has shown or hidden yet is hidden before one is put on it. A
+            // screen loaded on its own (the root of a copied prefab, as ViewLoaderMgr loads them) stands
+            // shown as its prefab was saved: such screens set their show type in Awake before they are
+            // shown, and some are shown by no script (UIGetCarrerPanel when first loaded).
+            if (m_Placeholder && !m_ActiveSetByScript && !m_CopiedRoot && IsScreen(componentType))
             {
                 SetActive(false);
                 m_ActiveSetByScript = false;
@@ -154,6 +159,7 @@ namespace UnityEngine
             foreach (Transform t in EngineLoop.Walk(m_Transform, !includeInactive))
                 foreach (Component c in t.gameObject.m_Components)
                     if (!c.m_Destroyed && c is T x) results.Add(x);
+            if (results.Count == 0 && BlankGraphic(typeof(T))) results.Add((T)(object)GetComponent(typeof(T)));
         }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
@@ -161,7 +167,16 @@ namespace UnityEngine
             foreach (Transform t in EngineLoop.Walk(m_Transform, !includeInactive))
                 foreach (Component c in t.gameObject.m_Components)
                     if (!c.m_Destroyed && type.IsInstanceOfType(c)) l.Add(c);
+            if (l.Count == 0 && BlankGraphic(type)) l.Add(GetComponent(type));
             return l.ToArray();
+        }
+        /// <summary>
+        /// On blank art a part with no texts or images (UI graphics) below it shows one itself, as
+        /// GetComponentInChildren gives one: a screen that themes the texts of a container finds one.
+        /// </summary>
+        bool BlankGraphic(Type type)
+        {
+            return m_Placeholder && !m_Destroyed && !type.IsAbstract && typeof(UI.Graphic).IsAssignableFrom(type);
         }
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
         public Component GetComponentInParent(Type type)

@@ -96,7 +96,31 @@ namespace UnityEngine
             if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
         }
 
-        public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
+        public Transform parent { get { HoldBlank(); return m_Parent; } set { SetParent(value, true); } }
+
+        /// <summary>A part that Find made on blank art, not yet asked for its parent.</summary>
+        internal bool m_MadeBlank;
+
+        /// <summary>
+        /// Blank art cannot say which parts sit in a container of their own. A part that Find made on blank
+        /// art, whose parent a script asks for, is first put in a blank holder of its own ("NameHolder", in
+        /// its place), so that showing or hiding that parent touches the part alone, as in the art.
+        /// </summary>
+        void HoldBlank()
+        {
+            if (!m_MadeBlank) return;
+            m_MadeBlank = false;
+            Transform p = m_Parent;
+            if (p == null || m_GameObject.m_Destroyed) return;
+            var holder = new GameObject(name + "Holder", true, true);
+            holder.m_IsAsset = p.gameObject.m_IsAsset;
+            Transform h = holder.m_Transform;
+            h.m_Parent = p;
+            p.m_Children[p.m_Children.IndexOf(this)] = h;
+            m_Parent = h;
+            h.m_Children.Add(this);
+        }
+
         public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount { get { return m_Children.Count; } }
         /// <summary>On blank art the missing children up to the index are made empty, as Find makes a named one.</summary>
@@ -114,6 +138,7 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == m_Parent) return;
+            m_MadeBlank = false;
             Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
             GameObject go = gameObject;
             bool wasActive = go.activeInHierarchy;
@@ -160,6 +185,7 @@ namespace UnityEngine
                 if (next == null && t.gameObject.m_Placeholder && !t.gameObject.m_Destroyed)
                 {
                     var child = new GameObject(part, true, true);
+                    child.m_Transform.m_MadeBlank = true;
                     child.m_Transform.m_Parent = t;
                     t.m_Children.Add(child.m_Transform);
                     if (!t.gameObject.m_IsAsset) EngineLoop.IntoScene(child.m_Transform);
@@ -179,6 +205,7 @@ namespace UnityEngine
             r.m_GameObject = m_GameObject;
             r.m_Parent = m_Parent; r.m_Children = m_Children;
             r.m_LocalPosition = m_LocalPosition; r.m_LocalRotation = m_LocalRotation; r.m_LocalScale = m_LocalScale;
+            r.m_MadeBlank = m_MadeBlank;
             if (m_Parent != null) m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = r;
             foreach (Transform c in m_Children) c.m_Parent = r;
             int i = m_GameObject.m_Components.IndexOf(this);
