@@ -1,5 +1,7 @@
 /*
  * A row of tab buttons (the GUITabButtons under the bar, in their order) of which one is selected.
+ * A bar starts on its first tab, as the screens' own starting values assume (UIBadgePanel's filterLv 1,
+ * UIChooseSkinView's actorAgeType 1, the skin levels of UIChooseCharacterPanel's shop).
  * Setting selectedIndex marks the buttons and calls buttonSelectedChange; -1 selects none. A click on
  * a button selects it, unless tabButtonCanSelected returns false for its index; a click on the
  * selected button does nothing, or, with toggle set, selects none. On blank art, buttonGroups[i]
@@ -35,7 +37,7 @@ public class GUITabBar : MonoBehaviour
     public Func<int, bool> tabButtonCanSelected;
     public bool toggle;
 
-    private int selected = -1;
+    private int selected = 0;
 
     public ButtonList buttonGroups
     {
