@@ -3,7 +3,8 @@
  * game port. It cuts the stream into frames by the length in their first two bytes, reads each
  * request with its own class (module and method at offsets 4 and 5), and answers it with the reply
  * of the same module and method from pt_conf: the request's fields of the same name copied over,
- * then the scenario's fields on top; then the scenario's pushes, and a close if it asks for one.
+ * then the scenario's fields on top (of the entry's case for the request, if it has cases); then the
+ * scenario's pushes, and a close if it asks for one.
  * A request whose module and method have no reply type gets no answer.
  */
 using System;
@@ -92,13 +93,14 @@ namespace GameServer
             server.MessageReceived(request);
             string name = requestType.Name;
             Lookup lookup = (string field, out object value) => server.FieldOfRequest(request, field, out value);
+            string entry = server.scenario.Case(name, lookup);
 
             Type replyType = Protocol.ReplyType(module, method);
             if (replyType != null)
             {
                 m_hdr reply = (m_hdr)Activator.CreateInstance(replyType);
                 Protocol.CopyFields(Protocol.Read(requestType, frame), reply);
-                JsonData fields = server.scenario.NextReply(name);
+                JsonData fields = server.scenario.NextReply(entry);
                 if (fields != null)
                 {
                     Scenario.Fill(reply, fields, lookup);
@@ -107,9 +109,9 @@ namespace GameServer
                 reply.method = method;
                 Send(reply);
             }
-            if (server.scenario.Has(name, "push"))
+            if (server.scenario.Has(entry, "push"))
             {
-                JsonData pushes = server.scenario.Entry(name)["push"];
+                JsonData pushes = server.scenario.Entry(entry)["push"];
                 for (int i = 0; i < pushes.Count; i++)
                 {
                     foreach (string pushName in pushes[i].Keys)
@@ -125,7 +127,7 @@ namespace GameServer
                     }
                 }
             }
-            if (server.scenario.Has(name, "close") && (bool)server.scenario.Entry(name)["close"])
+            if (server.scenario.Has(entry, "close") && (bool)server.scenario.Entry(entry)["close"])
             {
                 server.Print("close");
                 return false;

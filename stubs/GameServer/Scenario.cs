@@ -12,7 +12,9 @@
  * order; "close" closes the connection after them. A string "$x" stands for the value of the
  * request's field x (or, if the request has none, of the latest earlier request that had one).
  * For a page, the entry's fields replace those of the built answer. "include": [ "signin.json" ]
- * takes the entries of other scenario files first.
+ * takes the entries of other scenario files first. An entry may answer by a field of the request:
+ * "by": "role_id" with "cases": { "20002": { "reply": ... } } takes the case named by the request's
+ * value of that field (a whole entry of its own), else the entry itself.
  */
 using System;
 using System.Collections;
@@ -77,7 +79,27 @@ namespace GameServer
 
         public JsonData Entry(string name)
         {
+            int hash = name.IndexOf('#');
+            if (hash > 0)
+            {
+                return Entry(name.Substring(0, hash))["cases"][name.Substring(hash + 1)];
+            }
             return root.ContainsKey(name) ? root[name] : null;
+        }
+
+        // The name of the entry that answers this request: "name#value" for a case picked by the
+        // request's field named in "by", else the request's own name.
+        public string Case(string name, Lookup lookup)
+        {
+            JsonData entry = Entry(name);
+            object value;
+            if (entry == null || !entry.IsObject || !entry.ContainsKey("by") || !entry.ContainsKey("cases")
+                || !lookup((string)entry["by"], out value) || value == null)
+            {
+                return name;
+            }
+            string key = System.Convert.ToString(value, CultureInfo.InvariantCulture);
+            return entry["cases"].ContainsKey(key) ? name + "#" + key : name;
         }
 
         public bool Has(string name, string key)
