@@ -104,6 +104,7 @@ public sealed class TestServer : System.IDisposable
         Server = new GameServer.Server(new GameServer.Settings { host = "127.0.0.1", httpPort = 0, tcpPort = 0 }, scenario, System.IO.TextWriter.Null);
         Server.Start();
         ContextManager.authWebSite = "127.0.0.1:" + Server.HttpPort;
+        ContextManager.imageReviewUrl = "http://127.0.0.1:" + Server.HttpPort + "/service/upload/check";
     }
 
     public System.Collections.Generic.List<string> Received()
