@@ -76,15 +76,15 @@ public class ProfileTests
         {
             ToLobby();
             ToSkinShop();
-            Shows("ShopSkinsList/Viewport/Content/Item3", "EggText  \"300\"");
+            Shows("ShopSkinsList/Viewport/Content/Item3", "EggText  \"30\"");
 
             Click("ShopSkinsList/Viewport/Content/Item3/BuyBtn");
-            Shows("AlertPanel", "Content  \"激活 拳手·烈焰 将消耗 金币*300？\"");
+            Shows("AlertPanel", "Content  \"激活 拳手·烈焰 将消耗 钻石*30？\"");
             Click("AlertPanel/OKButton");
             Assert.True(TestGameRun.RunUntil(() => EngineHost.Show("UIGetCarrerPanel").Contains("确    定") && Shown("ShopSkinsList/Viewport/Content/Item3/PutBtn")));
             var buy = Last<Game.m_shop_buy_tos>(server);
             Assert.Equal(new[] { 2, 2 }, new[] { (int)buy.id, (int)buy.index });
-            Shows("UIChooseCharacterPanel/CoinItem", "GlodText  \"700\"");
+            Shows("UIChooseCharacterPanel/CoinItem", "GoldEggText  \"70\"");
             Click("UIGetCarrerPanel/OKButton");
 
             Click("ShopSkinsList/Viewport/Content/Item3/PutBtn");
@@ -204,16 +204,16 @@ public class ProfileTests
     public void PricesComeFromTheRowsAndAreCheckedBeforeBuying()
     {
         if (TestGame.Fresh()) return;
-        // 100 gold coins and 5 fragments: too few for skin 103 (300) and for skin 102 (20 fragments).
+        // 10 diamonds and 5 fragments: too few for skin 103 (30 diamonds) and for skin 102 (20 fragments).
         using (var server = new TestServer("{\"include\": [\"profile.json\"], " +
             "\"m_item_list_tos\": {\"reply\": {\"items\": [{\"id\": 1, \"typeid\": 4001, \"cnt\": 5}]}, " +
-            "\"push\": [{\"m_role_coin_toc\": {\"type\": 3, \"tol_cnt\": 100}}]}}"))
+            "\"push\": [{\"m_role_coin_toc\": {\"type\": 1, \"tol_cnt\": 10}}]}}"))
         {
             ToLobby();
             ToSkinShop();
-            Shows("ShopSkinsList/Viewport/Content/Item3", "EggText  \"300\"");
+            Shows("ShopSkinsList/Viewport/Content/Item3", "EggText  \"30\"");
             Click("ShopSkinsList/Viewport/Content/Item3/BuyBtn");
-            Shows("TopLayer", "\"金币不足\"");
+            Shows("TopLayer", "\"钻石不足\"");
             Shows("ShopSkinsList/Viewport/Content/Item2", "EggText  \"20\"");
             Click("ShopSkinsList/Viewport/Content/Item2/BuyBtn");
             Shows("TopLayer", "不足，不能激活。");
