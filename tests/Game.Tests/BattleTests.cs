@@ -134,7 +134,7 @@ public class BattleTests
 
     // The scenario's pushes after a cast: a wolf's bite kills the role, or the match ends.
     const string Killed = """
-        {"m_fight_damage_toc": {"skill_id": 3001, "src": {"type": 3, "id": 5001}, "dsts": [{"type": 2, "id": 10001, "hp": 100, "cur_hp": 0}]}},
+        {"m_fight_damage_toc": {"skill_id": 5001, "src": {"type": 3, "id": 5001}, "dsts": [{"type": 2, "id": 10001, "hp": 100, "cur_hp": 0}]}},
         {"m_vmap_dead_toc": {"actor": {"type": 2, "id": 10001}, "ack_actor": {"type": 3, "id": 5001}, "relive_time": 1700000030, "is_relive": true}}
         """;
     const string PersonalScore = """
