@@ -26,7 +26,7 @@ public class ToolsTests
         EngineHost.Init(data, run, true);
         SkillEditorScene.Make();
         // The parameter panel fills in when the role has loaded.
-        Assert.True(TestGameRun.RunUntil(() => EngineHost.Show("MainUI/ToolPanel").Contains("CarrerInput  [InputField \"10\"]")));
+        Assert.True(TestGameRun.RunUntil(() => EngineHost.Show("GamePanel/ToolPanel").Contains("CarrerInput  [InputField \"10\"]")));
         return data;
     }
 
@@ -42,7 +42,7 @@ public class ToolsTests
         if (TestGame.Fresh()) return;
         StartSkillEditor();
         Assert.Equal(10, Singleton<GameScene>.Instance.mainRole.GetElementData<Game.p_vmap_role>().carrer);
-        Assert.False(Shown("MainUI/SkillProgressBar"));
+        Assert.False(Shown("SkillProgressBar"));
         var cast = new List<int>();
         GameDispatcher.AddEventListener<int>(GameEvent.BEGIN_USE_SKILL, cast.Add);
 
@@ -51,9 +51,9 @@ public class ToolsTests
         skills.currentSkill = skills.GetSkill(10001);
         skills.secendSkill = 10002;
         EngineHost.Execute("click Btn_SKILL1");
-        Assert.True(Shown("MainUI/SkillProgressBar"));
-        Assert.Contains("SkillPrgoressText  \"蓄力中\"", EngineHost.Show("MainUI"));
-        Assert.True(TestGameRun.RunUntil(() => !Shown("MainUI/SkillProgressBar")));
+        Assert.True(Shown("SkillProgressBar"));
+        Assert.Contains("SkillPrgoressText  \"蓄力中\"", EngineHost.Show());
+        Assert.True(TestGameRun.RunUntil(() => !Shown("SkillProgressBar")));
 
         EngineHost.Key("J");
         Assert.True(TestGameRun.RunUntil(() => cast.Count == 2));
@@ -81,7 +81,7 @@ public class ToolsTests
         Assert.Equal("6", PlayerPrefs.GetString("SkillEditor_evolutionTime"));
 
         EngineHost.Execute("click OpenShowButton");
-        Assert.Contains("BodyResourceIDInput  [InputField \"60001\"]", EngineHost.Show("MainUI/CTShowPanel"));
+        Assert.Contains("BodyResourceIDInput  [InputField \"60001\"]", EngineHost.Show("CTShowPanel"));
         var buffs = Singleton<BuffDataMgrForEditor>.Instance;
         buffs.currentBuff = buffs.GetBuff(10001);
         EngineHost.Execute("click PlayShowBtn");
@@ -89,7 +89,7 @@ public class ToolsTests
         UIUnitViewer viewer = UnitManager.ms_kSig.GetAllActiveUnits().Values.OfType<UIUnitViewer>().Single();
         Assert.True(viewer.HasBuff(10001));
         EngineHost.Execute("click QuitBtn");
-        Assert.False(Shown("MainUI/CTShowPanel"));
+        Assert.False(Shown("CTShowPanel"));
         Assert.Empty(EngineHost.Errors);
     }
 
