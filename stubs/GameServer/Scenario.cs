@@ -8,9 +8,12 @@
  *   }
  * "reply" gives the reply's fields by name (numbers, strings, booleans, arrays for lists, objects for
  * nested p_* objects and dictionaries); "replies": [ ... ] instead gives one reply to each request of
- * that name in turn, the last one repeating; "push" lists messages sent right after the reply, in
- * order; "close" closes the connection after them. A string "$x" stands for the value of the
- * request's field x (or, if the request has none, of the latest earlier request that had one).
+ * that name in turn, the last one repeating, and "by": "x" with "replies": { "1": { ... }, ... } gives
+ * the reply named by the value of the request's field x; "push" lists messages sent right after the reply, in
+ * order ("pushes": [ [ ... ], ... ] instead gives one such list to each request in turn, the last one
+ * repeating); "close" closes the connection after them; "noreply": true sends no reply (to a request
+ * that the server only takes note of). A string "$x" stands for the value of the request's field x
+ * (or, if the request has none, of the latest earlier request that had one).
  * For a page, the entry's fields replace those of the built answer. "include": [ "signin.json" ]
  * takes the entries of other scenario files first.
  */
@@ -87,28 +90,54 @@ namespace GameServer
         }
 
         // The fields of the reply to this request of that name, or null.
-        public JsonData NextReply(string name)
+        public JsonData NextReply(string name, Lookup lookup)
         {
+            if (Has(name, "replies") && Entry(name)["replies"].IsObject)
+            {
+                object value;
+                string key = lookup((string)Entry(name)["by"], out value) ? System.Convert.ToString(value, CultureInfo.InvariantCulture) : "";
+                JsonData replies = Entry(name)["replies"];
+                return replies.ContainsKey(key) ? replies[key] : null;
+            }
             if (Has(name, "replies"))
             {
-                JsonData list = Entry(name)["replies"];
-                if (list.Count == 0)
-                {
-                    return null;
-                }
-                int index;
-                lock (counts)
-                {
-                    counts.TryGetValue(name, out index);
-                    counts[name] = index + 1;
-                }
-                return list[Math.Min(index, list.Count - 1)];
+                return InTurn(name, Entry(name)["replies"]);
             }
             if (Has(name, "reply"))
             {
                 return Entry(name)["reply"];
             }
             return null;
+        }
+
+        // The messages to push after this request of that name, or null.
+        public JsonData NextPush(string name)
+        {
+            if (Has(name, "pushes"))
+            {
+                return InTurn(name + " pushes", Entry(name)["pushes"]);
+            }
+            if (Has(name, "push"))
+            {
+                return Entry(name)["push"];
+            }
+            return null;
+        }
+
+        // The list's next element for the counter's name, the last one repeating.
+        JsonData InTurn(string counter, JsonData list)
+        {
+            if (list.Count == 0)
+            {
+                return null;
+            }
+            int index;
+            lock (counts)
+            {
+                counts.TryGetValue(counter, out index);
+                counts[counter] = index + 1;
+            }
+            return list[Math.Min(index, list.Count - 1)];
         }
 
         // Sets the target's fields named in the JSON object.
