@@ -1,5 +1,6 @@
 // Engine stand-in: assets on disk. Resources and asset bundles are folders; a text asset is a file of
-// that name (any extension); anything else that is not on disk comes back as a blank placeholder.
+// that name (any extension); anything else that is not on disk comes back as a blank placeholder, and a
+// "<name>.parts" file gives the blank placeholder the parts that the art holds and blank art cannot guess.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -59,7 +60,9 @@ namespace UnityEngine
                 if (m_Loaded.TryGetValue(key, out Object o) && o) return o;
                 string file = FindFile(name);
                 string leaf = Path.GetFileNameWithoutExtension(name.Replace('\\', '/'));
-                if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
+                if (file != null && file.EndsWith(".parts", StringComparison.OrdinalIgnoreCase) && (type == typeof(Object) || type == typeof(GameObject)))
+                    o = Placeholder.Shaped(leaf, File.ReadAllLines(file));
+                else if (file != null && (type == typeof(TextAsset) || type == typeof(Object)))
                     o = new TextAsset(leaf, File.ReadAllBytes(file));
                 else if (type == typeof(TextAsset))
                     o = null;

@@ -82,7 +82,9 @@ namespace UnityEngine
             // Blank art cannot say which parts start hidden. The game's screens and loading screens (its
             // BaseUI and ...Loading components) stand hidden in the art until a script shows them, so a
             // blank part that no script has shown or hidden yet is hidden before one is put on it.
-            if (m_Placeholder && !m_ActiveSetByScript && IsScreen(componentType))
+            // A screen put on the root of a prefab made on its own (not yet under a parent) is as
+            // such a prefab is saved: shown, as the loaders that never show it expect.
+            if (m_Placeholder && !m_ActiveSetByScript && IsScreen(componentType) && m_Transform.m_Parent != null)
             {
                 SetActive(false);
                 m_ActiveSetByScript = false;

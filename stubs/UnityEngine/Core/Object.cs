@@ -94,5 +94,41 @@ namespace UnityEngine
             o.name = name;
             return o;
         }
+
+        /// <summary>Blank art with the parts that a ".parts" file lists, one a line: the part's path under the
+        /// root, then the full names of the components on it, each followed by the values of its fields that
+        /// the art sets, as field=value ('#' starts a comment line).</summary>
+        internal static GameObject Shaped(string name, string[] lines)
+        {
+            var go = new GameObject(name, true, true);
+            foreach (string line in lines)
+            {
+                string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0 || words[0][0] == '#') continue;
+                GameObject part = go.transform.Find(words[0]).gameObject;
+                Component component = null;
+                for (int i = 1; i < words.Length; i++)
+                {
+                    int equals = words[i].IndexOf('=');
+                    if (equals < 0) { component = part.AddComponent(ComponentType(words[i])); continue; }
+                    System.Reflection.FieldInfo field = component.GetType().GetField(words[i].Substring(0, equals));
+                    field.SetValue(component, Convert.ChangeType(words[i].Substring(equals + 1), field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                }
+            }
+            return go;
+        }
+
+        /// <summary>An engine type, else a type of the game's code loaded beside the engine.</summary>
+        static Type ComponentType(string fullName)
+        {
+            Type type = typeof(Placeholder).Assembly.GetType(fullName);
+            if (type != null) return type;
+            foreach (System.Reflection.Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Placeholder).Assembly).Assemblies)
+            {
+                type = a.GetType(fullName);
+                if (type != null) return type;
+            }
+            throw new ArgumentException("no component type " + fullName);
+        }
     }
 }
