@@ -9,7 +9,7 @@
  * "reply" gives the reply's fields by name (numbers, strings, booleans, arrays for lists, objects for
  * nested p_* objects and dictionaries); "replies": [ ... ] instead gives one reply to each request of
  * that name in turn, the last one repeating, and "by": "x" with "replies": { "1": { ... }, ... } gives
- * the reply named by the value of the request's field x; "push" lists messages sent right after the reply, in
+ * the reply named by the value of the request's field x (else "reply"); "push" lists messages sent right after the reply, in
  * order ("pushes": [ [ ... ], ... ] instead gives one such list to each request in turn, the last one
  * repeating); "close" closes the connection after them; "noreply": true sends no reply (to a request
  * that the server only takes note of). A string "$x" stands for the value of the request's field x
@@ -97,9 +97,12 @@ namespace GameServer
                 object value;
                 string key = lookup((string)Entry(name)["by"], out value) ? System.Convert.ToString(value, CultureInfo.InvariantCulture) : "";
                 JsonData replies = Entry(name)["replies"];
-                return replies.ContainsKey(key) ? replies[key] : null;
+                if (replies.ContainsKey(key))
+                {
+                    return replies[key];
+                }
             }
-            if (Has(name, "replies"))
+            else if (Has(name, "replies"))
             {
                 return InTurn(name, Entry(name)["replies"]);
             }
