@@ -4,8 +4,8 @@
  * request with its own class (module and method at offsets 4 and 5), and answers it with the reply
  * of the same module and method from pt_conf: the request's fields of the same name copied over,
  * then the scenario's fields on top; then the scenario's pushes, and a close if it asks for one.
- * A request whose module and method have no reply type, or whose scenario entry says "noreply", gets
- * no answer.
+ * A request whose module and method have no reply type, or whose scenario reply is false, gets no
+ * answer.
  */
 using System;
 using System.Net.Sockets;
@@ -95,12 +95,12 @@ namespace GameServer
             Lookup lookup = (string field, out object value) => server.FieldOfRequest(request, field, out value);
 
             Type replyType = Protocol.ReplyType(module, method);
-            bool noReply = server.scenario.Has(name, "noreply") && (bool)server.scenario.Entry(name)["noreply"];
+            JsonData fields = server.scenario.NextReply(name, lookup);
+            bool noReply = fields != null && fields.IsBoolean && !(bool)fields;
             if (replyType != null && !noReply)
             {
                 m_hdr reply = (m_hdr)Activator.CreateInstance(replyType);
                 Protocol.CopyFields(Protocol.Read(requestType, frame), reply);
-                JsonData fields = server.scenario.NextReply(name, lookup);
                 if (fields != null)
                 {
                     Scenario.Fill(reply, fields, lookup);

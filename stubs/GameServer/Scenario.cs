@@ -9,11 +9,12 @@
  * "reply" gives the reply's fields by name (numbers, strings, booleans, arrays for lists, objects for
  * nested p_* objects and dictionaries); "replies": [ ... ] instead gives one reply to each request of
  * that name in turn, the last one repeating, and "by": "x" with "replies": { "1": { ... }, ... } gives
- * the reply named by the value of the request's field x (else "reply"); "push" lists messages sent right after the reply, in
- * order ("pushes": [ [ ... ], ... ] instead gives one such list to each request in turn, the last one
- * repeating); "close" closes the connection after them; "noreply": true sends no reply (to a request
- * that the server only takes note of). A string "$x" stands for the value of the request's field x
- * (or, if the request has none, of the latest earlier request that had one).
+ * the reply named by the value of the request's field x (else "reply"); "push" lists messages sent
+ * right after the reply, in order ("pushes": [ [ ... ], ... ] instead gives one such list to each
+ * request in turn, the last one repeating); "close" closes the connection after them. A reply of false
+ * sends none (to a request that the server only takes note of). A string "$x" stands for the
+ * value of the request's field x (or, if the request has none, of the latest earlier request that had
+ * one; "$app_host" for the sign-in site's own address, also as the start of a path on it).
  * For a page, the entry's fields replace those of the built answer. "include": [ "signin.json" ]
  * takes the entries of other scenario files first.
  */
@@ -167,6 +168,10 @@ namespace GameServer
             {
                 string text = (string)json;
                 object found;
+                if (text.StartsWith("$app_host/") && lookup("app_host", out found))
+                {
+                    return Convert(found + text.Substring("$app_host".Length), type);
+                }
                 if (text.StartsWith("$") && lookup(text.Substring(1), out found))
                 {
                     return Convert(found, type);

@@ -234,11 +234,23 @@ namespace GameServer
             Print("http " + url + " -> " + answer);
         }
 
-        // The value of the request's field of that name, else of the latest earlier request that has one.
+        // The sign-in site's own address, as its server list gives it (app_host).
+        public string AppHost
+        {
+            get { return "http://" + Host + ":" + HttpPort; }
+        }
+
+        // The value of the request's field of that name, else of the latest earlier request that has one;
+        // "app_host" is the sign-in site's own address.
         internal bool FieldOfRequest(m_hdr request, string name, out object value)
         {
             if (FieldOf(request, name, out value))
             {
+                return true;
+            }
+            if (name == "app_host")
+            {
+                value = AppHost;
                 return true;
             }
             lock (received)

@@ -5,7 +5,9 @@
  * server whose address is this stand-in's game port; update_history.php answers a small ok. A
  * scenario entry named after the page replaces the answer's fields of the same name (for example
  * "code": 3 for a failed sign-in); for any other page (such as the game host's api/safe/set) a
- * scenario entry is the whole answer. Other paths answer 404.
+ * scenario entry is the whole answer, and an entry that is a string is answered as that text (a file
+ * such as an uploaded voice message). "$app_host" at the start of a string in an answer stands for
+ * the site's own address. Other paths answer 404.
  */
 using System;
 using System.Collections.Specialized;
@@ -40,6 +42,11 @@ namespace GameServer
                 answer["msg"] = "ok";
             }
             JsonData entry = server.scenario.Entry(page);
+            if (entry != null && entry.IsString)
+            {
+                Send(context, page, (string)entry, "application/octet-stream");
+                return;
+            }
             if (entry != null)
             {
                 if (answer == null)
@@ -49,15 +56,20 @@ namespace GameServer
                 }
                 foreach (string key in entry.Keys)
                 {
-                    answer[key] = entry[key];
+                    bool own = entry[key] != null && entry[key].IsString && ((string)entry[key]).StartsWith("$app_host");
+                    answer[key] = own ? new JsonData(server.AppHost + ((string)entry[key]).Substring("$app_host".Length)) : entry[key];
                 }
             }
-            string text = answer != null ? answer.ToJson() : "";
-            server.PageAsked(page, context.Request.RawUrl, answer != null ? text : "404");
+            Send(context, page, answer != null ? answer.ToJson() : null, "application/json; charset=utf-8");
+        }
 
-            byte[] body = Encoding.UTF8.GetBytes(text);
-            context.Response.StatusCode = answer != null ? 200 : 404;
-            context.Response.ContentType = "application/json; charset=utf-8";
+        // Answers the text (null: 404) and notes the page.
+        void Send(HttpListenerContext context, string page, string text, string type)
+        {
+            server.PageAsked(page, context.Request.RawUrl, text != null ? text : "404");
+            byte[] body = Encoding.UTF8.GetBytes(text != null ? text : "");
+            context.Response.StatusCode = text != null ? 200 : 404;
+            context.Response.ContentType = type;
             context.Response.ContentLength64 = body.Length;
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();
@@ -94,7 +106,7 @@ namespace GameServer
             entry["bgp_port"] = server.TcpPort;
             entry["flag"] = 0;
             entry["marks"] = 0;
-            entry["app_host"] = "http://" + server.Host + ":" + server.HttpPort;
+            entry["app_host"] = server.AppHost;
             entry["tips"] = "";
             JsonData list = new JsonData();
             list.Add(entry);

@@ -97,7 +97,8 @@ namespace UnityEngine
 
         /// <summary>Blank art with the parts that a ".parts" file lists, one a line: the part's path under the
         /// root, then the full names of the components on it, each followed by the values of its fields that
-        /// the art sets, as field=value ('#' starts a comment line).</summary>
+        /// the art sets, as field=value, and "hidden" for a part that the art holds hidden ('#' starts a
+        /// comment line).</summary>
         internal static GameObject Shaped(string name, string[] lines)
         {
             var go = new GameObject(name, true, true);
@@ -110,6 +111,7 @@ namespace UnityEngine
                 for (int i = 1; i < words.Length; i++)
                 {
                     int equals = words[i].IndexOf('=');
+                    if (words[i] == "hidden") { part.SetActive(false); continue; }
                     if (equals < 0) { component = part.AddComponent(ComponentType(words[i])); continue; }
                     System.Reflection.FieldInfo field = component.GetType().GetField(words[i].Substring(0, equals));
                     field.SetValue(component, Convert.ChangeType(words[i].Substring(equals + 1), field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
