@@ -24,6 +24,8 @@ public class SocialTests
         using (var server = new TestServer("social.json"))
         {
             TestSignIn.ToLobby();
+            // The server's red dot for new fans shows on the lobby's social button.
+            Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("LoginPanel/SocityPoint") != null));
             EngineHost.Execute("click LoginPanel/SocityBtn");
             Assert.True(TestGameRun.RunUntil(() => Shows("UISocialPanel", "\"夜猫子\"")));
             Assert.Contains("StateText  \"在线\"", EngineHost.Show(Rows + "Item0"));
@@ -31,6 +33,7 @@ public class SocialTests
 
             EngineHost.Execute("click UISocialPanel/TopBar/Tab1");
             Assert.True(TestGameRun.RunUntil(() => Shows("UISocialPanel", "\"小旋风\"")));
+            Assert.Equal(0, Last<m_social_hot_tos>(server).social);
             Assert.Contains("FocusBtn  [Button]", EngineHost.Show(Rows + "Item1"));
             EngineHost.Execute("click " + Rows + "Item1/FocusBtn");
             Assert.True(TestGameRun.RunUntil(() => Shows(Rows + "Item1", "CancelFocusBtn  [Button]")));
