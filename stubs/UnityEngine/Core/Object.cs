@@ -96,7 +96,9 @@ namespace UnityEngine
         }
 
         /// <summary>Blank art with the parts that a ".parts" file lists, one a line: the part's path under the
-        /// root, then the full names of the engine components on it ('#' starts a comment line).</summary>
+        /// root, then the full names of the components on it, each followed by the values of its fields that
+        /// the art sets, as field=value, and "hidden" for a part that the art holds hidden ('#' starts a
+        /// comment line).</summary>
         internal static GameObject Shaped(string name, string[] lines)
         {
             var go = new GameObject(name, true, true);
@@ -105,9 +107,30 @@ namespace UnityEngine
                 string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0 || words[0][0] == '#') continue;
                 GameObject part = go.transform.Find(words[0]).gameObject;
-                for (int i = 1; i < words.Length; i++) part.AddComponent(typeof(Placeholder).Assembly.GetType(words[i], true));
+                Component component = null;
+                for (int i = 1; i < words.Length; i++)
+                {
+                    int equals = words[i].IndexOf('=');
+                    if (words[i] == "hidden") { part.SetActive(false); continue; }
+                    if (equals < 0) { component = part.AddComponent(ComponentType(words[i])); continue; }
+                    System.Reflection.FieldInfo field = component.GetType().GetField(words[i].Substring(0, equals));
+                    field.SetValue(component, Convert.ChangeType(words[i].Substring(equals + 1), field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                }
             }
             return go;
+        }
+
+        /// <summary>An engine type, else a type of the game's code loaded beside the engine.</summary>
+        static Type ComponentType(string fullName)
+        {
+            Type type = typeof(Placeholder).Assembly.GetType(fullName);
+            if (type != null) return type;
+            foreach (System.Reflection.Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Placeholder).Assembly).Assemblies)
+            {
+                type = a.GetType(fullName);
+                if (type != null) return type;
+            }
+            throw new ArgumentException("no component type " + fullName);
         }
     }
 }
