@@ -148,7 +148,7 @@ public class ProfileTests
             Shows("UIRoleInfoPanel", "TitleText  \"个人信息\"");
             Assert.Equal(100, Last<Game.m_role_view_tos>(server).opsrc);
             Shows("UIRoleInfoPanel", "RoleOldText  \"年龄：18\"");
-            Shows("UIRoleInfoPanel", "StarText  \"白银\"");
+            Shows("UIRoleInfoPanel", "StarText  \"青铜I\"");
 
             Click("UIRoleInfoPanel/NoteNameBtn");
             Shows("UIRoleResetNamePanel", "RoleAgeInputField  [InputField \"18\"]");
@@ -163,8 +163,8 @@ public class ProfileTests
             Assert.Equal(20, sync.age);
 
             Click("UIRoleInfoPanel/StageBtn");
-            Shows("UIStagePanel", "StageText  \"白银\"");
-            Shows("UIStagePanel", "StageText  \"黄金\"");
+            Shows("UIStagePanel", "StageText  \"青铜I\"");
+            Shows("UIStagePanel", "StageText  \"白银III\"");
             Assert.Empty(EngineHost.Errors);
         }
     }
