@@ -1,7 +1,8 @@
 // The short example that does Unity's part: it makes the first scene's object, adds GameStarter, runs the
 // stand-in engine's frame loop about 30 times a second until it is stopped, and hands the engine what the
 // player types on standard input: click PATH, type PATH TEXT, drag PATH DX DY, key NAME [FRAMES], show [PATH],
-// frames N (the next lines wait N frames), quit.
+// frames N (the next lines wait N frames), quit; and what the platform does: pause, resume, screen W H,
+// message OBJECT METHOD [ARG] (an SDK callback).
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;

@@ -1,5 +1,6 @@
 // Engine stand-in: what a host (the example program or a test) calls in place of Unity's player: set-up,
-// one call a frame, and the player's input (click, type, drag, key) and the screen as text (show).
+// one call a frame, the player's input (click, type, drag, key), the platform's (pause, resume, a new screen
+// size, an SDK callback by message) and the screen as text (show).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -35,6 +36,17 @@ namespace UnityEngine
 
         public static void Pause(bool paused) { EngineLoop.Broadcast("OnApplicationPause", paused); }
         public static void SetScreenSize(int width, int height) { Screen.SetResolution(width, height, Screen.fullScreen); }
+
+        /// <summary>What the platform's SDK does to call the game back: "METHOD [ARG]" sent to the named object, the
+        /// argument a string (empty when none is given), as UnitySendMessage does.</summary>
+        public static bool Message(string objectName, string methodAndArg)
+        {
+            GameObject go = GameObject.Find(objectName ?? "");
+            if (go == null) return false;
+            string[] m = (methodAndArg ?? "").Split(new[] { ' ' }, 2);
+            go.SendMessage(m[0], m.Length > 1 ? m[1] : "");
+            return true;
+        }
 
         static string PathOf(Transform t) { return t.m_Parent == null ? t.name : PathOf(t.m_Parent) + "/" + t.name; }
 
@@ -185,6 +197,12 @@ namespace UnityEngine
                     return Drag(arg, float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture)) ? "" : "no object " + arg + "\n";
                 case "key": return Key(arg, w.Length > 2 ? int.Parse(w[2]) : 1) ? "" : "no key " + arg + "\n";
                 case "show": return Show(arg);
+                case "pause": Pause(true); return "";
+                case "resume": Pause(false); return "";
+                case "screen":
+                    SetScreenSize(int.Parse(arg, CultureInfo.InvariantCulture), int.Parse(w[2], CultureInfo.InvariantCulture));
+                    return "";
+                case "message": return Message(arg, w.Length > 2 ? w[2] : "") ? "" : "no object " + arg + "\n";
                 default: return "unknown command: " + w[0] + "\n";
             }
         }
