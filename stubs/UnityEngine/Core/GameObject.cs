@@ -81,8 +81,10 @@ namespace UnityEngine
                     if (t != null && FindComponent(t) == null && !t.IsAbstract) AddComponent(t);
             // Blank art cannot say which parts start hidden. The game's screens and loading screens (its
             // BaseUI and ...Loading components) stand hidden in the art until a script shows them, so a
-            // blank part that no script has shown or hidden yet is hidden before one is put on it.
-            if (m_Placeholder && !m_ActiveSetByScript && IsScreen(componentType))
+            // blank part that no script has shown or hidden yet is hidden before one is put on it. The root
+            // of a fresh copy of a prefab is not a part: a prefab is saved active, and a screen put on it
+            // wakes at once (as the loaded panels whose Awake sets their show type expect).
+            if (m_Placeholder && !m_ActiveSetByScript && m_Transform.m_Parent != null && IsScreen(componentType))
             {
                 SetActive(false);
                 m_ActiveSetByScript = false;

@@ -71,6 +71,15 @@ namespace UnityEngine.UI
             if (pick < 0) pick = m_Options.FindIndex(o => string.Equals(o.text, typed, System.StringComparison.OrdinalIgnoreCase));
             int index;
             if (pick < 0 && int.TryParse(typed.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out index)) pick = index;
+            // On blank art the option list (which the art holds) is missing: it is made from what shows, the
+            // caption's text at the current value, then the typed option, which is picked.
+            if (pick < 0 && m_Options.Count == 0 && gameObject.m_Placeholder)
+            {
+                Text caption = captionText;
+                for (int i = 0; i <= m_Value; i++) m_Options.Add(new OptionData(i == m_Value && caption != null ? caption.text : ""));
+                m_Options.Add(new OptionData(typed));
+                pick = m_Options.Count - 1;
+            }
             if (pick >= 0 && pick < m_Options.Count) value = pick;
         }
 
