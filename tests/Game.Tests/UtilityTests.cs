@@ -145,12 +145,21 @@ public class UtilityTests
             EngineHost.Frame();
             Assert.Contains("/20\\n", EngineHost.Show("UIGMCmdPanel/StasText"));
 
-            EngineHost.Execute("type UIGMCmdPanel/LanguageDropDown English");
-            Assert.Equal("Loading game data", LanguageMgr.Get("正在加载游戏数据"));
-
+            // The statistics count the traffic once shown (the art shows them at first; two clicks hide and show them).
+            Click("UIGMCmdPanel/StasBtn");
+            Click("UIGMCmdPanel/StasBtn");
             EngineHost.Execute("type GMInput @gm vlv 20");
             Click("UIGMCmdPanel/GMSendBtn");
             Assert.True(TestGameRun.RunUntil(() => ChatLines(server).Contains("@gm vlv 20")));
+            EngineHost.Frame();
+            string stats = EngineHost.Show("UIGMCmdPanel/StasText");
+            Assert.Contains("发送总流量(KB)：", stats);
+            Assert.DoesNotContain("发送总流量(KB)：0\\n", stats);
+
+            EngineHost.Execute("type UIGMCmdPanel/LanguageDropDown English");
+            Click("LoginPanel/NewPlayBtn");
+            Assert.Contains("\"Loading game data\"", EngineHost.Show("WaitLoading"));
+            Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("DynmicPanel/UITutorialPanel") != null));
 
             Click("LoginPanel/GMBtn");
             Assert.Null(EngineHost.FindPath("UIGMCmdPanel"));
@@ -228,6 +237,9 @@ public class UtilityTests
             Assert.Equal(86, sync.country);
             Assert.Equal(22.54, sync.latitude);
             Assert.Equal(114.06, sync.longitude);
+
+            EngineHost.Execute("message GameStarter OnShareSucceed");
+            Assert.Contains("\"分享成功\"", EngineHost.Show());
 
             EngineHost.Execute("message GameStarter FnSdkInitSupprotFunction showBBS\u0001true\u0001logout\u0001false");
             Assert.True(FNSdkCallbackUnity.Instance.IsSupportFunction("showBBS"));
