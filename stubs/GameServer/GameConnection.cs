@@ -5,7 +5,8 @@
  * of the same module and method from pt_conf: the request's fields of the same name copied over,
  * then the scenario's fields on top (of the entry's case for the request, if it has cases); then the
  * scenario's pushes, and a close if it asks for one.
- * A request whose module and method have no reply type gets no answer.
+ * A request whose module and method have no reply type, or whose scenario reply is false, gets no
+ * answer.
  */
 using System;
 using System.Net.Sockets;
@@ -96,11 +97,12 @@ namespace GameServer
             string entry = server.scenario.Case(name, lookup);
 
             Type replyType = Protocol.ReplyType(module, method);
-            if (replyType != null)
+            JsonData fields = server.scenario.NextReply(entry);
+            bool noReply = fields != null && fields.IsBoolean && !(bool)fields;
+            if (replyType != null && !noReply)
             {
                 m_hdr reply = (m_hdr)Activator.CreateInstance(replyType);
                 Protocol.CopyFields(Protocol.Read(requestType, frame), reply);
-                JsonData fields = server.scenario.NextReply(entry);
                 if (fields != null)
                 {
                     Scenario.Fill(reply, fields, lookup);
@@ -109,7 +111,7 @@ namespace GameServer
                 reply.method = method;
                 Send(reply);
             }
-            JsonData pushes = server.scenario.NextPushes(entry);
+            JsonData pushes = server.scenario.NextPush(entry);
             if (pushes != null)
             {
                 for (int i = 0; i < pushes.Count; i++)

@@ -8,11 +8,12 @@
  *   }
  * "reply" gives the reply's fields by name (numbers, strings, booleans, arrays for lists, objects for
  * nested p_* objects and dictionaries); "replies": [ ... ] instead gives one reply to each request of
- * that name in turn, the last one repeating; "push" lists messages sent right after the reply, in
- * order; "pushes": [ [ ... ], ... ] instead gives the push list for each request of that name in
- * turn, the last one repeating; "close" closes the connection after them. A string "$x" stands for
- * the value of the request's field x (or, if the request has none, of the latest earlier request
- * that had one).
+ * that name in turn, the last one repeating; "push" lists messages sent
+ * right after the reply, in order ("pushes": [ [ ... ], ... ] instead gives one such list to each
+ * request in turn, the last one repeating); "close" closes the connection after them. A reply of false
+ * sends none (to a request that the server only takes note of). A string "$x" stands for the
+ * value of the request's field x (or, if the request has none, of the latest earlier request that had
+ * one; "$app_host" for the sign-in site's own address, also as the start of a path on it).
  * For a page, the entry's fields replace those of the built answer. "include": [ "signin.json" ]
  * takes the entries of other scenario files first. An entry may answer by a field of the request:
  * "by": "role_id" with "cases": { "20002": { "reply": ... } } takes the case named by the request's
@@ -110,12 +111,12 @@ namespace GameServer
             return entry != null && entry.IsObject && entry.ContainsKey(key);
         }
 
-        // The fields of the reply to this request of that name, or null.
+        // The fields of the reply to this request of that name (an entry's name or case), or null.
         public JsonData NextReply(string name)
         {
             if (Has(name, "replies"))
             {
-                return Next(name, "replies");
+                return InTurn(name, Entry(name)["replies"]);
             }
             if (Has(name, "reply"))
             {
@@ -125,11 +126,11 @@ namespace GameServer
         }
 
         // The messages to push after this request of that name, or null.
-        public JsonData NextPushes(string name)
+        public JsonData NextPush(string name)
         {
             if (Has(name, "pushes"))
             {
-                return Next(name, "pushes");
+                return InTurn(name + " pushes", Entry(name)["pushes"]);
             }
             if (Has(name, "push"))
             {
@@ -138,10 +139,9 @@ namespace GameServer
             return null;
         }
 
-        // The item of the entry's list for this request of that name in turn, the last one repeating.
-        JsonData Next(string name, string key)
+        // The list's next element for the counter's name, the last one repeating.
+        JsonData InTurn(string counter, JsonData list)
         {
-            JsonData list = Entry(name)[key];
             if (list.Count == 0)
             {
                 return null;
@@ -149,8 +149,8 @@ namespace GameServer
             int index;
             lock (counts)
             {
-                counts.TryGetValue(name + " " + key, out index);
-                counts[name + " " + key] = index + 1;
+                counts.TryGetValue(counter, out index);
+                counts[counter] = index + 1;
             }
             return list[Math.Min(index, list.Count - 1)];
         }
@@ -179,6 +179,10 @@ namespace GameServer
             {
                 string text = (string)json;
                 object found;
+                if (text.StartsWith("$app_host/") && lookup("app_host", out found))
+                {
+                    return Convert(found + text.Substring("$app_host".Length), type);
+                }
                 if (text.StartsWith("$") && lookup(text.Substring(1), out found))
                 {
                     return Convert(found, type);
