@@ -266,6 +266,7 @@ public class UtilityTests
         {
             var log = new List<string>();
             TestGame.StartEngine();
+            ContextManager.authWebSite = TestServer.Site;
             Application.logMessageReceived += (text, stack, type) => { lock (log) log.Add(text); };
             new GameObject("GameStarter").AddComponent<GameStarter>();
             Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("sdk_login_simulate_ui(Clone)/Btn_LoginGame") != null));
