@@ -115,6 +115,7 @@ public class BattleTests
         {
             EnterBattle();
             Assert.True(Shows("RankView/MyRankItem", "RankPoint  \"10\""));
+            Assert.Contains("RankName  \"对手\"", EngineHost.Show("RankView/Container/RankItem1"));
             Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("MiniMap/depth3/TargetPoint(Clone)") != null));
 
             EngineHost.Execute("click Btn_skill1/SkillButton");
@@ -126,6 +127,7 @@ public class BattleTests
             string name = Singleton<Global>.Instance.role.name;
             Assert.Contains("KillNameText  \"" + name + "\"", EngineHost.Show("UIFeedBackItem"));
             Assert.True(Shows("RankView/MyRankItem", "RankPoint  \"30\""));
+            Assert.Contains("RankName  \"" + name + "\"", EngineHost.Show("RankView/Container/RankItem1"));
             Assert.Contains("FightLVText  \"Lv.2\"", EngineHost.Show("GamePanel"));
             Assert.True(Unit(UNIT_TYPE.ROLE, 20001) == null || Unit(UNIT_TYPE.ROLE, 20001).IsDeActiveState());
             Assert.Empty(EngineHost.Errors);
