@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Quick match, fight, battle HUD, death and results on map 4 (battle.json).</summary>
+/// <summary>Quick match, fight, battle HUD, death and results: on map 4 (battle.json) and in the team fight on map 6 (battle_team.json).</summary>
 public class BattleTests
 {
     static bool Shows(string path, string text)
@@ -27,6 +27,27 @@ public class BattleTests
     static CombatUnit Unit(uint type, uint id)
     {
         return UnitManager.ms_kSig.GetUnit(type, id) as CombatUnit;
+    }
+
+    // The scenario's pushes after a cast: a wolf's bite kills the role, or the match ends.
+    const string Killed = """
+        {"m_fight_damage_toc": {"skill_id": 5001, "src": {"type": 3, "id": 5001}, "dsts": [{"type": 2, "id": 10001, "hp": 100, "cur_hp": 0}]}},
+        {"m_vmap_dead_toc": {"actor": {"type": 2, "id": 10001}, "ack_actor": {"type": 3, "id": 5001}, "relive_time": 1700000030, "is_relive": true}}
+        """;
+    const string PersonalScore = """
+        {"m_vmap_battle_score_toc": {"win_camp": 1, "roles": [
+            {"id": 10001, "ranking": 1, "name": "$role_name", "carrer": 1, "kill": 1, "score": 30, "kill_score": {"1": 1}, "silver": 120},
+            {"id": 20001, "ranking": 2, "name": "对手", "carrer": 2, "killed": 1, "score": 20, "silver": 60}]}}
+        """;
+    const string TeamScore = """
+        {"m_vmap_battle_score_toc": {"win_camp": 1, "roles": [],
+            "blues": [{"id": 10001, "ranking": 1, "name": "$role_name", "carrer": 1, "kill": 1, "score": 30, "kill_score": {"1": 1, "11": 1}, "silver": 100}],
+            "reds": [{"id": 20001, "ranking": 2, "name": "对手", "carrer": 2, "killed": 1, "score": 20}]}}
+        """;
+
+    static string CastPushes(string scenario, string pushes)
+    {
+        return "{\"include\": [\"" + scenario + "\"], \"m_fight_cast_tos\": {\"push\": [" + pushes + "]}}";
     }
 
     [Fact]
@@ -87,7 +108,11 @@ public class BattleTests
     public void SprintAndAStatPointGoToTheServer()
     {
         if (TestGame.Fresh()) return;
-        using (var server = new TestServer("{\"include\": [\"battle.json\"], \"m_vmap_pickup_tos\": {\"reply\": {\"errno\": 0, \"id\": \"$role_id\"}, \"push\": [{\"m_vmap_set_role_toc\": {\"actor\": {\"id\": 10001, \"name\": \"$role_name\", \"carrer\": 1, \"lv\": 2, \"score_lv\": 1, \"hp\": 100, \"max_hp\": 100, \"move\": 5, \"camp\": 1, \"intensifys\": 1, \"pos\": {\"tx\": -8, \"tz\": -10, \"dir\": 90}}}}]}}"))
+        // Here the pick-up gives a stat point.
+        using (var server = new TestServer("""
+            {"include": ["battle.json"], "m_vmap_pickup_tos": {"reply": {"errno": 0, "id": "$role_id"}, "push": [{"m_vmap_set_role_toc": {"actor":
+                {"id": 10001, "name": "$role_name", "carrer": 1, "lv": 2, "score_lv": 1, "hp": 100, "max_hp": 100, "move": 5, "camp": 1, "intensifys": 1, "pos": {"tx": -8, "tz": -10, "dir": 90}}}}]}}
+            """))
         {
             EnterBattle();
 
@@ -132,27 +157,6 @@ public class BattleTests
             Assert.True(Unit(UNIT_TYPE.ROLE, 20001) == null || Unit(UNIT_TYPE.ROLE, 20001).IsDeActiveState());
             Assert.Empty(EngineHost.Errors);
         }
-    }
-
-    // The scenario's pushes after a cast: a wolf's bite kills the role, or the match ends.
-    const string Killed = """
-        {"m_fight_damage_toc": {"skill_id": 5001, "src": {"type": 3, "id": 5001}, "dsts": [{"type": 2, "id": 10001, "hp": 100, "cur_hp": 0}]}},
-        {"m_vmap_dead_toc": {"actor": {"type": 2, "id": 10001}, "ack_actor": {"type": 3, "id": 5001}, "relive_time": 1700000030, "is_relive": true}}
-        """;
-    const string PersonalScore = """
-        {"m_vmap_battle_score_toc": {"win_camp": 1, "roles": [
-            {"id": 10001, "ranking": 1, "name": "$role_name", "carrer": 1, "kill": 1, "score": 30, "kill_score": {"1": 1}, "silver": 120},
-            {"id": 20001, "ranking": 2, "name": "对手", "carrer": 2, "killed": 1, "score": 20, "silver": 60}]}}
-        """;
-    const string TeamScore = """
-        {"m_vmap_battle_score_toc": {"win_camp": 1, "roles": [],
-            "blues": [{"id": 10001, "ranking": 1, "name": "$role_name", "carrer": 1, "kill": 1, "score": 30, "kill_score": {"1": 1, "11": 1}, "silver": 100}],
-            "reds": [{"id": 20001, "ranking": 2, "name": "对手", "carrer": 2, "killed": 1, "score": 20}]}}
-        """;
-
-    static string CastPushes(string scenario, string pushes)
-    {
-        return "{\"include\": [\"" + scenario + "\"], \"m_fight_cast_tos\": {\"push\": [" + pushes + "]}}";
     }
 
     [Fact]
