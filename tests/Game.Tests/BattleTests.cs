@@ -16,12 +16,13 @@ public class BattleTests
         return TestGameRun.RunUntil(() => server.Received().Count(n => n == name) >= count);
     }
 
-    /// <summary>Signs in, clicks the lobby's quick match and waits for the other units on the map.</summary>
+    /// <summary>Signs in, clicks the lobby's quick match and waits for what the server pushes on entering, up to
+    /// its last push, the minimap's points.</summary>
     static void EnterBattle()
     {
         TestSignIn.ToLobby();
         EngineHost.Execute("click LoginPanel/Btn_EnterGame");
-        Assert.True(Shows("HUD", "NameText_Font  \"野狼\""));
+        Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("MiniMap/depth3/TargetPoint(Clone)") != null));
     }
 
     static CombatUnit Unit(uint type, uint id)
@@ -139,9 +140,8 @@ public class BattleTests
         using (var server = new TestServer("battle.json"))
         {
             EnterBattle();
-            Assert.True(Shows("RankView/MyRankItem", "RankPoint  \"10\""));
+            Assert.Contains("RankPoint  \"10\"", EngineHost.Show("RankView/MyRankItem"));
             Assert.Contains("RankName  \"对手\"", EngineHost.Show("RankView/Container/RankItem1"));
-            Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("MiniMap/depth3/TargetPoint(Clone)") != null));
 
             EngineHost.Execute("click Btn_skill1/SkillButton");
             Assert.True(Got(server, "m_fight_damage_tos"));
