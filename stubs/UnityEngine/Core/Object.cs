@@ -96,7 +96,8 @@ namespace UnityEngine
         }
 
         /// <summary>Blank art with the parts that a ".parts" file lists, one a line: the part's path under the
-        /// root, then the full names of the engine components on it ('#' starts a comment line).</summary>
+        /// root, then the full names of the components on it (engine types, else the game's), and "hidden"
+        /// for a part that the art keeps hidden until a script shows it ('#' starts a comment line).</summary>
         internal static GameObject Shaped(string name, string[] lines)
         {
             var go = new GameObject(name, true, true);
@@ -105,9 +106,26 @@ namespace UnityEngine
                 string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0 || words[0][0] == '#') continue;
                 GameObject part = go.transform.Find(words[0]).gameObject;
-                for (int i = 1; i < words.Length; i++) part.AddComponent(typeof(Placeholder).Assembly.GetType(words[i], true));
+                for (int i = 1; i < words.Length; i++)
+                {
+                    if (words[i] == "hidden") part.m_ActiveSelf = false;
+                    else part.AddComponent(ComponentType(words[i]));
+                }
             }
             return go;
+        }
+
+        /// <summary>An engine type, else a type of the game's code loaded beside the engine.</summary>
+        static Type ComponentType(string fullName)
+        {
+            Type type = typeof(Placeholder).Assembly.GetType(fullName);
+            if (type != null) return type;
+            foreach (System.Reflection.Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Placeholder).Assembly).Assemblies)
+            {
+                type = a.GetType(fullName);
+                if (type != null) return type;
+            }
+            throw new ArgumentException("no component type " + fullName);
         }
     }
 }
