@@ -452,7 +452,7 @@ public class GuildController :BaseController<GuildController>
     void OnReponseGuildHot(m_hdr hdr)
     {
         m_guild_hot_toc data = (m_guild_hot_toc)hdr;
-        Singleton<GuildDataMgr>.Instance.hot = data.hot;
+        Singleton<GuildDataMgr>.Instance.SetGuildHot(data.hot);
 
         CheckHot();
     }
