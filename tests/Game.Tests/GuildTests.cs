@@ -149,6 +149,10 @@ public class GuildTests
             bool leader = scenario == "guild_lead.json";
             TestSignIn.ToLobby();
             Click("LoginPanel/GuildBtn");
+            Assert.True(TestGameRun.RunUntil(() => Shows("GuildHomeItem/GuildHomeMBList", "远方的客人")));
+            // The guild's details may come before the loader hands the screen over, a tenth of a second
+            // after making it, and shows it from the start again.
+            EngineHost.Frames(6);
             Click("HasGuildTopBar/InfoBtn");
             Click("GuildDetailInfoItem/MBBtn");
             const string list = "MBListItem/GuildApplyList";
