@@ -3,8 +3,10 @@
  * game port. It cuts the stream into frames by the length in their first two bytes, reads each
  * request with its own class (module and method at offsets 4 and 5), and answers it with the reply
  * of the same module and method from pt_conf: the request's fields of the same name copied over,
- * then the scenario's fields on top; then the scenario's pushes, and a close if it asks for one.
- * A request whose module and method have no reply type gets no answer.
+ * then the scenario's fields on top (of the entry's case for the request, if it has cases); then the
+ * scenario's pushes, and a close if it asks for one.
+ * A request whose module and method have no reply type, or whose scenario reply is false, gets no
+ * answer.
  */
 using System;
 using System.Net.Sockets;
@@ -92,13 +94,15 @@ namespace GameServer
             server.MessageReceived(request);
             string name = requestType.Name;
             Lookup lookup = (string field, out object value) => server.FieldOfRequest(request, field, out value);
+            string entry = server.scenario.Case(name, lookup);
 
             Type replyType = Protocol.ReplyType(module, method);
-            if (replyType != null)
+            JsonData fields = server.scenario.NextReply(entry);
+            bool noReply = fields != null && fields.IsBoolean && !(bool)fields;
+            if (replyType != null && !noReply)
             {
                 m_hdr reply = (m_hdr)Activator.CreateInstance(replyType);
                 Protocol.CopyFields(Protocol.Read(requestType, frame), reply);
-                JsonData fields = server.scenario.NextReply(name);
                 if (fields != null)
                 {
                     Scenario.Fill(reply, fields, lookup);
@@ -107,9 +111,9 @@ namespace GameServer
                 reply.method = method;
                 Send(reply);
             }
-            if (server.scenario.Has(name, "push"))
+            JsonData pushes = server.scenario.NextPush(entry);
+            if (pushes != null)
             {
-                JsonData pushes = server.scenario.Entry(name)["push"];
                 for (int i = 0; i < pushes.Count; i++)
                 {
                     foreach (string pushName in pushes[i].Keys)
@@ -125,7 +129,7 @@ namespace GameServer
                     }
                 }
             }
-            if (server.scenario.Has(name, "close") && (bool)server.scenario.Entry(name)["close"])
+            if (server.scenario.Has(entry, "close") && (bool)server.scenario.Entry(entry)["close"])
             {
                 server.Print("close");
                 return false;

@@ -86,7 +86,11 @@ public static class TestGameRun
     public static void StartGame()
     {
         TestGame.StartEngine();
-        if (TestServer.Site != null) ContextManager.authWebSite = TestServer.Site;
+        if (TestServer.Site != null)
+        {
+            ContextManager.authWebSite = TestServer.Site;
+            ContextManager.imageReviewUrl = "http://" + TestServer.Site + "/service/upload/check";
+        }
         new GameObject("GameStarter").AddComponent<GameStarter>();
     }
 }

@@ -96,8 +96,9 @@ namespace UnityEngine
         }
 
         /// <summary>Blank art with the parts that a ".parts" file lists, one a line: the part's path under the
-        /// root, then the full names of the components on it (engine types, else the game's), and "hidden"
-        /// for a part that the art keeps hidden until a script shows it ('#' starts a comment line).</summary>
+        /// root, then the full names of the components on it, each followed by the values of its fields that
+        /// the art sets, as field=value, and "hidden" for a part that the art holds hidden ('#' starts a
+        /// comment line).</summary>
         internal static GameObject Shaped(string name, string[] lines)
         {
             var go = new GameObject(name, true, true);
@@ -106,10 +107,14 @@ namespace UnityEngine
                 string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0 || words[0][0] == '#') continue;
                 GameObject part = go.transform.Find(words[0]).gameObject;
+                Component component = null;
                 for (int i = 1; i < words.Length; i++)
                 {
-                    if (words[i] == "hidden") part.m_ActiveSelf = false;
-                    else part.AddComponent(ComponentType(words[i]));
+                    int equals = words[i].IndexOf('=');
+                    if (words[i] == "hidden") { part.SetActive(false); continue; }
+                    if (equals < 0) { component = part.AddComponent(ComponentType(words[i])); continue; }
+                    System.Reflection.FieldInfo field = component.GetType().GetField(words[i].Substring(0, equals));
+                    field.SetValue(component, Convert.ChangeType(words[i].Substring(equals + 1), field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
             return go;
