@@ -28,7 +28,7 @@ public class EventTests
                 Assert.Contains("TitleText  \"" + name + "\"", list);
 
             EngineHost.Execute("click NoticeList/Viewport/Content/Item6");
-            Assert.Contains("NoticeTitleText  \"欢迎来到竞技场\"", EngineHost.Show("UINoticePanel"));
+            Assert.True(Shows("UINoticePanel", "NoticeTitleText  \"欢迎来到竞技场\""));
 
             EngineHost.Execute("click NoticeList/Viewport/Content/Item3");
             EngineHost.Execute("click ActivatedCodeItem/EnterlButton");
@@ -40,7 +40,7 @@ public class EventTests
             Assert.Equal("ABCD-1234", cdkey.cdkey);
 
             EngineHost.Execute("click NoticeList/Viewport/Content/Item5");
-            Assert.Contains("InfoText  \"完成3场比赛\"", EngineHost.Show("DragondayItem"));
+            Assert.True(Shows("DragondayItem", "InfoText  \"完成3场比赛\""));
             EngineHost.Execute("click DragondayItem/MissionList/Viewport/Content/Item0/GetBtn");
             Assert.True(Shows(null, "\"获得数码蛋x5\""));
             Assert.Equal(PartyDataMgr.DRAGONDAYS, (int)LastRecv(server).id);
