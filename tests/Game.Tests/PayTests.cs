@@ -60,7 +60,7 @@ public class PayTests
             Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("UIGoodsRecivePanel/OKButton") == null));
 
             Assert.Equal(1, (int)Singleton<Global>.Instance.role.vip_lv);
-            Assert.Equal(410u, Singleton<Global>.Instance.role.coin.gold);
+            Assert.True(TestGameRun.RunUntil(() => Singleton<Global>.Instance.role.coin.gold == 410u));
             Assert.NotEqual(0u, Singleton<Global>.Instance.role.first_pay_time);
             Assert.Null(EngineHost.FindPath("LoginPanel/FirstPayBtn"));
             Assert.Empty(EngineHost.Errors);

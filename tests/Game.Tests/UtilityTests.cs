@@ -110,6 +110,7 @@ public class UtilityTests
             string[] fetches = { "m_carrer_list_tos", "m_mission_list_tos", "m_honor_medal_list_tos", "m_mail_list_tos", "m_buff_list_tos", "m_item_list_tos", "m_party_list_tos", "m_box_list_tos", "m_skin_list_tos", "m_sline_list_tos" };
             Assert.True(TestGameRun.RunUntil(() => fetches.All(server.Received().Contains)));
             Assert.True(TestGameRun.RunUntil(() => EngineHost.Show("LoginPanel").Contains("RoleLvText  \"Lv.11\"")));
+            Assert.True(TestGameRun.RunUntil(() => Singleton<HonorDataMgr>.Instance.currentHonorMedals.Count == 2 && Singleton<HonorDataMgr>.Instance.currentHonorMedals[0].lv == 2));
 
             Game.p_role role = Singleton<Global>.Instance.role;
             Assert.Equal(2500u, role.coin.silver);
