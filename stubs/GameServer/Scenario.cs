@@ -8,11 +8,16 @@
  *   }
  * "reply" gives the reply's fields by name (numbers, strings, booleans, arrays for lists, objects for
  * nested p_* objects and dictionaries); "replies": [ ... ] instead gives one reply to each request of
- * that name in turn, the last one repeating; "push" lists messages sent right after the reply, in
- * order; "close" closes the connection after them. A string "$x" stands for the value of the
- * request's field x (or, if the request has none, of the latest earlier request that had one).
+ * that name in turn, the last one repeating; "push" lists messages sent
+ * right after the reply, in order ("pushes": [ [ ... ], ... ] instead gives one such list to each
+ * request in turn, the last one repeating); "close" closes the connection after them. A reply of false
+ * sends none (to a request that the server only takes note of). A string "$x" stands for the
+ * value of the request's field x (or, if the request has none, of the latest earlier request that had
+ * one; "$app_host" for the sign-in site's own address, also as the start of a path on it).
  * For a page, the entry's fields replace those of the built answer. "include": [ "signin.json" ]
- * takes the entries of other scenario files first.
+ * takes the entries of other scenario files first. An entry may answer by a field of the request:
+ * "by": "role_id" with "cases": { "20002": { "reply": ... } } takes the case named by the request's
+ * value of that field (a whole entry of its own), else the entry itself.
  */
 using System;
 using System.Collections;
@@ -77,7 +82,27 @@ namespace GameServer
 
         public JsonData Entry(string name)
         {
+            int hash = name.IndexOf('#');
+            if (hash > 0)
+            {
+                return Entry(name.Substring(0, hash))["cases"][name.Substring(hash + 1)];
+            }
             return root.ContainsKey(name) ? root[name] : null;
+        }
+
+        // The name of the entry that answers this request: "name#value" for a case picked by the
+        // request's field named in "by", else the request's own name.
+        public string Case(string name, Lookup lookup)
+        {
+            JsonData entry = Entry(name);
+            object value;
+            if (entry == null || !entry.IsObject || !entry.ContainsKey("by") || !entry.ContainsKey("cases")
+                || !lookup((string)entry["by"], out value) || value == null)
+            {
+                return name;
+            }
+            string key = System.Convert.ToString(value, CultureInfo.InvariantCulture);
+            return entry["cases"].ContainsKey(key) ? name + "#" + key : name;
         }
 
         public bool Has(string name, string key)
@@ -86,29 +111,48 @@ namespace GameServer
             return entry != null && entry.IsObject && entry.ContainsKey(key);
         }
 
-        // The fields of the reply to this request of that name, or null.
+        // The fields of the reply to this request of that name (an entry's name or case), or null.
         public JsonData NextReply(string name)
         {
             if (Has(name, "replies"))
             {
-                JsonData list = Entry(name)["replies"];
-                if (list.Count == 0)
-                {
-                    return null;
-                }
-                int index;
-                lock (counts)
-                {
-                    counts.TryGetValue(name, out index);
-                    counts[name] = index + 1;
-                }
-                return list[Math.Min(index, list.Count - 1)];
+                return InTurn(name, Entry(name)["replies"]);
             }
             if (Has(name, "reply"))
             {
                 return Entry(name)["reply"];
             }
             return null;
+        }
+
+        // The messages to push after this request of that name, or null.
+        public JsonData NextPush(string name)
+        {
+            if (Has(name, "pushes"))
+            {
+                return InTurn(name + " pushes", Entry(name)["pushes"]);
+            }
+            if (Has(name, "push"))
+            {
+                return Entry(name)["push"];
+            }
+            return null;
+        }
+
+        // The list's next element for the counter's name, the last one repeating.
+        JsonData InTurn(string counter, JsonData list)
+        {
+            if (list.Count == 0)
+            {
+                return null;
+            }
+            int index;
+            lock (counts)
+            {
+                counts.TryGetValue(counter, out index);
+                counts[counter] = index + 1;
+            }
+            return list[Math.Min(index, list.Count - 1)];
         }
 
         // Sets the target's fields named in the JSON object.
@@ -135,6 +179,10 @@ namespace GameServer
             {
                 string text = (string)json;
                 object found;
+                if (text.StartsWith("$app_host/") && lookup("app_host", out found))
+                {
+                    return Convert(found + text.Substring("$app_host".Length), type);
+                }
                 if (text.StartsWith("$") && lookup(text.Substring(1), out found))
                 {
                     return Convert(found, type);

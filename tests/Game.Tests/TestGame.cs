@@ -42,7 +42,7 @@ public static class TestGame
 
     sealed class FreshContext : AssemblyLoadContext
     {
-        static readonly string[] Own = { "Game", "Game.Tests", "UnityEngine", "DOTween", "Sdks", "GameServer" };
+        static readonly string[] Own = { "Game", "Game.Tests", "UnityEngine", "DOTween", "Sdks", "GameServer", "Host" };
         readonly string m_Folder;
         public FreshContext(string folder) { m_Folder = folder; }
         protected override Assembly Load(AssemblyName name)
@@ -86,6 +86,11 @@ public static class TestGameRun
     public static void StartGame()
     {
         TestGame.StartEngine();
+        if (TestServer.Site != null)
+        {
+            ContextManager.authWebSite = TestServer.Site;
+            ContextManager.imageReviewUrl = "http://" + TestServer.Site + "/service/upload/check";
+        }
         new GameObject("GameStarter").AddComponent<GameStarter>();
     }
 }
@@ -96,15 +101,18 @@ public sealed class TestServer : System.IDisposable
     public readonly GameServer.Server Server;
 
     /// <summary>A scenario file of stubs/GameServer/scenarios, or JSON text (its "include" paths are from that folder).</summary>
-    public TestServer(string scenario)
+    public TestServer(string scenario, int httpPort = 0, int tcpPort = 0)
     {
         string folder = System.IO.Path.Combine(TestGame.Repo, "stubs", "GameServer", "scenarios");
         if (!scenario.TrimStart().StartsWith("{")) scenario = System.IO.Path.Combine(folder, scenario);
         else scenario = scenario.Replace("\"include\": [\"", "\"include\": [\"" + folder.Replace("\\", "/") + "/");
-        Server = new GameServer.Server(new GameServer.Settings { host = "127.0.0.1", httpPort = 0, tcpPort = 0 }, scenario, System.IO.TextWriter.Null);
+        Server = new GameServer.Server(new GameServer.Settings { host = "127.0.0.1", httpPort = httpPort, tcpPort = tcpPort }, scenario, System.IO.TextWriter.Null);
         Server.Start();
-        ContextManager.authWebSite = "127.0.0.1:" + Server.HttpPort;
+        Site = "127.0.0.1:" + Server.HttpPort;
     }
+
+    /// <summary>The sign-in site of the latest server, which the game started next points at.</summary>
+    public static string Site;
 
     public System.Collections.Generic.List<string> Received()
     {

@@ -1,5 +1,6 @@
 // Engine stand-in: what a host (the example program or a test) calls in place of Unity's player: set-up,
-// one call a frame, and the player's input (click, type, drag, key) and the screen as text (show).
+// one call a frame, the player's input (click, type, drag, key), the platform's (pause, resume, a new screen
+// size, an SDK callback by message) and the screen as text (show).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -21,12 +22,15 @@ namespace UnityEngine
         public static IList<string> Errors { get { lock (s_Errors) return s_Errors.ToArray(); } }
         internal static void NoteError(LogType type, string text) { lock (s_Errors) s_Errors.Add(type + ": " + text); }
 
-        /// <summary>Starts afresh: no objects, input or errors; dataPath is the game's Assets folder, the other paths go under root.</summary>
-        public static void Init(string dataPath, string root)
+        /// <summary>
+        /// Starts afresh: no objects, input or errors; dataPath is the game's Assets folder, the other paths go under root.
+        /// A host that plays Unity's editor (which runs the editor's tools) says so: Application.isEditor is then true.
+        /// </summary>
+        public static void Init(string dataPath, string root, bool editor = false)
         {
             EngineLoop.Reset();
             lock (s_Errors) s_Errors.Clear();
-            Application.SetFolders(dataPath, root);
+            Application.SetFolders(dataPath, root, editor);
         }
 
         /// <summary>Runs one frame of the given length in seconds.</summary>
@@ -35,6 +39,17 @@ namespace UnityEngine
 
         public static void Pause(bool paused) { EngineLoop.Broadcast("OnApplicationPause", paused); }
         public static void SetScreenSize(int width, int height) { Screen.SetResolution(width, height, Screen.fullScreen); }
+
+        /// <summary>What the platform's SDK does to call the game back: "METHOD [ARG]" sent to the named object, the
+        /// argument a string (empty when none is given), as UnitySendMessage does.</summary>
+        public static bool Message(string objectName, string methodAndArg)
+        {
+            GameObject go = GameObject.Find(objectName ?? "");
+            if (go == null) return false;
+            string[] m = (methodAndArg ?? "").Split(new[] { ' ' }, 2);
+            go.SendMessage(m[0], m.Length > 1 ? m[1] : "");
+            return true;
+        }
 
         static string PathOf(Transform t) { return t.m_Parent == null ? t.name : PathOf(t.m_Parent) + "/" + t.name; }
 
@@ -89,6 +104,26 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>A click on the immediate-mode GUI button of that label that the object lays out (in its OnGUI) next frame.</summary>
+        public static bool Click(string path, string label)
+        {
+            GameObject go = FindPath(path);
+            if (go == null) return false;
+            ImmediateGUI.Press(go, label);
+            return true;
+        }
+
+        /// <summary>
+        /// Draws the scene view's gizmos as Unity's editor does (OnDrawGizmos of every live script) and returns what
+        /// was drawn, one shape a line: its kind, where (through Gizmos.matrix) and its colour.
+        /// </summary>
+        public static IList<string> DrawGizmos()
+        {
+            Gizmos.Begin();
+            EngineLoop.DrawGizmos();
+            return Gizmos.End();
+        }
+
         /// <summary>A drag on an object by the given screen distance, in one move.</summary>
         public static bool Drag(string path, float dx, float dy)
         {
@@ -132,7 +167,8 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The active objects under the path (else every root) that show something, with what they show.</summary>
+        /// <summary>The active objects under the path (else every root) that show something, with what they show,
+        /// and the bare parts that a script showed.</summary>
         public static string Show(string path = null)
         {
             var b = new StringBuilder();
@@ -156,11 +192,13 @@ namespace UnityEngine
                     string d = v.Describe();
                     if (!string.IsNullOrEmpty(d)) parts.Add(d);
                 }
+            parts.AddRange(ImmediateGUI.Drawn(t.gameObject));
             var inner = new StringBuilder();
             bool anyChild = false;
             foreach (Transform child in t.m_Children.ToArray())
                 if (child.gameObject.activeSelf && !child.gameObject.m_Destroyed) anyChild |= ShowInto(child, depth + 1, inner, child.name);
-            if (parts.Count == 0 && !anyChild) return false;
+            // A bare part that a script showed (a red dot, a marker) is listed by its name alone.
+            if (parts.Count == 0 && !anyChild && !t.m_GameObject.m_ActiveSetByScript) return false;
             b.Append(' ', depth * 2).Append(label);
             if (parts.Count > 0) b.Append("  ").Append(string.Join("  ", parts));
             b.Append('\n').Append(inner);
@@ -176,13 +214,19 @@ namespace UnityEngine
             string arg = w.Length > 1 ? w[1] : null;
             switch (w[0])
             {
-                case "click": return Click(arg) ? "" : "no object " + arg + "\n";
+                case "click": return (w.Length > 2 ? Click(arg, w[2]) : Click(arg)) ? "" : "no object " + arg + "\n";
                 case "type": return Type(arg, w.Length > 2 ? w[2] : "") ? "" : "no input field " + arg + "\n";
                 case "drag":
                     string[] d = (w.Length > 2 ? w[2] : "0 0").Split(' ');
                     return Drag(arg, float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture)) ? "" : "no object " + arg + "\n";
                 case "key": return Key(arg, w.Length > 2 ? int.Parse(w[2]) : 1) ? "" : "no key " + arg + "\n";
                 case "show": return Show(arg);
+                case "pause": Pause(true); return "";
+                case "resume": Pause(false); return "";
+                case "screen":
+                    SetScreenSize(int.Parse(arg, CultureInfo.InvariantCulture), int.Parse(w[2], CultureInfo.InvariantCulture));
+                    return "";
+                case "message": return Message(arg, w.Length > 2 ? w[2] : "") ? "" : "no object " + arg + "\n";
                 default: return "unknown command: " + w[0] + "\n";
             }
         }

@@ -19,6 +19,8 @@ namespace UnityEngine
         internal bool m_DontDestroy;
         /// <summary>Set once a script shows or hides the object.</summary>
         internal bool m_ActiveSetByScript;
+        /// <summary>The root of a copy that Instantiate made of a whole prefab.</summary>
+        internal bool m_CopiedRoot;
 
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
@@ -80,13 +82,12 @@ namespace UnityEngine
                 foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (t != null && FindComponent(t) == null && !t.IsAbstract) AddComponent(t);
             // Blank art cannot say which parts start hidden. The game's screens and loading screens (its
-            // BaseUI and ...Loading components) stand hidden in the art until a script shows them: a blank
-            // part of a larger art that no script has shown or hidden yet is hidden before one is put on
-            // it. A screen that is the root of its own prefab is saved active, so it wakes as Unity wakes
-            // a component put on an active object (its Awake sets what showing it needs), and then stands
-            // hidden as well.
-            bool screen = m_Placeholder && !m_ActiveSetByScript && IsScreen(componentType);
-            if (screen && m_Transform.m_Parent != null)
+            // BaseUI and ...Loading components) stand hidden in the art until a script shows them, so a
+            // blank part that no script has shown or hidden yet is hidden before one is put on it. A
+            // screen loaded on its own (the root of a copied prefab, as ViewLoaderMgr loads them) stands
+            // shown as its prefab was saved: such screens set their show type in Awake before they are
+            // shown, and some are shown by no script (UIGetCarrerPanel when first loaded).
+            if (m_Placeholder && !m_ActiveSetByScript && !m_CopiedRoot && IsScreen(componentType))
             {
                 SetActive(false);
                 m_ActiveSetByScript = false;
@@ -95,11 +96,6 @@ namespace UnityEngine
             c.m_GameObject = this;
             m_Components.Add(c);
             if (c is MonoBehaviour mb) EngineLoop.Added(mb);
-            if (screen && m_ActiveSelf)
-            {
-                SetActive(false);
-                m_ActiveSetByScript = false;
-            }
             return c;
         }
 
@@ -163,6 +159,7 @@ namespace UnityEngine
             foreach (Transform t in EngineLoop.Walk(m_Transform, !includeInactive))
                 foreach (Component c in t.gameObject.m_Components)
                     if (!c.m_Destroyed && c is T x) results.Add(x);
+            if (results.Count == 0 && BlankGraphic(typeof(T))) results.Add((T)(object)GetComponent(typeof(T)));
         }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
@@ -170,7 +167,16 @@ namespace UnityEngine
             foreach (Transform t in EngineLoop.Walk(m_Transform, !includeInactive))
                 foreach (Component c in t.gameObject.m_Components)
                     if (!c.m_Destroyed && type.IsInstanceOfType(c)) l.Add(c);
+            if (l.Count == 0 && BlankGraphic(type)) l.Add(GetComponent(type));
             return l.ToArray();
+        }
+        /// <summary>
+        /// On blank art a part with no texts or images (UI graphics) below it shows one itself, as
+        /// GetComponentInChildren gives one: a screen that themes the texts of a container finds one.
+        /// </summary>
+        bool BlankGraphic(Type type)
+        {
+            return m_Placeholder && !m_Destroyed && !type.IsAbstract && typeof(UI.Graphic).IsAssignableFrom(type);
         }
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
         public Component GetComponentInParent(Type type)
@@ -249,7 +255,7 @@ namespace UnityEngine
         {
             var go = new GameObject(type.ToString());
             go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>();
+            go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = "Default-Material" };
             return go;
         }
     }
