@@ -39,7 +39,6 @@ public class PackController:BaseController<PackController>
 		RectTransform panelRect = panelGO.GetComponent<RectTransform>();
 		panelRect.offsetMax = Vector2.zero;
 		panelRect.offsetMin = Vector2.zero;	
-		packPanel.ShowUI();
 	}
 	
 	uint _tempMax;
@@ -72,7 +71,6 @@ public class PackController:BaseController<PackController>
 		numChoosePanel = panelGO.GetComponent<UINumChoosePanel>();
 		GameUtility.AddChild(GameUI.dynamicPanel,numChoosePanel.gameObject);
 		RectTransform panelRect = panelGO.GetComponent<RectTransform>();
-		numChoosePanel.ShowUI();
 		numChoosePanel.Show(_tempMax,_tempAction,_tempData,_tempNum,_tempTitle,_tempLabel);
 	}	
 
@@ -102,7 +100,6 @@ public class PackController:BaseController<PackController>
 		goodGainPanel = panelGO.GetComponent<UIGoodsGainPanel>();
 		GameUtility.AddChild(GameUI.dynamicPanel,goodGainPanel.gameObject);
 		RectTransform panelRect = panelGO.GetComponent<RectTransform>();
-		goodGainPanel.ShowUI();
 		goodGainPanel.Show(_tempItems,_tempGetGoodsAction,_tempGetGoodsLabel,_tempGetGoodsTitle);
 	}
 

@@ -25,8 +25,7 @@ public class UIGuildTutorialPanel : BaseUI
 		snap = prop.GetGameObject("ScrollView").AddComponent<GUIScrollRectSnap>();
 
         RectTransform content = snap.GetComponent<ScrollRect>().content;
-		// The seven tip pages of the art, which Show names by index (blank art makes them empty).
-		int c = 7;
+		int c = content.childCount;
 		tips = new List<GameObject>();
 		for (int i = 0; i < c; i++)
 		{
