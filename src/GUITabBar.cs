@@ -5,9 +5,7 @@
  * Setting selectedIndex marks the buttons and calls buttonSelectedChange; -1 selects none. A click on
  * a button selects it, unless tabButtonCanSelected returns false for its index; a click on the
  * selected button does nothing, or, with toggle set, selects none. On blank art, buttonGroups[i]
- * makes the missing buttons up to i as children "Tab0", "Tab1" ... of the bar, and a bar that has
- * no button when it starts (its screen never named one) gets its first two, as a bar offers a
- * choice of two or more.
+ * makes the missing buttons up to i as children "Tab0", "Tab1" ... of the bar.
  */
 using System;
 using UnityEngine;
@@ -96,14 +94,6 @@ public class GUITabBar : MonoBehaviour
             return;
         }
         selectedIndex = index;
-    }
-
-    void Start()
-    {
-        if (Buttons().Length == 0)
-        {
-            ButtonAt(1);
-        }
     }
 
     private GUITabButton[] Buttons()
