@@ -78,14 +78,16 @@ public class MissionTests
             ProgressionSteps.Click("LoginPanel/tishenBtn");
             string guide = ProgressionSteps.WaitFor("UIGrowupGuidePanel", "LvGiftTitle  \"Lv.10 等级礼包\"");
             Assert.Contains("Item8\n          BGChecked\n          LvText  \"Lv.10\"", guide);
-            Assert.Contains("NameTextLeft  \"强化石\\nX5\"\n  NameTextRight  \"攻击徽章\\nX1\"", guide);
+            Assert.Contains("NameTextLeft  \"强化石\\nX5\"\n  UIGoodsItemRight\n    NameTextRight  \"攻击徽章\\nX1\"", guide);
 
             ProgressionSteps.Click("UIGrowupGuidePanel/LvGiftGetBtn");
             Assert.Equal(310u, ProgressionSteps.WaitForRequest<Game.m_mission_commit_tos>(server).id);
             Assert.True(TestGameRun.RunUntil(() => !EngineHost.Show("UIGrowupGuidePanel").Contains("LvGiftGetBtn")));
 
             ProgressionSteps.Click("LvGrowupList/Viewport/Content/Item7");
-            Assert.Contains("NameTextLeft  \"金币礼包\\nX2\"", ProgressionSteps.WaitFor("UIGrowupGuidePanel", "LvGiftTitle  \"Lv.9 等级礼包\""));
+            guide = ProgressionSteps.WaitFor("UIGrowupGuidePanel", "LvGiftTitle  \"Lv.9 等级礼包\"");
+            Assert.Contains("NameTextLeft  \"金币礼包\\nX2\"", guide);
+            Assert.DoesNotContain("NameTextRight", guide);
             Assert.Empty(EngineHost.Errors);
         }
     }
