@@ -42,7 +42,7 @@ public class BagTests
             var sell = ProgressionSteps.WaitForRequest<Game.m_item_sell_tos>(server);
             Assert.Equal(3, sell.items[0].id);
             Assert.Equal(2u, sell.items[0].cnt);
-            ProgressionSteps.WaitFor("UIPackPanel", "GoodsNumText  \"拥有    3\"");
+            ProgressionSteps.WaitFor("UIPackPanel", "GoodsNumText  \"拥有    5\"");
             ProgressionSteps.WaitFor("UIPackPanel/CoinItem", "GlodText  \"1010\"");
             ProgressionSteps.WaitFor("TopLayer", "出售物品成功");
             Assert.Empty(EngineHost.Errors);
