@@ -18,16 +18,17 @@ public class BoxTests
             ProgressionSteps.Click("FightBox/BoxList/Viewport/Content/Item0");
             string box = ProgressionSteps.WaitFor("UIBoxPanel", "BoxNameText  \"白银宝箱\"");
             Assert.Contains("UnlockBtnText  \"立即解锁\\n需时", box);
-            ProgressionSteps.Click("UIBoxPanel/UnlockBtn");
+            ProgressionSteps.Click("UIBoxPanel/LockItem/UnlockBtn");
             Assert.Equal(11, ProgressionSteps.WaitForRequest<Game.m_box_unlock_tos>(server).id);
             box = ProgressionSteps.WaitFor("UIBoxPanel", "InfoText  \"解锁倒计时00:59:");
-            Assert.Contains("ZuanText\n    CoinText  \"60\"\n  DanText\n    CoinText  \"120\"", box);
+            Assert.Contains("ZuanText\n        CoinText  \"60\"\n    DanBtn  [Button]\n      DanText\n        CoinText  \"120\"", box);
+            Assert.DoesNotContain("UnlockBtn", box);
             ProgressionSteps.WaitFor("TopLayer", "解锁成功");
 
             // The box view hides while the rewards show, so the free and guild boxes are clicked first.
             ProgressionSteps.Click("BoxView/FreeBox");
             ProgressionSteps.Click("BoxView/GuildBox");
-            ProgressionSteps.Click("UIBoxPanel/ZuanBtn");
+            ProgressionSteps.Click("UIBoxPanel/UnlockItem/ZuanBtn");
             var open = ProgressionSteps.WaitForRequest<Game.m_box_open_tos>(server, 3);
             Assert.Equal(11, open.id);
             Assert.Equal(1, open.coin_type);
@@ -60,7 +61,7 @@ public class BoxTests
             ProgressionSteps.WaitFor("TopLayer", "每隔4小时可免费获得一个宝箱");
             ProgressionSteps.Click("BoxView/FightBox");
             string box = ProgressionSteps.WaitFor("UIBoxPanel", "InfoText  \"解锁倒计时00:59:");
-            Assert.Contains("ZuanText\n    CoinText  \"60\"\n  DanText\n    CoinText  \"120\"", box);
+            Assert.Contains("ZuanText\n        CoinText  \"60\"\n    DanBtn  [Button]\n      DanText\n        CoinText  \"120\"", box);
             Assert.DoesNotContain("m_box_open_tos", server.Received());
 
             // An hour passes in one frame; the heartbeat it sends sets the server's clock two hours on.
