@@ -124,6 +124,8 @@ public class SlineTests
             sell = ProgressionSteps.WaitForRequest<Game.m_item_sell_tos>(server, 2);
             Assert.Equal(2, sell.items.Count);
             Assert.Equal(new uint[] { 4, 1, 6, 2 }, new uint[] { sell.items[0].id, sell.items[0].cnt, sell.items[1].id, sell.items[1].cnt });
+            ProgressionSteps.WaitFor("UIBadgePanel/BadgeListContainer", "desc  \"防御 +10\"\n        HasCount  \"拥有：0\"");
+            ProgressionSteps.WaitFor("UIBadgePanel", "BadgeFragText  \"90\"");
             Assert.Empty(EngineHost.Errors);
         }
     }
