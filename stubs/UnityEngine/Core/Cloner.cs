@@ -1,5 +1,6 @@
 // Engine stand-in: Instantiate. A tree is copied with its components; serialized fields are copied as
-// Unity copies them, and references inside the copied tree point at the copies.
+// Unity copies them (of an event, the calls that the art set), and references inside the copied tree point
+// at the copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -90,6 +91,8 @@ namespace UnityEngine
                 bool engine = t.Assembly == s_Engine;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
+                    if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(src) is UnityEventBase e && f.GetValue(dst) is UnityEventBase d)
+                        foreach (PersistentCall p in e.m_PersistentCalls) d.m_PersistentCalls.Add(new PersistentCall((Object)Convert(p.target, map, 0), p.type, p.method));
                     if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (!all && !engine)
                     {

@@ -1,4 +1,5 @@
-// Engine stand-in: UnityEvent and UnityAction, the events that UI components fire.
+// Engine stand-in: UnityEvent and UnityAction, the events that UI components fire. An event may also hold
+// the calls that the art sets on it (a prefab's persistent listeners), which run first, as in Unity.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -10,8 +11,30 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         protected readonly List<object> m_Calls = new List<object>();
+        internal readonly List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         public void RemoveAllListeners() { m_Calls.Clear(); }
-        protected object[] Calls() { return m_Calls.ToArray(); }
+        /// <summary>Runs the calls that the art set, then gives the ones added at run time.</summary>
+        protected object[] Calls() { foreach (PersistentCall p in m_PersistentCalls.ToArray()) p.Invoke(); return m_Calls.ToArray(); }
+    }
+
+    /// <summary>A call that the art sets: the method of that name, with its default arguments, of the component of
+    /// that type on the target object, found when the event fires.</summary>
+    internal sealed class PersistentCall
+    {
+        internal Object target;
+        internal readonly string type, method;
+        internal PersistentCall(Object target, string type, string method) { this.target = target; this.type = type; this.method = method; }
+
+        internal void Invoke()
+        {
+            foreach (Component c in ((GameObject)target).GetComponents<Component>())
+                if (c.GetType().Name == type)
+                {
+                    System.Reflection.MethodInfo m = c.GetType().GetMethod(method);
+                    m.Invoke(c, System.Array.ConvertAll(m.GetParameters(), a => a.DefaultValue));
+                    return;
+                }
+        }
     }
 
     public class UnityEvent : UnityEventBase
