@@ -248,6 +248,7 @@ public class ChatController : BaseController<ChatController>, IUpdate
 		switch (vo.id)
 		{
 		case BaseChatDataMgr.KCHAT_CHANNEL_MAP:
+		case Game.k_chat.KCHAT_CHANNEL_ALLIANCE:
 			
 			if (vo.msg.msg.voices.Count > 0)
 			{
