@@ -29,7 +29,7 @@ public class TeamTests
 
     static void Click(string path)
     {
-        Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath(path) != null), path);
+        Assert.True(TestGameRun.RunUntil(() => Visible(path)), path);
         EngineHost.Execute("click " + path);
     }
 
@@ -71,6 +71,7 @@ public class TeamTests
             Assert.Equal(4, (int)Sent<m_team_create_tos>(server).map_id);
             Click("UIAllyFightPanel/Container/NoMbItem/AddMbBtn");
             Click(Friends + "Item0/AddBtn");
+            Assert.True(Shows(Friends + "Item0", "AddedText  \"已进组\""));
             Assert.Equal(20011u, Sent<m_team_invite_tos>(server).id);
             Click("UITeamAddPanel/CloseButton");
             Assert.True(Shows("UIAllyFightPanel/Container/MbRoleInfo", "NameText  \"风行者\""));
