@@ -83,8 +83,8 @@ public class AllyTests
             EngineHost.Execute("click UIAllyInvitePanel/OKBtn");
             Assert.True(Shows("Tip", "\"您已和 对手 达成结盟关系\""));
             Assert.True(Sent<m_vmap_ball_result_tos>(server).result);
-            Assert.Equal(20001u, BaseController<AllyController>.Instance.GetAllyId());
-            Assert.Contains("Btn_AllyVoice  [Button]", EngineHost.Show("GamePanel/MapAllyVoicePanel"));
+            Assert.True(TestGameRun.RunUntil(() => BaseController<AllyController>.Instance.GetAllyId() == 20001));
+            Assert.True(Shows("GamePanel/MapAllyVoicePanel", "Btn_AllyVoice  [Button]"));
             Assert.Empty(EngineHost.Errors);
         }
     }
