@@ -121,9 +121,8 @@ public class ChatTests
             EngineHost.Execute("click ChatView/TopBar/Tab4");
             EngineHost.Execute("click ChatView/PrivChatPane/PrivContactList/Viewport/Content/Item0");
             Assert.Contains("ContactText  \"与客服聊天\"", EngineHost.Show("ChatView/PrivChatPane"));
-            string replies = EngineHost.Show("PrivChatPane/PrivChatList");
-            Assert.Contains("TextEx  \"关于充值未到账\\n您好，已为您补发100金币，请查收。\"", replies);
-            Assert.Contains("TextEx  \"关于账号安全\\n您的账号已绑定手机，请放心游戏。\"", replies);
+            Assert.True(TestGameRun.RunUntil(() => Shows("PrivChatPane/PrivChatList", "TextEx  \"关于账号安全\\n您的账号已绑定手机，请放心游戏。\"")));
+            Assert.Contains("TextEx  \"关于充值未到账\\n您好，已为您补发100金币，请查收。\"", EngineHost.Show("PrivChatPane/PrivChatList"));
 
             EngineHost.Execute("type ChatView/InputTextBar/GMInputItem/GMChatInputField 谢谢客服");
             EngineHost.Execute("click ChatView/InputTextBar/GMInputItem/GMSendButton");
@@ -132,7 +131,7 @@ public class ChatTests
             Assert.True(TestGameRun.RunUntil(() => server.Received().Contains("m_system_complaints_tos")));
             var complaint = (m_system_complaints_tos)server.Server.Received.Single(m => m.Message is m_system_complaints_tos).Message;
             Assert.Equal("谢谢客服", complaint.content);
-            Assert.Contains("MyTextEx  \"谢谢客服\"", EngineHost.Show("PrivChatPane/PrivChatList"));
+            Assert.True(TestGameRun.RunUntil(() => Shows("PrivChatPane/PrivChatList", "MyTextEx  \"谢谢客服\"")));
 
             byte[] kept = File.ReadAllBytes(Application.persistentDataPath + "/chat/gm10001");
             Assert.Equal(new[] { "关于充值未到账\n您好，已为您补发100金币，请查收。", "关于账号安全\n您的账号已绑定手机，请放心游戏。", "谢谢客服" },
