@@ -22,11 +22,15 @@ public class AllyTests
         return (T)server.Server.Received.Last(m => m.Message is T).Message;
     }
 
-    static void EnterBattle(string lastPart)
+    /// <summary>Signs in, enters the match, waits for what the last push on entering shows and for the button
+    /// to show; its cooldown part starts on the frame after.</summary>
+    static void EnterBattle(string path, string lastPush, string button)
     {
         TestSignIn.ToLobby();
         EngineHost.Execute("click LoginPanel/Btn_EnterGame");
-        Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath(lastPart) != null));
+        Assert.True(Shows(path, lastPush));
+        Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath(button).activeInHierarchy));
+        EngineHost.Frame();
     }
 
     [Fact]
@@ -35,7 +39,7 @@ public class AllyTests
         if (TestGame.Fresh()) return;
         using (var server = new TestServer("emote.json"))
         {
-            EnterBattle("GamePanel/TeamFightGO/Team_CMD_1");
+            EnterBattle("GamePanel/TeamFightGO", "KillText  \"0\"", "GamePanel/Btn_face");
             var faces = EngineHost.FindPath("HUD/NameImageRoot").GetComponentsInChildren<GUIChangeSpriteImage>(true).Where(i => i.name == "Face");
             Assert.DoesNotContain(faces, i => i.enabled);
 
@@ -67,8 +71,7 @@ public class AllyTests
         if (TestGame.Fresh()) return;
         using (var server = new TestServer("ally.json"))
         {
-            EnterBattle("GamePanel/Btn_Ally");
-            EngineHost.Frame();
+            EnterBattle("MiniMap/depth3", "TargetPoint(Clone)", "GamePanel/Btn_Ally");
 
             EngineHost.Execute("click GamePanel/Btn_Ally");
             Assert.True(Got(server, "m_vmap_set_ball_tos"));
