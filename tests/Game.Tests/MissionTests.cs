@@ -33,7 +33,7 @@ public static class ProgressionSteps
 public class MissionTests
 {
     [Fact]
-    public void MissionsAreCommittedLivenessChestsTakenAndGoLeadsToTheMissionsScreen()
+    public void MissionsAreCommittedLivenessChestsTakenAndGoOpensTheMissionsScreen()
     {
         if (TestGame.Fresh()) return;
         using (var server = new TestServer("missions.json"))
