@@ -23,9 +23,8 @@ public class EventTests
             TestSignIn.ToLobby();
             EngineHost.Execute("click LoginPanel/ActivityBtn");
             Assert.True(Shows("UINoticePanel", "InfoText  \"每天登录即可领取奖励。\""));
-            string list = EngineHost.Show("UINoticePanel/NoticeList");
             foreach (string name in new[] { "登录奖励", "排位赛", "拼图分享", "兑换码", "七日登录", "龙之日", "游戏公告" })
-                Assert.Contains("TitleText  \"" + name + "\"", list);
+                Assert.True(Shows("UINoticePanel/NoticeList", "TitleText  \"" + name + "\""));
 
             EngineHost.Execute("click NoticeList/Viewport/Content/Item6");
             Assert.True(Shows("UINoticePanel", "NoticeTitleText  \"欢迎来到竞技场\""));
