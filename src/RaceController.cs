@@ -36,6 +36,7 @@ public class RaceController : BaseController<RaceController>
         AddSocketListener("m_race_info_toc", OnResponseRaceInfo);
         AddSocketListener("m_race_award_toc", OnResponseRaceAward);
         GameDispatcher.AddEventListener(GameEvent.SHOW_RACE_PANEL, ShowRacePanel);
+        GameDispatcher.AddEventListener(GameEvent.LOGIN_SUCC, OnEnterGame);
     }
 
     void OnEnterGame()

@@ -40,6 +40,7 @@ public class TeamTests
         using (var server = new TestServer("race.json"))
         {
             TestSignIn.ToLobby();
+            Assert.True(TestGameRun.RunUntil(() => server.Received().Contains("m_race_info_tos")));
             Click("LoginPanel/TeamFightBtn");
             Assert.True(Shows("UIRaceCommitPanel", "StageText  \"白银II\""));
             Assert.Contains("ItemText  \"x2000\"", EngineHost.Show("UIRaceCommitPanel/GoodsList"));
