@@ -2,24 +2,15 @@ using System.Linq;
 using Game;
 using UnityEngine;
 using Xunit;
+using static TestGameRun;
 
 /// <summary>Battle together in the match: emotes, team commands and map voice (emote.json, the team fight on
 /// map 6), and the alliance offered with the wing (ally.json, map 4).</summary>
 public class AllyTests
 {
-    static bool Shows(string path, string text)
-    {
-        return TestGameRun.RunUntil(() => EngineHost.Show(path).Contains(text));
-    }
-
     static bool Got(TestServer server, string name, int count = 1)
     {
         return TestGameRun.RunUntil(() => server.Received().Count(n => n == name) >= count);
-    }
-
-    static T Sent<T>(TestServer server) where T : m_hdr
-    {
-        return (T)server.Server.Received.Last(m => m.Message is T).Message;
     }
 
     /// <summary>Signs in, enters the match, waits for what the last push on entering shows and for the button

@@ -2,15 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGameRun;
 
 /// <summary>Quick match, fight, battle HUD, death and results: on map 4 (battle.json) and in the team fight on map 6 (battle_team.json).</summary>
 public class BattleTests
 {
-    static bool Shows(string path, string text)
-    {
-        return TestGameRun.RunUntil(() => EngineHost.Show(path).Contains(text));
-    }
-
     static bool Got(TestServer server, string name, int count = 1)
     {
         return TestGameRun.RunUntil(() => server.Received().Count(n => n == name) >= count);

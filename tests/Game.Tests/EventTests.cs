@@ -1,14 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGameRun;
 
 public class EventTests
 {
-    static bool Shows(string path, string text)
-    {
-        return TestGameRun.RunUntil(() => EngineHost.Show(path).Contains(text));
-    }
-
     static Game.m_party_recv_tos LastRecv(TestServer server)
     {
         return (Game.m_party_recv_tos)server.Server.Received.Last(m => m.Name == "m_party_recv_tos").Message;

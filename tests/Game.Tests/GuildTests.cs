@@ -2,6 +2,7 @@ using System.Linq;
 using Game;
 using UnityEngine;
 using Xunit;
+using static TestGameRun;
 
 public class GuildTests
 {
@@ -21,11 +22,6 @@ public class GuildTests
     static bool Shows(string path, string text)
     {
         return EngineHost.Show(path).Contains(text);
-    }
-
-    static T Sent<T>(TestServer server) where T : m_hdr
-    {
-        return (T)server.Server.Received.Last(m => m.Message is T).Message;
     }
 
     /// <summary>Reaching the guild's level (4) brings the new player's guide; its last page opens the guild screen.</summary>

@@ -1,14 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGameRun;
 
 public class PayTests
 {
-    static bool Shows(string path, string text)
-    {
-        return TestGameRun.RunUntil(() => EngineHost.Show(path).Contains(text));
-    }
-
     [Fact]
     public void ARechargeFromTheCoinPlusGoesToThePlatformAndStaysUnpaid()
     {

@@ -2,6 +2,7 @@ using System.Linq;
 using Game;
 using UnityEngine;
 using Xunit;
+using static TestGameRun;
 
 /// <summary>Ranked play (race.json), the team and ally rooms (team.json, team_invite.json) and joining a
 /// followed player's match (join.json), from the lobby.</summary>
@@ -9,17 +10,6 @@ public class TeamTests
 {
     const string Friends = "UITeamAddPanel/ScrollView/Viewport/Content/";
     const string Members = "UITeamFightPanel/Container/ScrollView/Viewport/Content/";
-
-    static bool Shows(string path, string text)
-    {
-        return TestGameRun.RunUntil(() => EngineHost.Show(path).Contains(text));
-    }
-
-    static T Sent<T>(TestServer server) where T : m_hdr
-    {
-        Assert.True(TestGameRun.RunUntil(() => server.Server.Received.Any(m => m.Message is T)));
-        return (T)server.Server.Received.Last(m => m.Message is T).Message;
-    }
 
     static bool Visible(string path)
     {

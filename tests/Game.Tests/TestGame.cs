@@ -82,6 +82,19 @@ public static class TestGameRun
         return false;
     }
 
+    /// <summary>Runs frames until the part at path (the whole screen for null) shows the text.</summary>
+    public static bool Shows(string path, string text)
+    {
+        return RunUntil(() => EngineHost.Show(path).Contains(text));
+    }
+
+    /// <summary>Runs frames until the server has received a T, and gives the latest one.</summary>
+    public static T Sent<T>(TestServer server) where T : Game.m_hdr
+    {
+        Assert.True(RunUntil(() => server.Server.Received.Exists(m => m.Message is T)), typeof(T).Name);
+        return (T)server.Server.Received.FindLast(m => m.Message is T).Message;
+    }
+
     /// <summary>Starts the game as the example host does: the first scene's object with GameStarter.</summary>
     public static void StartGame()
     {
