@@ -130,6 +130,39 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheSprintsDashMovesTheRoleAndAtScoreLevel3And15ItKeepsMoving()
+    {
+        if (TestGame.Fresh()) return;
+        // Where the dash lands, the role grows to score level 3, then 15.
+        using (var server = new TestServer("""
+            {"include": ["battle.json"], "m_fight_teleport_tos": {"push": [
+                {"m_vmap_set_role_toc": {"actor": {"id": 10001, "name": "$role_name", "carrer": 1, "lv": 1, "score_lv": 3, "hp": 100, "max_hp": 100, "move": 5, "camp": 1, "pos": {"tx": -2, "tz": -10, "dir": 0}}}},
+                {"m_vmap_set_role_toc": {"actor": {"id": 10001, "name": "$role_name", "carrer": 1, "lv": 1, "score_lv": 15, "hp": 100, "max_hp": 100, "move": 5, "camp": 1, "pos": {"tx": -2, "tz": -10, "dir": 0}}}}]}}
+            """))
+        {
+            EnterBattle();
+            Role me = Singleton<GameScene>.Instance.mainRole;
+            EngineHost.Execute("key D 1");
+            EngineHost.Frames(3);
+            EngineHost.Execute("key D 12");
+            Assert.True(Shows("GamePanel", "Btn_skill3"));
+            EngineHost.Frames(15);
+            Vector3 from = me.position;
+
+            EngineHost.Execute("click Btn_skill3/SkillButton");
+            var teleport = Sent<Game.m_fight_teleport_tos>(server);
+            Assert.Equal(1001, (int)teleport.skill_id);
+            Vector3 landed = new Vector3(teleport.dsts[0].pos.tx, 0, teleport.dsts[0].pos.tz);
+            Assert.True(SkillUtils.Dist(from, landed) > 3.5f && SkillUtils.Dist(me.position, landed) < 0.5f);
+
+            Assert.True(TestGameRun.RunUntil(() => me.GetElementData<Game.p_vmap_role>().score_lv == 15));
+            EngineHost.Execute("key W 10");
+            Assert.True(TestGameRun.RunUntil(() => me.position.z > landed.z + 1));
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
     public void TheKillShowsInTheFeedTheRankingAndTheLevel()
     {
         if (TestGame.Fresh()) return;
