@@ -19,7 +19,6 @@ public class UIFightAchievementPanel : BaseUI
         var proxy = this.GetComponent<PropsProxy>();
         ScrollView = proxy.Get<GUIDataTable>("ScrollView");
         ScrollView.tableItemRenderer = typeof(UIFightAchievementItem);
-        proxy.Get<Button>("CloseButton").AddListener(OnCloseButtonClick);
 
 
     }
@@ -56,11 +55,6 @@ public class UIFightAchievementPanel : BaseUI
             }
         }
         ScrollView.dataProvider = targetList.ToArray();
-    }
-
-    void OnCloseButtonClick()
-    {
-        CloseUI();
     }
 
     public override void CloseUI(bool playSound = false)

@@ -17,7 +17,6 @@ public class UIFightWinLosePanel : BaseUI
 	{
 		var proxy = this.GetComponent<PropsProxy>();
 		BG = proxy.GetGameObject ("BG").transform;
-		proxy.Get<Button>("CloseButton").AddListener(OnCloseButtonClick);
 	}
 
 	public void Show(m_vmap_battle_score_toc vo)
@@ -41,11 +40,6 @@ public class UIFightWinLosePanel : BaseUI
 	void ResetCanClose()
 	{
 		this.canClose = true;
-	}
-
-	void OnCloseButtonClick()
-	{
-		CloseUI();
 	}
 
 	public override void CloseUI(bool playSound = false)

@@ -254,7 +254,6 @@ public class UIGamePanel : BaseUI
         mStatsPanel = pp.GetGameObject("StatsPanel");
 
         mFightLvXpItem = pp.GetGameObject ("FightXPItem").AddComponent<UIFightLvXpItem>();
-        pp.GetGameObject("IntensifyItem").AddComponent<UIIntensifyItem>();
 
         BaseController<RankController>.Instance.InitUIRankView(mRankView);
         mRedMask = pp.GetGameObject("RedMask");

@@ -27,12 +27,6 @@ public class UIStageChangePanel : BaseUI {
         stageBigItem.ShowBgEffect();
 
         InfoText.text = string.Empty;
-        proxy.Get<Button>("CloseButton").AddListener(OnCloseButtonClick);
-    }
-
-    void OnCloseButtonClick()
-    {
-        CloseUI();
     }
 
     public void ShowTip(int ranking, int change = 0)

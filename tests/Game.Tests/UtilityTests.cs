@@ -76,6 +76,30 @@ public class UtilityTests
     }
 
     [Fact]
+    public void AHelpTextClosedByItsButtonLetsTheNextOneShow()
+    {
+        if (TestGame.Fresh()) return;
+        using (var server = new TestServer("race.json"))
+        {
+            TestSignIn.ToLobby();
+            Assert.True(TestGameRun.RunUntil(() => server.Received().Contains("m_race_info_tos")));
+            Click("LoginPanel/TeamFightBtn");
+            Click("UIRaceCommitPanel/CloseButton");
+            Click("UINewRacePanel/EnterBtn");
+
+            Click("UIQualifyingPanel/InfoButton");
+            Assert.True(TestGameRun.Shows("UIInfoPanel", "TitleText  \"升降星说明\""));
+            Click("UIInfoPanel/CloseButton");
+            Assert.Null(EngineHost.FindPath("UIInfoPanel"));
+
+            Click("UIQualifyingPanel/TeamBtn");
+            Click("UITeamFightPanel/Container/InfoButton");
+            Assert.True(TestGameRun.Shows("UIInfoPanel", "TitleText  \"玩法说明\""));
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
     public void AGotoItemReturnsToTheLobbyAndOpensItsScreen()
     {
         if (TestGame.Fresh()) return;

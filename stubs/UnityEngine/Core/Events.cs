@@ -18,7 +18,8 @@ namespace UnityEngine.Events
     }
 
     /// <summary>A call that the art sets: the method of that name, with its default arguments, of the component of
-    /// that type on the target object, found when the event fires.</summary>
+    /// that type on the target object or the nearest one above it (the screen that holds the part), found when
+    /// the event fires.</summary>
     internal sealed class PersistentCall
     {
         internal Object target;
@@ -27,13 +28,14 @@ namespace UnityEngine.Events
 
         internal void Invoke()
         {
-            foreach (Component c in ((GameObject)target).GetComponents<Component>())
-                if (c.GetType().Name == type)
-                {
-                    System.Reflection.MethodInfo m = c.GetType().GetMethod(method);
-                    m.Invoke(c, System.Array.ConvertAll(m.GetParameters(), a => a.DefaultValue));
-                    return;
-                }
+            for (Transform t = ((GameObject)target).transform; t != null; t = t.parent)
+                foreach (Component c in t.GetComponents<Component>())
+                    if (c.GetType().Name == type)
+                    {
+                        System.Reflection.MethodInfo m = c.GetType().GetMethod(method);
+                        m.Invoke(c, System.Array.ConvertAll(m.GetParameters(), a => a.DefaultValue));
+                        return;
+                    }
         }
     }
 

@@ -98,7 +98,7 @@ namespace UnityEngine
         /// <summary>Blank art with the parts that a ".parts" file lists, one a line: the part's path under the
         /// root, then the full names of the components on it, each followed by the values of its fields that
         /// the art sets, as field=value (for an event, such as a button's onClick, event=Type.Method: the art's
-        /// call of that method of the root's component of that type), and "hidden" for a part that the art
+        /// call of that method of the nearest component of that type on or above the part), and "hidden" for a part that the art
         /// holds hidden ('#' starts a comment line).</summary>
         internal static GameObject Shaped(string name, string[] lines)
         {
@@ -118,7 +118,7 @@ namespace UnityEngine
                     if (field == null && component.GetType().GetProperty(words[i].Substring(0, equals))?.GetValue(component) is Events.UnityEventBase e)
                     {
                         string[] call = words[i].Substring(equals + 1).Split('.');
-                        e.m_PersistentCalls.Add(new Events.PersistentCall(go, call[0], call[1]));
+                        e.m_PersistentCalls.Add(new Events.PersistentCall(part, call[0], call[1]));
                         continue;
                     }
                     field.SetValue(component, Convert.ChangeType(words[i].Substring(equals + 1), field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
