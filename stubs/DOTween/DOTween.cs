@@ -10,8 +10,6 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum LoopType { Restart, Yoyo }
-
     public static class DOTween
     {
         /// <summary>Creates the hidden updater object; tweens also create it on demand, so calling this is optional.</summary>
@@ -22,14 +20,6 @@ namespace DG.Tweening
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
             return TweenManager.Add(new ValueTweener<float>(getter, setter, endValue, duration, ValuePlugins.Lerp));
-        }
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-        {
-            return TweenManager.Add(new ValueTweener<Vector3>(getter, setter, endValue, duration, ValuePlugins.Lerp));
-        }
-        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
-        {
-            return TweenManager.Add(new ValueTweener<Color>(getter, setter, endValue, duration, ValuePlugins.Lerp));
         }
 
         /// <summary>Tweens only the alpha of a colour; the other channels are whatever the getter gives at each step.</summary>

@@ -6,7 +6,7 @@ namespace DG.Tweening
     // Numbered as in DOTween; only this set of eases is provided.
     public enum Ease
     {
-        Unset = 0, Linear = 1, InSine = 2, OutSine = 3, InOutSine = 4, InQuad = 5, OutQuad = 6, InOutQuad = 7,
+        Linear = 1, InSine = 2, OutSine = 3, InOutSine = 4, InQuad = 5, OutQuad = 6, InOutQuad = 7,
         InCubic = 8, OutCubic = 9, InOutCubic = 10, InBack = 26, OutBack = 27, InOutBack = 28
     }
 
@@ -47,8 +47,6 @@ namespace DG.Tweening.Plugins
     public static class ValuePlugins
     {
         public static float Lerp(float a, float b, float t) { return a + (b - a) * t; }
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { return Vector2.LerpUnclamped(a, b, t); }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return Vector3.LerpUnclamped(a, b, t); }
-        public static Color Lerp(Color a, Color b, float t) { return Color.LerpUnclamped(a, b, t); }
     }
 }

@@ -9,35 +9,8 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween { t.ease = ease; t.overshoot = overshoot; return t; }
-        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loopType = loopType; return t.SetLoops(loops); }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { if (!t.started) t.delay = delay; return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween { t.autoKill = autoKillOnCompletion; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-    }
-
-    public static class TweenExtensions
-    {
-        // Tweens inside a Sequence are driven by it: these calls leave them alone, as in DOTween.
-        public static T Play<T>(this T t) where T : Tween { if (t.active && t.sequence == null) t.playing = !t.complete; return t; }
-        public static T Pause<T>(this T t) where T : Tween { if (t.active && t.sequence == null) t.playing = false; return t; }
-        public static bool IsActive(this Tween t) { return t.active; }
-        public static bool IsPlaying(this Tween t) { return t.active && t.playing; }
-
-        /// <summary>Stops the tween for good; with complete, it first jumps to its end (calling OnComplete) unless it loops forever.</summary>
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            if (!t.active || t.sequence != null) return;
-            if (complete && !float.IsInfinity(t.FullDuration) && !t.complete)
-            {
-                t.autoKill = false;
-                t.GotoElapsed(t.FullDuration);
-            }
-            t.KillNow();
-        }
     }
 
     public static class ShortcutExtensions

@@ -12,43 +12,32 @@ namespace DG.Tweening
 
         internal Ease ease = Ease.OutQuad;
         internal float overshoot = 1.70158f;
-        internal float delay, duration;
-        internal int loops = 1;
-        internal LoopType loopType;
-        internal bool autoKill = true, playing = true;
-        internal TweenCallback onStart, onUpdate, onComplete;
+        internal float duration;
+        internal bool playing = true;
+        internal TweenCallback onComplete;
         internal Sequence sequence;
         internal bool active = true, started, complete;
-        float m_DelayElapsed;
         internal float elapsed;
         // Times this close count as reached, so that frame times summed in float do not cost a frame.
         internal const float Tolerance = 1e-4f;
 
-        /// <summary>Time of all loops without the delay; a tween inside a Sequence counts infinite loops as one.</summary>
+        /// <summary>Time from the start to the end.</summary>
         internal float FullDuration
         {
-            get { return duration <= 0f ? 0f : loops < 0 ? (sequence != null ? duration : float.PositiveInfinity) : duration * loops; }
+            get { return duration <= 0f ? 0f : duration; }
         }
 
         /// <summary>Moves a tween that runs on its own by a frame; false when its target was destroyed.</summary>
         internal bool Advance(float dt)
         {
             if (!playing || complete) return true;
-            dt *= timeScale;
-            if (m_DelayElapsed < delay)
-            {
-                m_DelayElapsed += dt;
-                if (m_DelayElapsed < delay - Tolerance) return true;
-                dt = Mathf.Max(0f, m_DelayElapsed - delay);
-                m_DelayElapsed = delay;
-            }
-            return GotoElapsed(elapsed + dt);
+            return GotoElapsed(elapsed + dt * timeScale);
         }
 
-        /// <summary>Inside a Sequence: goes to the given time since the tween's place in it (delay included).</summary>
+        /// <summary>Inside a Sequence: goes to the given time since the tween's place in it.</summary>
         internal bool GotoNested(float t)
         {
-            return t < delay - Tolerance ? RewindNested() : GotoElapsed(t - delay);
+            return t < -Tolerance ? RewindNested() : GotoElapsed(t);
         }
 
         /// <summary>Inside a Sequence: back to the state before the tween's start (its start values set again).</summary>
@@ -60,7 +49,7 @@ namespace DG.Tweening
             return Rewind();
         }
 
-        /// <summary>Goes to a time since the start (after the delay) over all loops, calling the callbacks.</summary>
+        /// <summary>Goes to a time since the start, calling OnComplete at the end.</summary>
         internal bool GotoElapsed(float e)
         {
             float full = FullDuration;
@@ -69,40 +58,26 @@ namespace DG.Tweening
             {
                 started = true;
                 Startup();
-                Call(onStart);
-                if (!active) return true;
             }
             else if (e == elapsed && (elapsed > 0f || complete)) return true;
-            int prevLoop = LoopOf(elapsed, full), loop = LoopOf(e, full);
             elapsed = e;
-            if (loop != prevLoop)
-            {
-                if (!Apply(LoopEnd(prevLoop))) return false;
-                if (loopType == LoopType.Restart && loop > prevLoop && !(Rewind() && Apply(0f))) return false;
-            }
-            float p = duration <= 0f ? 1f : (e - loop * duration) / duration;
-            if (loopType == LoopType.Yoyo && loop % 2 == 1) p = 1f - p;
-            if (!Apply(p)) return false;
+            if (!Apply(duration <= 0f ? 1f : e / duration)) return false;
             if (!active) return true;
-            Call(onUpdate);
             complete = e >= full;
             if (complete)
             {
                 if (sequence == null) playing = false;
                 Call(onComplete);
-                if (autoKill && sequence == null) KillNow();
+                if (sequence == null) KillNow();
             }
             return true;
         }
-
-        int LoopOf(float e, float full) { return duration <= 0f ? 0 : e >= full ? Math.Max(0, (loops < 0 ? 1 : loops) - 1) : (int)(e / duration); }
-        float LoopEnd(int loop) { return loopType == LoopType.Yoyo && loop % 2 == 1 ? 0f : 1f; }
 
         internal float Evaluate(float p) { return EaseFunctions.Evaluate(ease, p, overshoot); }
 
         internal virtual void Startup() { }
         internal virtual bool Rewind() { return Apply(0f); }
-        /// <summary>Sets the state at a fraction of one loop (before easing); false when the target was destroyed.</summary>
+        /// <summary>Sets the state at a fraction of the tween (before easing); false when the target was destroyed.</summary>
         internal abstract bool Apply(float p);
 
         internal virtual void KillNow()
@@ -171,7 +146,7 @@ namespace DG.Tweening
             t.playing = false;
             m_LastInsert = atPosition;
             Place(new Item { start = atPosition, tween = t });
-            duration = Math.Max(duration, atPosition + t.delay + t.FullDuration);
+            duration = Math.Max(duration, atPosition + t.FullDuration);
             return this;
         }
         public Sequence AppendInterval(float interval)

@@ -15,9 +15,6 @@ namespace UnityEngine
         internal int m_FullPath, m_Short;
         internal float m_NormalizedTime, m_Length;
         internal bool m_Loop;
-
-        public int fullPathHash { get { return m_FullPath; } }
-        public int shortNameHash { get { return m_Short; } }
         public float normalizedTime { get { return m_NormalizedTime; } }
         public float length { get { return m_Length; } }
         public bool loop { get { return m_Loop; } }

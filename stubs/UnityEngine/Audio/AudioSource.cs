@@ -2,7 +2,7 @@
 // from Play until Stop, or until the clip's length (at the source's pitch) has run out unless it loops.
 namespace UnityEngine
 {
-    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
+    public enum AudioRolloffMode { Logarithmic = 0 }
 
     public class AudioSource : Behaviour
     {

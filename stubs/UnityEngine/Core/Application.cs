@@ -4,9 +4,8 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17 }
+    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40 }
 
     public static class Application
     {
@@ -35,27 +34,13 @@ namespace UnityEngine
         public static bool isEditor { get { return s_Editor; } }
         public static bool isPlaying { get { return true; } }
         public static bool isMobilePlatform { get { return false; } }
-        public static bool isFocused { get { return true; } }
         public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
-        public static string version { get { return "1.0.0"; } }
-        public static string unityVersion { get { return "5.6.0f3"; } }
-        public static string identifier { get { return "com.game.client"; } }
-        public static string bundleIdentifier { get { return identifier; } }
-        public static string productName { get { return "Game"; } }
-        public static string companyName { get { return "Game"; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-        public static ThreadPriority backgroundLoadingPriority { get; set; }
 
         public static event LogCallback logMessageReceived;
-        public static event LogCallback logMessageReceivedThreaded;
-        public static void RegisterLogCallback(LogCallback handler) { logMessageReceived = handler; }
-        public static void RegisterLogCallbackThreaded(LogCallback handler) { logMessageReceivedThreaded = handler; }
         internal static void Notify(string condition, string stack, LogType type)
         {
             logMessageReceived?.Invoke(condition, stack, type);
-            logMessageReceivedThreaded?.Invoke(condition, stack, type);
         }
 
         /// <summary>Set when Quit was called; the host ends its frame loop.</summary>
@@ -63,6 +48,4 @@ namespace UnityEngine
         public static void Quit() { quitRequested = true; EngineLoop.Broadcast("OnApplicationQuit", null); }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
-
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         byte[] m_Bytes = new byte[0];
         public TextAsset() { }
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(string name, byte[] bytes) { this.name = name; m_Bytes = bytes; }
         public byte[] bytes { get { return m_Bytes; } }
         public string text
@@ -80,8 +79,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class ResourceRequest : AsyncOperation { public Object asset { get; internal set; } }
-
     public static class Resources
     {
         static AssetFolder s_Folder;
@@ -98,10 +95,7 @@ namespace UnityEngine
         public static Object Load(string path) { return Folder.Load(path, typeof(Object)); }
         public static Object Load(string path, Type systemTypeInstance) { return Folder.Load(path, systemTypeInstance); }
         public static T Load<T>(string path) where T : Object { return (T)Folder.Load(path, typeof(T)); }
-        public static ResourceRequest LoadAsync(string path) { return new ResourceRequest { asset = Load(path) }; }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest { asset = Load<T>(path) }; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 
     public sealed class AssetBundleCreateRequest : AsyncOperation { public AssetBundle assetBundle { get; internal set; } }
@@ -121,9 +115,7 @@ namespace UnityEngine
     {
         public Hash128 GetAssetBundleHash(string assetBundleName) { return new Hash128 { m_Valid = System.Array.IndexOf(GetAllAssetBundles(), assetBundleName) >= 0 }; }
         public string[] GetAllAssetBundles() { return new string[0]; }
-        public string[] GetAllAssetBundlesWithVariant() { return new string[0]; }
         public string[] GetAllDependencies(string assetBundleName) { return new string[0]; }
-        public string[] GetDirectDependencies(string assetBundleName) { return new string[0]; }
     }
 
     /// <summary>An asset bundle: a folder on disk (a missing folder gives a bundle of placeholders).</summary>
@@ -133,22 +125,13 @@ namespace UnityEngine
         AssetBundle(string path) { name = Path.GetFileName(path.TrimEnd('/', '\\')); m_Folder = new AssetFolder(path); }
 
         public static AssetBundle LoadFromFile(string path) { return new AssetBundle(path); }
-        public static AssetBundle LoadFromFile(string path, uint crc) { return new AssetBundle(path); }
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) }; }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) { return LoadFromFileAsync(path); }
         internal static AssetBundle FromUrl(string url) { return new AssetBundle(WWW.LocalPath(url)); }
-
-        public Object mainAsset { get { return LoadAsset(name); } }
-        public bool isStreamedSceneAssetBundle { get { return false; } }
-        public bool Contains(string name) { return m_Folder.FindFile(name) != null; }
         public string[] GetAllAssetNames() { return m_Folder.Names(); }
-        public string[] GetAllScenePaths() { return new string[0]; }
 
         public Object LoadAsset(string name) { return m_Folder.Load(name, typeof(Object)); }
         public Object LoadAsset(string name, Type type) { return m_Folder.Load(name, type); }
         public T LoadAsset<T>(string name) where T : Object { return (T)m_Folder.Load(name, typeof(T)); }
-        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
-        public AssetBundleRequest LoadAssetAsync<T>(string name) { return LoadAssetAsync(name, typeof(T)); }
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {
             Object o = LoadAsset(name, type);
@@ -156,7 +139,6 @@ namespace UnityEngine
         }
         public Object[] LoadAllAssets() { return Array.ConvertAll(GetAllAssetNames(), n => LoadAsset(n)); }
         public T[] LoadAllAssets<T>() where T : Object { return Array.ConvertAll(GetAllAssetNames(), n => LoadAsset<T>(n)); }
-        public AssetBundleRequest LoadAllAssetsAsync() { Object[] all = LoadAllAssets(); return new AssetBundleRequest { allAssets = all, asset = all.Length > 0 ? all[0] : null }; }
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 }

@@ -13,13 +13,7 @@ namespace UnityEngine
 
     public interface ILogger : ILogHandler
     {
-        ILogHandler logHandler { get; set; }
-        bool logEnabled { get; set; }
-        LogType filterLogType { get; set; }
         void Log(LogType logType, object message);
-        void Log(object message);
-        void LogError(string tag, object message);
-        void LogWarning(string tag, object message);
         void LogException(Exception exception);
     }
 
@@ -31,9 +25,6 @@ namespace UnityEngine
         public LogType filterLogType { get; set; } = LogType.Log;
         bool Allowed(LogType t) { return logEnabled && (t == LogType.Exception || t <= filterLogType); }
         public void Log(LogType logType, object message) { if (Allowed(logType)) logHandler.LogFormat(logType, null, "{0}", message); }
-        public void Log(object message) { Log(LogType.Log, message); }
-        public void LogError(string tag, object message) { Log(LogType.Error, tag + ": " + message); }
-        public void LogWarning(string tag, object message) { Log(LogType.Warning, tag + ": " + message); }
         public void LogException(Exception exception) { if (logEnabled) logHandler.LogException(exception, null); }
         public void LogException(Exception exception, Object context) { if (logEnabled) logHandler.LogException(exception, context); }
         public void LogFormat(LogType logType, Object context, string format, params object[] args) { if (Allowed(logType)) logHandler.LogFormat(logType, context, format, args); }
@@ -63,27 +54,11 @@ namespace UnityEngine
     public static class Debug
     {
         public static ILogger unityLogger { get; } = new Logger(new ConsoleLogHandler());
-        public static ILogger logger { get { return unityLogger; } }
-        public static bool isDebugBuild { get { return true; } }
-        public static bool developerConsoleVisible { get; set; }
 
         public static void Log(object message) { unityLogger.Log(LogType.Log, message); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { unityLogger.LogFormat(LogType.Log, null, format, args); }
         public static void LogWarning(object message) { unityLogger.Log(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-        public static void LogWarningFormat(string format, params object[] args) { unityLogger.LogFormat(LogType.Warning, null, format, args); }
         public static void LogError(object message) { unityLogger.Log(LogType.Error, message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { unityLogger.LogFormat(LogType.Error, null, format, args); }
         public static void LogException(Exception exception) { unityLogger.LogException(exception); }
-        public static void LogException(Exception exception, Object context) { unityLogger.LogException(exception); }
-        public static void Assert(bool condition) { if (!condition) unityLogger.Log(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) unityLogger.Log(LogType.Assert, message); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-        public static void Break() { }
     }
 }

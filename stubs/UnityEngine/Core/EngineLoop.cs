@@ -15,14 +15,9 @@ namespace UnityEngine
         internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
-        internal float m_WaitUntil;
         internal int m_StepFrame;
         internal bool m_Done;
     }
-
-    public sealed class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float seconds) { m_Seconds = seconds; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -31,47 +26,20 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
         public virtual void Reset() { }
     }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float m_Until;
-        public WaitForSecondsRealtime(float time) { m_Until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_Until; } }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
 
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_Done = true;
         public bool isDone { get { return m_Done; } }
         public float progress { get { return m_Done ? 1f : 0f; } }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed
-        {
-            add { if (m_Done) value(this); else m_Completed += value; }
-            remove { m_Completed -= value; }
-        }
-        Action<AsyncOperation> m_Completed;
-        internal void Complete() { m_Done = true; m_Completed?.Invoke(this); m_Completed = null; }
     }
 
     internal static class EngineLoop
     {
         internal sealed class InvokeEntry
         {
-            internal readonly string method; internal float time; internal readonly float repeat;
-            internal InvokeEntry(string method, float time, float repeat) { this.method = method; this.time = time; this.repeat = repeat; }
+            internal readonly string method; internal readonly float time;
+            internal InvokeEntry(string method, float time) { this.method = method; this.time = time; }
         }
 
         static readonly List<GameObject> s_Roots = new List<GameObject>();
@@ -80,7 +48,6 @@ namespace UnityEngine
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
-        static bool s_InEndOfFrame;
 
         internal static void Reset()
         {
@@ -278,30 +245,26 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.m_Stack.Push(nested); continue; }
                 co.m_Wait = y;
-                if (y is WaitForSeconds w) co.m_WaitUntil = Time.time + w.m_Seconds;
                 return;
             }
         }
 
-        static bool Ready(Coroutine co, bool endOfFrame)
+        static bool Ready(Coroutine co)
         {
             object w = co.m_Wait;
-            if (w is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
             if (co.m_StepFrame == Time.frameCount) return false;
-            if (w is WaitForSeconds) return Time.time >= co.m_WaitUntil;
             if (w is Coroutine c) return c.m_Done;
             if (w is AsyncOperation op) return op.isDone;
             return true;
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (Coroutine co in s_Coroutines.ToArray())
             {
                 if (co.m_Done) continue;
                 if (co.m_Owner == null || !co.m_Owner.gameObject.activeInHierarchy) { co.m_Done = true; continue; }
-                if (!Ready(co, endOfFrame)) continue;
+                if (!Ready(co)) continue;
                 co.m_StepFrame = Time.frameCount;
                 Step(co);
             }
@@ -319,7 +282,7 @@ namespace UnityEngine
                 foreach (InvokeEntry e in mb.m_Invokes.ToArray())
                 {
                     if (Time.time < e.time || !mb.m_Invokes.Contains(e)) continue;
-                    if (e.repeat > 0) e.time += e.repeat; else mb.m_Invokes.Remove(e);
+                    mb.m_Invokes.Remove(e);
                     CallMethod(mb, e.method, null, out bool _);
                 }
                 if (mb.m_Invokes.Count == 0) s_Invokers.Remove(mb);
@@ -410,7 +373,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in list) if (Live(mb)) Call(mb, "FixedUpdate");
             foreach (MonoBehaviour mb in list) if (Live(mb)) Call(mb, "Update");
             RunInvokes();
-            RunCoroutines(false);
+            RunCoroutines();
             foreach (MonoBehaviour mb in list) if (Live(mb)) Call(mb, "LateUpdate");
             ImmediateGUI.BeginPass();
             foreach (MonoBehaviour mb in list)
@@ -420,9 +383,6 @@ namespace UnityEngine
                     Call(mb, "OnGUI");
                     ImmediateGUI.End();
                 }
-            s_InEndOfFrame = true;
-            RunCoroutines(true);
-            s_InEndOfFrame = false;
             RunDestroys();
         }
 

@@ -6,13 +6,11 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     public abstract class UnityEventBase
     {
         protected readonly List<object> m_Calls = new List<object>();
         internal readonly List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-        public void RemoveAllListeners() { m_Calls.Clear(); }
         /// <summary>Runs the calls that the art set, then gives the ones added at run time.</summary>
         protected object[] Calls() { foreach (PersistentCall p in m_PersistentCalls.ToArray()) p.Invoke(); return m_Calls.ToArray(); }
     }
@@ -49,12 +47,5 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in Calls()) a(arg0); }
-    }
-
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { m_Calls.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> a in Calls()) a(arg0, arg1); }
     }
 }

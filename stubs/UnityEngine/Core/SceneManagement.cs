@@ -5,13 +5,10 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded { get { return true; } }
-        public bool IsValid() { return true; }
     }
     public static class SceneManager
     {
         static Scene s_Active = new Scene { name = "Main" };
-        public static Scene GetActiveScene() { return s_Active; }
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             if (mode == LoadSceneMode.Single) EngineLoop.UnloadScene();

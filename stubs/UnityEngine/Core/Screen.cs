@@ -6,8 +6,7 @@ namespace UnityEngine
         public int width, height, refreshRate;
         public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Screen
     {
@@ -16,16 +15,13 @@ namespace UnityEngine
         public static float dpi { get { return 96f; } }
         public static int sleepTimeout { get; set; }
         public static bool fullScreen { get; set; }
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-        public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
     public static class SystemInfo
     {
         public static string deviceName { get { return System.Environment.MachineName; } }
-        public static string deviceModel { get { return "PC"; } }
         public static string deviceUniqueIdentifier { get { return "0000-" + System.Environment.MachineName; } }
         public static string operatingSystem { get { return System.Environment.OSVersion.ToString(); } }
         public static string processorType { get { return "x86_64"; } }
@@ -39,7 +35,5 @@ namespace UnityEngine
     {
         public static int currentLevel { get; private set; }
         public static void SetQualityLevel(int index) { currentLevel = index; }
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { currentLevel = index; }
-        public static int GetQualityLevel() { return currentLevel; }
     }
 }

@@ -1,8 +1,8 @@
 // Engine stand-in: a rigidbody that keeps its settings; nothing is simulated.
 namespace UnityEngine
 {
-    public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
-    public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
+    public enum CollisionDetectionMode { Continuous = 1 }
+    public enum RigidbodyInterpolation { None = 0 }
 
     public class Rigidbody : Component
     {

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
-    public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2, DeferredShading = 3 }
+    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2 }
+    public enum DepthTextureMode { None = 0 }
+    public enum RenderingPath { UsePlayerSettings = -1, Forward = 1 }
 
     public class Camera : Behaviour
     {
@@ -42,7 +42,6 @@ namespace UnityEngine
 
         int TargetWidth { get { return m_Target != null ? m_Target.width : Screen.width; } }
         int TargetHeight { get { return m_Target != null ? m_Target.height : Screen.height; } }
-        public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
         public Rect pixelRect
         {
             get { return new Rect(m_Rect.x * TargetWidth, m_Rect.y * TargetHeight, m_Rect.width * TargetWidth, m_Rect.height * TargetHeight); }

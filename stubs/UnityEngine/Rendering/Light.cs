@@ -1,7 +1,7 @@
 // Engine stand-in: a light that lights nothing but keeps its settings.
 namespace UnityEngine
 {
-    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
+    public enum LightType { Spot = 0, Directional = 1, Point = 2 }
 
     public class Light : Behaviour
     {

@@ -51,7 +51,6 @@ namespace UnityEngine
         public void SetMatrix(string name, Matrix4x4 value) { Prop p = Get(Id(name)); p.matrix = value; Set(p); }
 
         public void SetTexture(string name, Texture value) { Prop p = Get(Id(name)); p.texture = value; Set(p); }
-        public Texture GetTexture(string name) { return Get(Id(name)).texture; }
 
         Vector4 ScaleOffset(string name) { int i = Index(Id(name + k_ST)); return i >= 0 ? m_Props[i].value : new Vector4(1f, 1f, 0f, 0f); }
         public void SetTextureOffset(string name, Vector2 value) { Vector4 v = ScaleOffset(name); v.z = value.x; v.w = value.y; SetValue(name + k_ST, v); }

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ParticleSystemScalingMode { Hierarchy = 0, Local = 1, Shape = 2 }
+    public enum ParticleSystemScalingMode { Local = 1 }
 
     public class ParticleSystem : Component
     {
@@ -12,7 +12,6 @@ namespace UnityEngine
         {
             float m_Constant;
             public MinMaxCurve(float constant) { m_Constant = constant; }
-            public float constant { get { return m_Constant; } set { m_Constant = value; } }
             public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
         }
 
@@ -23,8 +22,6 @@ namespace UnityEngine
         {
             readonly ParticleSystem m_System;
             internal MainModule(ParticleSystem system) { m_System = system; }
-            public float duration { get { return m_System.m_Duration; } set { m_System.m_Duration = value; } }
-            public bool loop { get { return m_System.m_Loop; } set { m_System.m_Loop = value; } }
             public float simulationSpeed { get { return m_System.m_SimulationSpeed; } set { m_System.Rebase(); m_System.m_SimulationSpeed = value; } }
             public ParticleSystemScalingMode scalingMode { get { return m_System.m_ScalingMode; } set { m_System.m_ScalingMode = value; } }
         }

@@ -1,5 +1,5 @@
 // Engine stand-in: the UnityEngine.Rendering namespace, which a script imports but takes nothing from.
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+    public enum ShadowCastingMode { }
 }

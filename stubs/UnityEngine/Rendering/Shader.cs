@@ -41,16 +41,10 @@ namespace UnityEngine
 
         public static void EnableKeyword(string keyword) { s_Keywords.Add(keyword); }
         public static void DisableKeyword(string keyword) { s_Keywords.Remove(keyword); }
-        /// <summary>Whether EnableKeyword turned the global keyword on (what the engine would read).</summary>
-        internal static bool IsKeywordEnabled(string keyword) { return s_Keywords.Contains(keyword); }
-
-        static T Get<T>(int id, T fallback) { return s_Globals.TryGetValue(id, out object v) && v is T t ? t : fallback; }
         public static void SetGlobalFloat(string name, float value) { s_Globals[PropertyToID(name)] = value; }
         public static void SetGlobalColor(string name, Color value) { s_Globals[PropertyToID(name)] = value; }
         public static void SetGlobalVector(string name, Vector4 value) { s_Globals[PropertyToID(name)] = value; }
         public static void SetGlobalMatrix(string name, Matrix4x4 value) { s_Globals[PropertyToID(name)] = value; }
         public static void SetGlobalTexture(string name, Texture value) { s_Globals[PropertyToID(name)] = value; }
-        /// <summary>A global value as set (what a shader would read), else the fallback.</summary>
-        internal static T GetGlobal<T>(string name, T fallback) { return Get(PropertyToID(name), fallback); }
     }
 }

@@ -23,22 +23,10 @@ namespace UnityEngine.UI
         public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
         /// <summary>Called for each typed character (not for text set by a script); returning '\0' drops it.</summary>
         public OnValidateInput onValidateInput { get { return m_OnValidateInput; } set { m_OnValidateInput = value; } }
-
-        public Text textComponent
-        {
-            get { if (m_TextComponent == null) m_TextComponent = BlankArt.Part<Text>(this, "Text"); return m_TextComponent; }
-            set { m_TextComponent = value; UpdateLabel(); }
-        }
         public Graphic placeholder
         {
             get { if (m_Placeholder == null) m_Placeholder = BlankArt.Part<Text>(this, "Placeholder"); return m_Placeholder; }
             set { m_Placeholder = value; UpdateLabel(); }
-        }
-
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set { m_CharacterLimit = Mathf.Max(0, value); if (m_CharacterLimit > 0 && m_Text.Length > m_CharacterLimit) text = m_Text.Substring(0, m_CharacterLimit); }
         }
 
         /// <summary>Setting it (cut to the character limit) fires onValueChanged when it changes.</summary>

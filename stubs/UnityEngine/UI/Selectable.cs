@@ -9,9 +9,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] bool m_Interactable = true;
         [SerializeField] Graphic m_TargetGraphic;
-
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
         /// <summary>The target graphic as an Image; on blank art, the Image on this object (as Unity's default controls have).</summary>
         public Image image
         {

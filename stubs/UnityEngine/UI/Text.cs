@@ -37,15 +37,6 @@ namespace UnityEngine.UI
 
         /// <summary>An estimate: the longest line's characters * fontSize * 0.6.</summary>
         public virtual float preferredWidth { get { return cachedTextGenerator.GetPreferredWidth(m_Text, GetGenerationSettings(Vector2.zero)); } }
-        /// <summary>An estimate: lines (wrapped at the rect's width) * fontSize * 1.15 * lineSpacing.</summary>
-        public virtual float preferredHeight
-        {
-            get
-            {
-                float width = rectTransform != null ? rectTransform.rect.width : 0f;
-                return cachedTextGenerator.GetPreferredHeight(m_Text, GetGenerationSettings(new Vector2(width, 0f)));
-            }
-        }
 
         /// <summary>The text as shown, without rich text tags, on one line; nothing when empty.</summary>
         string IHostView.Describe()

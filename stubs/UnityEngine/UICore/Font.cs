@@ -5,8 +5,8 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
+    public enum HorizontalWrapMode { Wrap }
+    public enum VerticalWrapMode { Truncate }
 
     public sealed class Font : Object { }
 
@@ -96,14 +96,6 @@ namespace UnityEngine
             int longest = 0;
             foreach (string line in text.Split('\n')) longest = Mathf.Max(longest, line.Length);
             return longest * CharWidth(size);
-        }
-
-        public float GetPreferredHeight(string str, TextGenerationSettings settings)
-        {
-            string text = settings.richText ? StripTags(str) : (str ?? "");
-            int size = settings.fontSize > 0 ? settings.fontSize : 14;
-            var lines = Lines(text, settings.generationExtents.x, settings.horizontalOverflow == HorizontalWrapMode.Wrap, size);
-            return lines.Count * LineHeight(size, settings.lineSpacing > 0 ? settings.lineSpacing : 1f);
         }
     }
 }

@@ -5,13 +5,10 @@ namespace UnityEngine
     public sealed class Sprite : Object
     {
         Texture2D m_Texture;
-        Rect m_Rect;
 
         Sprite() { }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { m_Texture = texture, m_Rect = rect }; }
-
         public Texture2D texture { get { return m_Texture ?? (m_Texture = new Texture2D { name = name }); } }
-        public Rect rect { get { return m_Rect; } }
+        public Rect rect { get { return default(Rect); } }
     }
 }
