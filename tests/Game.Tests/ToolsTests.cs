@@ -46,10 +46,9 @@ public class ToolsTests
         var cast = new List<int>();
         GameDispatcher.AddEventListener<int>(GameEvent.BEGIN_USE_SKILL, cast.Add);
 
-        // The editor's window chooses the skills that the two skill buttons (or J and K) cast.
-        var skills = Singleton<SkillDataMgrForEditor>.Instance;
-        skills.currentSkill = skills.GetSkill(10001);
-        skills.secendSkill = 10002;
+        // The editor's window (the host's lines) chooses the skills that the two skill buttons (or J and K) cast.
+        SkillEditorWindow.Execute("current 10001");
+        SkillEditorWindow.Execute("second 10002");
         EngineHost.Execute("click Btn_SKILL1");
         Assert.True(Shown("SkillProgressBar"));
         Assert.Contains("SkillPrgoressText  \"蓄力中\"", EngineHost.Show());
@@ -82,8 +81,7 @@ public class ToolsTests
 
         EngineHost.Execute("click OpenShowButton");
         Assert.Contains("BodyResourceIDInput  [InputField \"60001\"]", EngineHost.Show("CTShowPanel"));
-        var buffs = Singleton<BuffDataMgrForEditor>.Instance;
-        buffs.currentBuff = buffs.GetBuff(10001);
+        SkillEditorWindow.Execute("buff 10001");
         EngineHost.Execute("click PlayShowBtn");
         EngineHost.Frame();
         UIUnitViewer viewer = UnitManager.ms_kSig.GetAllActiveUnits().Values.OfType<UIUnitViewer>().Single();
@@ -133,6 +131,27 @@ public class ToolsTests
         // The editor's own note that the new skill has no row in the skill table yet.
         Assert.All(EngineHost.Errors, e => Assert.Equal("Error: 不存在技能配置：10003", e));
     }
+
+    [Fact]
+    public void TheEditorsWindowChangesASkillAndABuffAndSavesThemIntoTheEditorsData()
+    {
+        if (TestGame.Fresh()) return;
+        string configs = Path.Combine(StartSkillEditor(), "_Assetbundles", "Configs");
+
+        // A skill without actions is not saved, so the one added is removed again before saving.
+        foreach (string line in new[] { "add skill 10009", "remove", "current 10002", "changeid 10005", "sort", "buff 10002", "changeid buff 10007", "save" })
+            Assert.Equal("", SkillEditorWindow.Execute(line));
+        Assert.Equal("skills: 10001_普通攻击 10005_蓄力一击\nbuffs: 10001_眩晕 10007_加速\ncurrent 10005, second 0, speed 0, buff 10007\n", SkillEditorWindow.Execute("list"));
+        var skills = XMLReader.ReadTexts<int, Skill>(File.ReadAllText(Path.Combine(configs, "Skill.xml")), "Skill.xml");
+        Assert.Equal(new[] { 10001, 10005 }, skills.Keys.OrderBy(id => id));
+        Assert.Equal(ActionTypes(Singleton<SkillDataMgrForEditor>.Instance.GetSkill(10005)), ActionTypes(skills[10005]));
+        var buffs = XMLReader.ReadTexts<int, Buff>(File.ReadAllText(Path.Combine(configs, "Buff.xml")), "Buff.xml");
+        Assert.Equal(new[] { 10001, 10007 }, buffs.Keys.OrderBy(id => id));
+        Assert.Equal("加速", buffs[10007].name);
+        Assert.All(EngineHost.Errors, e => Assert.Equal("Error: 不存在技能配置：10009", e));
+    }
+
+    static IEnumerable<SkillActionType> ActionTypes(Skill skill) { return skill.skillActions.Select(a => a.actionType); }
 
     /// <summary>A path grid of 0.5 m tiles from the origin, each 1 m high, with the blocked tiles (by index) not walkable.</summary>
     static XPathfinder PathGrid(int columns, int rows, params int[] blocked)
