@@ -4,7 +4,8 @@
  * ParseServerListJson reads, with every key it looks for: the account echoed from the query and one
  * server whose address is this stand-in's game port; update_history.php answers a small ok. A
  * scenario entry named after the page replaces the answer's fields of the same name (for example
- * "code": 3 for a failed sign-in); for any other page (such as the game host's api/safe/set) a
+ * "code": 3 for a failed sign-in; its "server_list" gives each server as the fields that differ from
+ * the site's own server); for any other page (such as the game host's api/safe/set) a
  * scenario entry is the whole answer, and an entry that is a string is answered as that text (a file
  * such as an uploaded voice message). "$app_host" at the start of a string in an answer stands for
  * the site's own address. Other paths answer 404.
@@ -57,7 +58,8 @@ namespace GameServer
                 foreach (string key in entry.Keys)
                 {
                     bool own = entry[key] != null && entry[key].IsString && ((string)entry[key]).StartsWith("$app_host");
-                    answer[key] = own ? new JsonData(server.AppHost + ((string)entry[key]).Substring("$app_host".Length)) : entry[key];
+                    answer[key] = own ? new JsonData(server.AppHost + ((string)entry[key]).Substring("$app_host".Length))
+                        : key == "server_list" && answer.ContainsKey(key) ? Servers(answer[key][0], entry[key]) : entry[key];
                 }
             }
             Send(context, page, answer != null ? answer.ToJson() : null, "application/json; charset=utf-8");
@@ -73,6 +75,24 @@ namespace GameServer
             context.Response.ContentLength64 = body.Length;
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();
+        }
+
+        // The servers that a scenario lists for a page: each is this site's own server with the fields it names
+        // replaced (another id and name, or a port where no server listens).
+        static JsonData Servers(JsonData own, JsonData listed)
+        {
+            JsonData list = new JsonData();
+            list.SetJsonType(JsonType.Array);
+            for (int i = 0; i < listed.Count; i++)
+            {
+                JsonData one = JsonMapper.ToObject(own.ToJson());
+                foreach (string key in listed[i].Keys)
+                {
+                    one[key] = listed[i][key];
+                }
+                list.Add(one);
+            }
+            return list;
         }
 
         JsonData ServerList(NameValueCollection query)

@@ -19,7 +19,8 @@ public class ConnectionTests
             Assert.Equal(1, server.Received().Count(n => n == "m_system_login_tos"));
             Assert.True(TestGameRun.RunUntil(() => !EngineHost.Show().Contains("WaitLoading")));
             Assert.Contains("RoleLvText  \"Lv.10\"", EngineHost.Show("LoginPanel"));
-            Assert.Equal(new[] { "Error: Socket已经断开连接" }, EngineHost.Errors);
+            // The game's crash-report callback logs the error again, with its stack.
+            Assert.Equal(new[] { "Error: Socket已经断开连接", "Error: Socket已经断开连接" }, EngineHost.Errors.Select(e => e.Split('\n')[0]));
         }
     }
 
@@ -55,23 +56,22 @@ public class ConnectionTests
     }
 
     [Fact]
-    public void WhenTheServerStaysAwayThePlayerChoosesAServerAgain()
+    public void WhenAServerCannotBeReachedThePlayerChoosesAnotherAndSignsInOnIt()
     {
         if (TestGame.Fresh()) return;
-        var first = new TestServer("lobby.json");
-        TestSignIn.ToLobby();
-        first.Dispose();
-
-        Assert.True(TestGameRun.RunUntil(() => EngineHost.Show().Contains("重选服务器"), 60));
-        using (var again = new TestServer("lobby.json", first.Server.HttpPort, first.Server.TcpPort))
+        // The first of the two listed servers (the one last played on) has no game server at its port.
+        using (var server = new TestServer("servers.json"))
         {
+            TestSignIn.SignIn("tester");
+            Assert.True(TestGameRun.RunUntil(() => EngineHost.Show().Contains("重选服务器"), 60));
             EngineHost.Execute("click AlertPanel/CancelButton");
-            Assert.True(TestGameRun.RunUntil(() => EngineHost.Show().Contains("NameText  \"Stand-in server\"")));
+            Assert.True(TestGameRun.RunUntil(() => EngineHost.Show().Contains("NameText  \"二区\"")));
 
-            EngineHost.Execute("click UIChooseServerPanel/Content/ServerItem(Clone)/Button");
+            EngineHost.Execute("click UIChooseServerPanel/Content/ServerItem(Clone)#2/Button");
 
-            Assert.True(TestGameRun.RunUntil(() => again.Received().Contains("m_system_login_tos")));
-            Assert.Contains("update_history.php", again.Server.Pages);
+            Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("LoginPanel/RoleIDInfoText") != null));
+            Assert.Equal(1, server.Received().Count(n => n == "m_system_login_tos"));
+            Assert.Equal(2, Singleton<ServerListMgr>.Instance.currentSelectedServer.id);
         }
     }
 }

@@ -52,6 +52,8 @@ namespace UnityEngine
         public static event LogCallback logMessageReceivedThreaded;
         public static void RegisterLogCallback(LogCallback handler) { logMessageReceived = handler; }
         public static void RegisterLogCallbackThreaded(LogCallback handler) { logMessageReceivedThreaded = handler; }
+        /// <summary>A new run starts with no one listening to the log.</summary>
+        internal static void ClearLogCallbacks() { logMessageReceived = null; logMessageReceivedThreaded = null; }
         internal static void Notify(string condition, string stack, LogType type)
         {
             logMessageReceived?.Invoke(condition, stack, type);

@@ -23,13 +23,14 @@ namespace UnityEngine
         internal static void NoteError(LogType type, string text) { lock (s_Errors) s_Errors.Add(type + ": " + text); }
 
         /// <summary>
-        /// Starts afresh: no objects, input or errors; dataPath is the game's Assets folder, the other paths go under root.
+        /// Starts afresh: no objects, input, errors or log listeners; dataPath is the game's Assets folder, the other paths go under root.
         /// A host that plays Unity's editor (which runs the editor's tools) says so: Application.isEditor is then true.
         /// </summary>
         public static void Init(string dataPath, string root, bool editor = false)
         {
             EngineLoop.Reset();
             lock (s_Errors) s_Errors.Clear();
+            Application.ClearLogCallbacks();
             Application.SetFolders(dataPath, root, editor);
         }
 
@@ -53,19 +54,34 @@ namespace UnityEngine
 
         static string PathOf(Transform t) { return t.m_Parent == null ? t.name : PathOf(t.m_Parent) + "/" + t.name; }
 
-        /// <summary>The active object at this path from a root, or else the one whose path ends with it.</summary>
+        /// <summary>The active object at this path from a root, or else the one whose path ends with it. A part of the
+        /// path may be NAME#N: the Nth active object of that name under the same parent, counted from 1.</summary>
         public static GameObject FindPath(string path)
         {
-            path = path.Trim('/');
+            string[] names = path.Trim('/').Split('/');
             GameObject suffix = null;
             foreach (GameObject root in EngineLoop.Roots())
                 foreach (Transform t in EngineLoop.Walk(root.transform, true))
                 {
-                    string p = PathOf(t);
-                    if (p == path) return t.gameObject;
-                    if (suffix == null && p.EndsWith("/" + path, StringComparison.Ordinal)) suffix = t.gameObject;
+                    Transform above = t;
+                    int i = names.Length - 1;
+                    while (i >= 0 && above != null && Named(above, names[i])) { above = above.m_Parent; i--; }
+                    if (i >= 0) continue;
+                    if (above == null) return t.gameObject;
+                    if (suffix == null) suffix = t.gameObject;
                 }
             return suffix;
+        }
+
+        /// <summary>Whether a part of a path names the object: its name, or NAME#N when it is the Nth of that name.</summary>
+        static bool Named(Transform t, string name)
+        {
+            if (t.name == name) return true;
+            int hash = name.LastIndexOf('#');
+            if (hash < 0 || name.Substring(0, hash) != t.name || !int.TryParse(name.Substring(hash + 1), out int n)) return false;
+            List<Transform> siblings = t.m_Parent != null ? t.m_Parent.m_Children : EngineLoop.Roots().ConvertAll(g => g.transform);
+            List<Transform> named = siblings.FindAll(s => s.name == t.name && !s.m_GameObject.m_Destroyed && s.gameObject.activeInHierarchy);
+            return named.IndexOf(t) == n - 1;
         }
 
         static bool Deliver<T>(GameObject go, Action<T> call) where T : class
