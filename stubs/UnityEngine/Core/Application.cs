@@ -38,6 +38,8 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
 
         public static event LogCallback logMessageReceived;
+        /// <summary>A new run starts with no one listening to the log.</summary>
+        internal static void ClearLogCallbacks() { logMessageReceived = null; }
         internal static void Notify(string condition, string stack, LogType type)
         {
             logMessageReceived?.Invoke(condition, stack, type);
