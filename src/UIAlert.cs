@@ -7,6 +7,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using DG.Tweening.Plugins;
 
 public class UIAlert : MonoBehaviour
 {

@@ -169,7 +169,7 @@ public class UITeamSettlePanel : BaseUI {
             SingletonMonoBehaviour<TipsManager>.Instance.Tip("只能点赞一次");
             return;
         }
-        ChatController.Instance.RequestChatPraise((byte)BaseChatDataMgr.KCHAT_CHANNEL_MAP, currentMvp.id);
+        ChatController.Instance.RequestChatPraise((byte)Game.k_chat.KCHAT_CHANNEL_VMAP, currentMvp.id);
         LickBtnHasClick = true;
         SingletonMonoBehaviour<TipsManager>.Instance.Tip("点赞成功");
     }

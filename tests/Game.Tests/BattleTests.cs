@@ -334,7 +334,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void TheTeamResultsGoWinLoseStageChangeAchievementThenTeamSettle()
+    public void TheTeamResultsGoWinLoseStageChangeAchievementThenTeamSettleWhereTheMvpIsLiked()
     {
         if (TestGame.Fresh()) return;
         using (var server = new TestServer(CastPushes("battle_team.json", TeamScore)))
@@ -356,6 +356,8 @@ public class BattleTests
                     Assert.True(TestGameRun.RunUntil(() => { EngineHost.Execute("click " + panel + "/CloseButton"); return EngineHost.FindPath("DynmicPanel/" + panel) == null; }));
             }
             Assert.Contains("TopNameText  \"" + Singleton<Global>.Instance.role.name + "\"", EngineHost.Show("UITeamSettlePanel"));
+            EngineHost.Execute("click UITeamSettlePanel/LikeBtn");
+            Assert.True(Shows("UITeamSettlePanel", "LikeNumText  \"1\""));
             Assert.Empty(EngineHost.Errors);
         }
     }
