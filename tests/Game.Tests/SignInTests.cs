@@ -29,6 +29,21 @@ public class SignInTests
     }
 
     [Fact]
+    public void ANewAccountSignedInAfterSwitchingToEnglishGetsAnEnglishName()
+    {
+        if (TestGame.Fresh()) return;
+        using (var server = new TestServer("signin.json"))
+        {
+            TestSignIn.SignIn("tester", "English");
+
+            var add = TestGameRun.Sent<Game.m_system_role_add_tos>(server);
+            Assert.Matches("^[A-Za-z]+$", add.role_name);
+            Assert.True(TestGameRun.Shows("LoginPanel", "RoleIDText  \"" + add.role_name + "\""));
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
     public void TheLobbyOpensItsPartsByLevelAndShowsTheSystemBuffsAndBoxes()
     {
         if (TestGame.Fresh()) return;

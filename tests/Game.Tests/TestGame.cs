@@ -95,10 +95,12 @@ public static class TestGameRun
         return (T)server.Server.Received.FindLast(m => m.Message is T).Message;
     }
 
-    /// <summary>Starts the game as the example host does: the first scene's object with GameStarter.</summary>
-    public static void StartGame()
+    /// <summary>Starts the game as the example host does: the first scene's object with GameStarter; with a
+    /// language, as the next start after the settings panel switched to it.</summary>
+    public static void StartGame(string language = null)
     {
         TestGame.StartEngine();
+        if (language != null) PlayerPrefs.SetString("language", language);
         if (TestServer.Site != null)
         {
             ContextManager.authWebSite = TestServer.Site;
@@ -138,9 +140,9 @@ public sealed class TestServer : System.IDisposable
 public static class TestSignIn
 {
     /// <summary>Starts the game and signs in with the name, as a player does on the simulated sign-in screen.</summary>
-    public static void SignIn(string name)
+    public static void SignIn(string name, string language = null)
     {
-        TestGameRun.StartGame();
+        TestGameRun.StartGame(language);
         Xunit.Assert.True(TestGameRun.RunUntil(() => EngineHost.FindPath("sdk_login_simulate_ui(Clone)/Btn_LoginGame") != null));
         EngineHost.Execute("type Input_NickName " + name);
         EngineHost.Execute("click Btn_LoginGame");
