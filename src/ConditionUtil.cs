@@ -304,8 +304,8 @@ public class ConditionUtil {
 		if (endTime == 0) {
 			return false;
 		}
-		bool result = endTime > Singleton<Global>.Instance.systemTime;
-		if (!result) {
+		bool result = endTime <= Singleton<Global>.Instance.systemTime;
+		if (result && tip) {
 			SingletonMonoBehaviour<TipsManager>.Instance.Tip("该道具已过期");
 		}
 		return result;

@@ -138,6 +138,32 @@ public class ProfileTests
     }
 
     [Fact]
+    public void ATimedBorderIsUsableWhileItsTimeLastsAndRefusedAfter()
+    {
+        if (TestGame.Fresh()) return;
+        // The server's time is 1700000000: border 201 lasts an hour more, border 202 ended.
+        using (var server = new TestServer("{\"include\": [\"profile.json\"], \"m_feature_list_tos\": {\"reply\": {\"features\": " +
+            "[{\"id\": 201, \"timeout\": 1700003600}, {\"id\": 202, \"timeout\": 1699990000}, {\"id\": 301}, {\"id\": 401}]}}}"))
+        {
+            ToLobby();
+            Click("LoginPanel/diyBtn");
+            Assert.True(TestGameRun.RunUntil(() => Shown("HeadBorderList/Viewport/Content/Item2")));
+
+            Click("HeadBorderList/Viewport/Content/Item1");
+            Shows("UIDIYSettingPanel/HeadBorderView", "HeadBorderUseBtn  [Button]  \"使用\"");
+            Assert.Contains("UseDateTime  \"剩余时间：", EngineHost.Show("HeadBorderView"));
+            Click("HeadBorderView/HeadBorderUseBtn");
+            Assert.True(TestGameRun.RunUntil(() => Singleton<Global>.Instance.role.feature.border == 201));
+
+            Click("HeadBorderList/Viewport/Content/Item2");
+            Shows("UIDIYSettingPanel/HeadBorderView", "Title  \"星光边框\"");
+            Shows("Tip", "\"该道具已过期\"");
+            Assert.DoesNotContain("HeadBorderUseBtn", EngineHost.Show("HeadBorderView"));
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
     public void TheOwnCardRenamesWithAgeAndShowsTheStage()
     {
         if (TestGame.Fresh()) return;
