@@ -12,7 +12,9 @@
  * enabled.
  * Clicking a row selects it unless beforeItemClickHandler returns false for its item. Setting
  * selectIndex (by a click or by code) marks the rows and calls selectedChangeHandler with the
- * selected item, when the index names an item.
+ * selected item, when the index names an item: at once for a click, and at the end of the frame
+ * for code, so the caller first sets up what the handler reads (the handler called is the one set
+ * when the index was, so a caller that clears it while it selects is not told).
  * startChangeHandler gets the index of the first row in view whenever it changes, and
  * goToEndHandler is called when the view comes to the last row. GoToEnd(reset) goes to the last
  * row if reset is true or if the view was at the end before the data last changed, and says
@@ -33,6 +35,7 @@ public class GUIDataGridII : MonoBehaviour
     private Type itemRenderer;
     private object[] data;
     private int selected = -1;
+    private Action<object> pendingHandler;
     private List<GameObject> rows = new List<GameObject>();
 
     private bool ready;
@@ -92,11 +95,23 @@ public class GUIDataGridII : MonoBehaviour
             {
                 Renderer(rows[i]).SetSelected(i == selected);
             }
-            if (selectedChangeHandler != null && data != null && selected >= 0 && selected < data.Length)
-            {
-                selectedChangeHandler(data[selected]);
-            }
+            pendingHandler = selectedChangeHandler;
         }
+    }
+
+    private void TellSelection()
+    {
+        Action<object> handler = pendingHandler;
+        pendingHandler = null;
+        if (handler != null && data != null && selected >= 0 && selected < data.Length)
+        {
+            handler(data[selected]);
+        }
+    }
+
+    void LateUpdate()
+    {
+        TellSelection();
     }
 
     public object selectedItem
@@ -256,6 +271,7 @@ public class GUIDataGridII : MonoBehaviour
             return;
         }
         selectIndex = index;
+        TellSelection();
     }
 
     // ---- geometry: the content's top (left) edge sits on the view's, moved by the scroll offset ----

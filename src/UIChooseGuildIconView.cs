@@ -53,12 +53,12 @@ public class UIChooseGuildIconView : MonoBehaviour
     public void Show(uint type)
     {
         currentType = type;
+        headBorderList.dataProvider = Singleton<GuildDataMgr>.Instance.GetIconConfigs(type).ToArray(); 
+        headBorderList.selectIndex = GetCurrentUseIndex();
+
         icon.crest = Singleton<GuildDataMgr>.Instance.localIconItem.crest;
         icon.board = Singleton<GuildDataMgr>.Instance.localIconItem.board;
         icon.border = Singleton<GuildDataMgr>.Instance.localIconItem.border;
-
-        headBorderList.dataProvider = Singleton<GuildDataMgr>.Instance.GetIconConfigs(type).ToArray(); 
-        headBorderList.selectIndex = GetCurrentUseIndex();
         currentIcon.SetHeadIcon(icon.crest, icon.border, icon.board);
     }
 
