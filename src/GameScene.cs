@@ -256,14 +256,11 @@ public class GameScene : Singleton<GameScene>,IUpdate {
                 UnityEngine.Object.DontDestroyOnLoad(mSceneGo);
 
                 XPathfinder pathfinder = mSceneGo.GetComponent<XPathfinder>();
-                // A prefab that already carries an XPathfinder with its grid keeps its own data.
-                // Otherwise the grid is read from the config bytes keyed "astar_" plus the scene id.
-                if (pathfinder == null || pathfinder.Map == null)
+                // A prefab that already carries an XPathfinder keeps its own data. Otherwise the
+                // grid is read from the config bytes keyed "astar_" plus the scene id.
+                if (pathfinder == null)
                 {
-                    if (pathfinder == null)
-                    {
-                        pathfinder = mSceneGo.AddComponent<XPathfinder>();
-                    }
+                    pathfinder = mSceneGo.AddComponent<XPathfinder>();
                     var bytes = ConfigManager.Instance.GetBytes("astar_" + sceneID);
                     var byteArr = ObjectPool.GetResetObject<ByteArray>();
                     byteArr.InitBytesArray(bytes);

@@ -51,6 +51,7 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name, true, src.m_Placeholder);
             go.m_ActiveSelf = src.m_ActiveSelf;
+            go.m_Lacks = src.m_Lacks;
             go.layer = src.layer; go.tag = src.tag; go.isStatic = src.isStatic;
             map[src] = go;
             Transform st = src.m_Transform;

@@ -21,6 +21,8 @@ namespace UnityEngine
         internal bool m_ActiveSetByScript;
         /// <summary>The root of a copy that Instantiate made of a whole prefab.</summary>
         internal bool m_CopiedRoot;
+        /// <summary>The full names of the components that the blank art says it does not hold (its ".parts" file).</summary>
+        internal List<string> m_Lacks;
 
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
@@ -118,7 +120,7 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component c = FindComponent(type);
-            if (c == null && m_Placeholder && !m_Destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            if (c == null && m_Placeholder && !m_Destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && (m_Lacks == null || !m_Lacks.Contains(type.FullName)))
                 c = AddComponent(type);
             return c;
         }

@@ -96,10 +96,11 @@ namespace UnityEngine
         }
 
         /// <summary>Blank art with the parts that a ".parts" file lists, one a line: the part's path under the
-        /// root, then the full names of the components on it, each followed by the values of its fields that
-        /// the art sets, as field=value (for an event, such as a button's onClick, event=Type.Method: the art's
-        /// call of that method of the root's component of that type), and "hidden" for a part that the art
-        /// holds hidden ('#' starts a comment line).</summary>
+        /// root ("." for the root), then the full names of the components on it, each followed by the values of
+        /// its fields that the art sets, as field=value (for an event, such as a button's onClick,
+        /// event=Type.Method: the art's call of that method of the root's component of that type), "!Type" for
+        /// a component that the art does not hold there (GetComponent finds none, where the game adds its own),
+        /// and "hidden" for a part that the art holds hidden ('#' starts a comment line).</summary>
         internal static GameObject Shaped(string name, string[] lines)
         {
             var go = new GameObject(name, true, true);
@@ -107,12 +108,13 @@ namespace UnityEngine
             {
                 string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0 || words[0][0] == '#') continue;
-                GameObject part = go.transform.Find(words[0]).gameObject;
+                GameObject part = words[0] == "." ? go : go.transform.Find(words[0]).gameObject;
                 Component component = null;
                 for (int i = 1; i < words.Length; i++)
                 {
                     int equals = words[i].IndexOf('=');
                     if (words[i] == "hidden") { part.SetActive(false); continue; }
+                    if (words[i][0] == '!') { (part.m_Lacks = part.m_Lacks ?? new List<string>()).Add(words[i].Substring(1)); continue; }
                     if (equals < 0) { component = part.AddComponent(ComponentType(words[i])); continue; }
                     System.Reflection.FieldInfo field = component.GetType().GetField(words[i].Substring(0, equals));
                     if (field == null && component.GetType().GetProperty(words[i].Substring(0, equals))?.GetValue(component) is Events.UnityEventBase e)
