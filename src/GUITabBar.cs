@@ -4,8 +4,10 @@
  * UIChooseSkinView's actorAgeType 1, the skin levels of UIChooseCharacterPanel's shop).
  * Setting selectedIndex marks the buttons and calls buttonSelectedChange; -1 selects none. A click on
  * a button selects it, unless tabButtonCanSelected returns false for its index; a click on the
- * selected button does nothing, or, with toggle set, selects none. On blank art, buttonGroups[i]
- * makes the missing buttons up to i as children "Tab0", "Tab1" ... of the bar.
+ * selected button does nothing, or, with toggle set, selects none. A button's view (the art's data:
+ * the path of a part under the bar's parent) is shown while the button is selected and hidden
+ * otherwise, so the bar shows only the picked tab's view. On blank art, buttonGroups[i] makes the
+ * missing buttons up to i as children "Tab0", "Tab1" ... of the bar.
  */
 using System;
 using UnityEngine;
@@ -60,6 +62,7 @@ public class GUITabBar : MonoBehaviour
             for (int i = 0; i < buttons.Length; i++)
             {
                 buttons[i].selected = i == selected;
+                ShowView(buttons[i], i == selected);
             }
             if (buttonSelectedChange != null)
             {
@@ -94,6 +97,14 @@ public class GUITabBar : MonoBehaviour
             return;
         }
         selectedIndex = index;
+    }
+
+    private void ShowView(GUITabButton button, bool show)
+    {
+        if (!string.IsNullOrEmpty(button.view) && transform.parent != null)
+        {
+            GameUtility.SetActiveSelf(transform.parent.Find(button.view).gameObject, show);
+        }
     }
 
     private GUITabButton[] Buttons()

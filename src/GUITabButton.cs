@@ -1,13 +1,15 @@
 /*
  * A button of a GUITabBar: a click (when the button takes it) goes to the bar above it, which
  * selects it. selected is the button's shown state, set by the bar or by a script; data is the text
- * that names the tab.
+ * that names the tab; view is the path, under the bar's parent, of the part that the tab shows (the
+ * art's data, none when empty).
  */
 using UnityEngine.UI;
 
 public class GUITabButton : Button
 {
     public string data;
+    public string view;
 
     private bool isSelected;
 

@@ -66,8 +66,6 @@ public class UIGuildPanel : BaseUI
 
         NoGuildTopBar = proxy.Get<GUITabBar>("NoGuildTopBar");
         HasGuildTopBar = proxy.Get<GUITabBar>("HasGuildTopBar");
-        NoGuildTopBar.buttonSelectedChange = OnNoGuildTabChange;
-        HasGuildTopBar.buttonSelectedChange = OnHasGuildTabChange;
 
 		proxy.GetGameObject("CoinItem").AddComponent<UICoinItem>();
 
@@ -195,22 +193,6 @@ public class UIGuildPanel : BaseUI
 			GameUtility.SetActiveSelf(createItem.gameObject, false);
 		}
 	}
-
-    // Each tab of a bar shows its own view, in the order of the bar's buttons.
-    void OnNoGuildTabChange()
-    {
-        GameUtility.SetActiveSelf(applyItem.gameObject, NoGuildTopBar.selectedIndex == 0);
-        GameUtility.SetActiveSelf(collectItem.gameObject, NoGuildTopBar.selectedIndex == 1);
-        GameUtility.SetActiveSelf(createItem.gameObject, NoGuildTopBar.selectedIndex == 2);
-    }
-
-    void OnHasGuildTabChange()
-    {
-        GameUtility.SetActiveSelf(homeItem.gameObject, HasGuildTopBar.selectedIndex == 0);
-        GameUtility.SetActiveSelf(detailInfoItem.gameObject, HasGuildTopBar.selectedIndex == 1);
-        GameUtility.SetActiveSelf(storeItem.gameObject, HasGuildTopBar.selectedIndex == 2);
-        GameUtility.SetActiveSelf(shopItem.gameObject, HasGuildTopBar.selectedIndex == 3);
-    }
 
     void ShowSkinPanel ()
     {

@@ -90,6 +90,7 @@ public class GuildTests
             Assert.Equal(101, create.icon.border);
 
             Click("HasGuildTopBar/InfoBtn");
+            Assert.DoesNotContain("GuildHomeItem", EngineHost.Show(Panel + "GuildItem"));
             Click("GuildDetailInfoItem/ApplyListBtn");
             Assert.True(TestGameRun.RunUntil(() => Shows(Panel + "ApplyListItem", "夜雨")));
             Click("ApplyListItem/GuildApplyList/Viewport/Content/Item0/AllowBtn");

@@ -80,35 +80,36 @@ public class SlineTests
             ProgressionSteps.Click("UISlinePanel/MoreButton");
             ProgressionSteps.WaitFor("UIBadgePanel", "BadgeFragText  \"100\"");
 
-            ProgressionSteps.Click("UIBadgePanel/BadgeGet1Btn");
+            ProgressionSteps.Click("BadgeGetView/BadgeGet1Btn");
             Assert.Equal(1u, ProgressionSteps.WaitForRequest<Game.m_sline_lottery_tos>(server).id);
             string drawn = ProgressionSteps.WaitFor("UIBadgePanel", "ItemText  \"防御徽章\"");
             ProgressionSteps.WaitFor("UIBadgePanel", "GoldText  \"200\"");
             Assert.Contains("BageGetTip  \"再抽4次必出3~5级徽章\"", drawn);
 
             ProgressionSteps.Click("BadgeMenuContainer/Tab1");
-            string list = ProgressionSteps.WaitFor("UIBadgePanel/BadgeListContainer", "速度徽章");
+            string list = ProgressionSteps.WaitFor("BadgeListView/BadgeListContainer", "速度徽章");
+            Assert.DoesNotContain("BadgeGet1Btn", EngineHost.Show("UIBadgePanel"));
             Assert.Contains("Name  \"攻击徽章\"\n        desc  \"攻击 +10\"\n        HasCount  \"拥有：2\"", list);
             Assert.Contains("Name  \"速度徽章\"\n        desc  \"移动速度 +3%\"\n        HasCount  \"拥有：0\"", list);
 
-            ProgressionSteps.Click("UIBadgePanel/BadgeListContainer/Viewport/Content/Item2");
+            ProgressionSteps.Click("BadgeListView/BadgeListContainer/Viewport/Content/Item2");
             ProgressionSteps.WaitFor("UIBadgeBuySellPanel", "BuyPrice  \"30\"");
             ProgressionSteps.Click("UIBadgeBuySellPanel/CancelButton");
             var buy = ProgressionSteps.WaitForRequest<Game.m_shop_buy_tos>(server);
             Assert.Equal(new[] { 4, 4 }, new[] { (int)buy.id, (int)buy.index });
-            ProgressionSteps.WaitFor("UIBadgePanel/BadgeListContainer/Viewport/Content/Item2", "HasCount  \"拥有：1\"");
+            ProgressionSteps.WaitFor("BadgeListView/BadgeListContainer/Viewport/Content/Item2", "HasCount  \"拥有：1\"");
             ProgressionSteps.WaitFor("UIBadgePanel", "BadgeFragText  \"70\"");
 
-            ProgressionSteps.Click("UIBadgePanel/BadgeListContainer/Viewport/Content/Item0");
+            ProgressionSteps.Click("BadgeListView/BadgeListContainer/Viewport/Content/Item0");
             ProgressionSteps.WaitFor("UIBadgeBuySellPanel", "Name  \"攻击徽章\"");
             ProgressionSteps.Click("UIBadgeBuySellPanel/OKButton");
             ProgressionSteps.WaitFor("AlertPanel", "是否确定出售攻击徽章？");
             ProgressionSteps.Click("AlertPanel/OKButton");
             var sell = ProgressionSteps.WaitForRequest<Game.m_item_sell_tos>(server);
             Assert.Equal(new uint[] { 4, 1 }, new uint[] { sell.items[0].id, sell.items[0].cnt });
-            ProgressionSteps.WaitFor("UIBadgePanel/BadgeListContainer/Viewport/Content/Item0", "HasCount  \"拥有：1\"");
+            ProgressionSteps.WaitFor("BadgeListView/BadgeListContainer/Viewport/Content/Item0", "HasCount  \"拥有：1\"");
 
-            ProgressionSteps.Click("UIBadgePanel/BatchSellBtn");
+            ProgressionSteps.Click("BadgeListView/BatchSellBtn");
             ProgressionSteps.WaitFor("UIBadgeBatchSellPanel", "SellGetFragCont  \"0\"");
             ProgressionSteps.Click("UIBadgeBatchSellPanel/UIBadgeBatchSellItem1");
             ProgressionSteps.WaitFor("UIBadgeBatchSellPanel", "SellGetFragCont  \"20\"");
@@ -124,7 +125,7 @@ public class SlineTests
             sell = ProgressionSteps.WaitForRequest<Game.m_item_sell_tos>(server, 2);
             Assert.Equal(2, sell.items.Count);
             Assert.Equal(new uint[] { 4, 1, 6, 2 }, new uint[] { sell.items[0].id, sell.items[0].cnt, sell.items[1].id, sell.items[1].cnt });
-            ProgressionSteps.WaitFor("UIBadgePanel/BadgeListContainer", "desc  \"防御 +10\"\n        HasCount  \"拥有：0\"");
+            ProgressionSteps.WaitFor("BadgeListView/BadgeListContainer", "desc  \"防御 +10\"\n        HasCount  \"拥有：0\"");
             ProgressionSteps.WaitFor("UIBadgePanel", "BadgeFragText  \"90\"");
             Assert.Empty(EngineHost.Errors);
         }
