@@ -76,6 +76,12 @@ public class FightController : BaseController<FightController>
 
         SendSocketMessage(message);
         ObjectPool.DisposeObject(message);
+        if (isSkillEditor)
+        {
+            // The skill editor has no server to answer the cast: the caster's wait for it ends next frame.
+            int skillID = skill.id;
+            Loom.QueueOnMainThread(() => Singleton<SkillManager>.Instance.UnLockWaitServer(skillID));
+        }
     }
 
     /// <summary>

@@ -2,8 +2,8 @@
  * Moves work between the main thread and worker threads. RunAsync runs an action on a thread-pool
  * thread (config parsing, blocking HTTP calls); QueueOnMainThread, callable from any thread,
  * queues an action that the Loom's Update then runs on the main thread in the next frame, in the
- * order queued. GameStarter adds the Loom to its root object; Current makes one on its own object
- * when none exists yet. A worker action that throws is logged, as Unity logs an exception on a
+ * order queued. GameStarter adds the Loom to its root object; Current makes one on its own object,
+ * kept across scene loads, when none exists yet. A worker action that throws is logged, as Unity logs an exception on a
  * thread, instead of ending the program.
  */
 using System;
@@ -23,6 +23,7 @@ public class Loom : MonoBehaviour
             if (mCurrent == null)
             {
                 mCurrent = new GameObject("Loom").AddComponent<Loom>();
+                DontDestroyOnLoad(mCurrent.gameObject);
             }
             return mCurrent;
         }

@@ -397,9 +397,7 @@ public class Skill : IConfig<int>
 				FightController.Instance.RequestBeginSkill(this);
 				if (attacker.isMainRole) {
 					GameDispatcher.Dispatch (GameEvent.BEGIN_USE_SKILL, id);
-					// In the skill editor no server answers the cast, which would unlock the skill.
-					if (!FightController.isSkillEditor)
-						SkillManager.Instance.LockWaitServer (id);
+					SkillManager.Instance.LockWaitServer (id);
 				}
             }
 
