@@ -133,9 +133,11 @@ public class BattleTests
     public void TheSprintsDashMovesTheRoleAndAtScoreLevel3And15ItKeepsMoving()
     {
         if (TestGame.Fresh()) return;
-        // Where the dash lands, the role grows to score level 3, then 15.
+        // Where the dash lands, the role grows to score level 3, then 15; the speed-up's end, which sets score level 1 again, pushes nothing.
         using (var server = new TestServer("""
-            {"include": ["battle.json"], "m_fight_teleport_tos": {"push": [
+            {"include": ["battle.json"], "m_vmap_speedup_tos": {"pushes": [[
+                {"m_vmap_set_role_toc": {"actor": {"id": 10001, "name": "$role_name", "carrer": 1, "lv": 1, "score_lv": 1, "hp": 100, "max_hp": 100, "move": 8, "camp": 1, "pos": {"tx": -10, "tz": -10, "dir": 0}, "speedup": 2}}}], []]},
+             "m_fight_teleport_tos": {"push": [
                 {"m_vmap_set_role_toc": {"actor": {"id": 10001, "name": "$role_name", "carrer": 1, "lv": 1, "score_lv": 3, "hp": 100, "max_hp": 100, "move": 5, "camp": 1, "pos": {"tx": -2, "tz": -10, "dir": 0}}}},
                 {"m_vmap_set_role_toc": {"actor": {"id": 10001, "name": "$role_name", "carrer": 1, "lv": 1, "score_lv": 15, "hp": 100, "max_hp": 100, "move": 5, "camp": 1, "pos": {"tx": -2, "tz": -10, "dir": 0}}}}]}}
             """))
