@@ -17,6 +17,8 @@ public class EventTests
         using (var server = new TestServer("events.json"))
         {
             TestSignIn.ToLobby();
+            // The list reads the events (m_party_list_toc) when it opens.
+            Assert.True(TestGameRun.RunUntil(() => Singleton<PartyDataMgr>.Instance.GetParty(PartyDataMgr.DRAGONDAYS) != null));
             EngineHost.Execute("click LoginPanel/ActivityBtn");
             Assert.True(Shows("UINoticePanel", "InfoText  \"每天登录即可领取奖励。\""));
             foreach (string name in new[] { "登录奖励", "排位赛", "拼图分享", "兑换码", "七日登录", "龙之日", "游戏公告" })
