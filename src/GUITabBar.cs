@@ -2,7 +2,8 @@
  * A row of tab buttons (the GUITabButtons under the bar, in their order) of which one is selected.
  * A bar starts on its first tab, as the screens' own starting values assume (UIBadgePanel's filterLv 1,
  * UIChooseSkinView's actorAgeType 1, the skin levels of UIChooseCharacterPanel's shop).
- * Setting selectedIndex marks the buttons and calls buttonSelectedChange; -1 selects none. A click on
+ * Setting selectedIndex marks the buttons and, when the index changes, calls buttonSelectedChange (a
+ * screen that sets the index it already has calls its handler itself); -1 selects none. A click on
  * a button selects it, unless tabButtonCanSelected returns false for its index; a click on the
  * selected button does nothing, or, with toggle set, selects none. A button's view (the art's data:
  * the path of a part under the bar's parent) is shown while the button is selected and hidden
@@ -57,6 +58,7 @@ public class GUITabBar : MonoBehaviour
         }
         set
         {
+            bool changed = selected != value;
             selected = value;
             GUITabButton[] buttons = Buttons();
             for (int i = 0; i < buttons.Length; i++)
@@ -64,7 +66,7 @@ public class GUITabBar : MonoBehaviour
                 buttons[i].selected = i == selected;
                 ShowView(buttons[i], i == selected);
             }
-            if (buttonSelectedChange != null)
+            if (changed && buttonSelectedChange != null)
             {
                 buttonSelectedChange();
             }

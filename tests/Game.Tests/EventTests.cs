@@ -17,7 +17,10 @@ public class EventTests
         using (var server = new TestServer("events.json"))
         {
             TestSignIn.ToLobby();
-            // The list reads the events (m_party_list_toc) when it opens.
+            // The notices open by themselves on a version's first sign-in, listing the events (m_party_list_toc)
+            // that have come by then; closed, once listed, and opened again, they list them all.
+            Assert.True(Shows("UINoticePanel/NoticeList", "TitleText  \"游戏公告\""));
+            EngineHost.Execute("click UINoticePanel/CancelButton");
             Assert.True(TestGameRun.RunUntil(() => Singleton<PartyDataMgr>.Instance.GetParty(PartyDataMgr.DRAGONDAYS) != null));
             EngineHost.Execute("click LoginPanel/ActivityBtn");
             Assert.True(Shows("UINoticePanel", "InfoText  \"每天登录即可领取奖励。\""));

@@ -16,10 +16,6 @@ public class RankTests
             TestSignIn.ToLobby();
             EngineHost.Execute("click LoginPanel/RankBtn");
             Assert.True(TestGameRun.RunUntil(() => Shows("UIRankPanel/RankList", "\"闪电侠\"")));
-            // The screen asks for the level board twice on opening (its tab bar's first pick, then OnEnable): the
-            // second answer is let in before another board is picked, as a player only picks one after seeing it.
-            Assert.True(TestGameRun.RunUntil(() => server.Server.Received.Count(m => m.Message is m_rank_list_tos) == 2));
-            TestGameRun.RunUntil(() => false, 0.5);
             string board = EngineHost.Show("UIRankPanel");
             Assert.True(board.IndexOf("\"风行者\"") < board.IndexOf("\"铁拳\""));
             Assert.Contains("IndexText  \"4\"", EngineHost.Show("UIRankPanel/RankList"));
@@ -37,7 +33,7 @@ public class RankTests
             Assert.True(TestGameRun.RunUntil(() => Shows("UIRankPanel/RankList", "\"风行者\"")));
             Assert.DoesNotContain("MySelfItem", EngineHost.Show("UIRankPanel"));
             Assert.Equal(new ushort[] { 350, 301, 302 }, server.Server.Received.Where(m => m.Message is m_rank_list_tos)
-                .Select(m => ((m_rank_list_tos)m.Message).id).Distinct());
+                .Select(m => ((m_rank_list_tos)m.Message).id));
             Assert.Empty(EngineHost.Errors);
         }
     }
