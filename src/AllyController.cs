@@ -150,7 +150,7 @@ public class AllyController : BaseController<AllyController>
             var unit = UnitManager.ms_kSig.GetUnit((uint)UNIT_TYPE.BALL, vo.id) as Ball;
             if (unit != null)
             {
-                unit.JumpToPicker(vo.id);
+                unit.JumpToPicker(vo.role_id);
             }
         }
         else
