@@ -142,6 +142,7 @@ public class AnimatorStateControl : IAnimationEventHandler
     public void OnInit()
     {
         mAnimator = null;
+        this.mAnimClipNames = null;
         this.mLockAnimator = false;
         this.mIsTransformState = false;
         this.queueList.Clear();
@@ -814,7 +815,7 @@ public class AnimatorStateControl : IAnimationEventHandler
             item._speed = 1f;
             this.queueList.Add(item);
         }
-        this.SetStateQueued(this.queueList);
+        this.SetStateQueued(new List<AnimationStateQueueInfo>(this.queueList));
     }
 
     public void Reset()
@@ -844,6 +845,7 @@ public class AnimatorStateControl : IAnimationEventHandler
         this.mAnimClips.Clear();
         this.mAnimatorParams.Clear();
         this.mAnimClipLengthInfos.Clear();
+        this.mAnimClipNames = null;
         this.CleanAnimStateQueue();
     }
 
