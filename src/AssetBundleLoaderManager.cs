@@ -294,7 +294,10 @@ public class AssetBundleLoaderManager : MonoBehaviour
     /// </summary>
     public static void UnloadAssetBundle(string assetBundleName)
     {
+        XLoadedAssetBundle bundle = GetLoadedAssetBundle(assetBundleName);
         UnloadAssetBundleInternal(assetBundleName);
+        if (bundle != null && bundle.m_ReferencedCount > 0)
+            return;
         UnloadDependencies(assetBundleName);
     }
 

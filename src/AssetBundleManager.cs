@@ -219,7 +219,12 @@ public class AssetBundleManager : MonoBehaviour
 
     public static void UnloadAssetBundle(string assetBundleName)
     {
+        LoadedAssetBundle bundle = GetLoadedAssetBundle(assetBundleName);
         UnloadAssetBundleInternal(assetBundleName);
+        if (bundle != null && bundle.m_ReferencedCount > 0)
+        {
+            return;
+        }
         UnloadDependencies(assetBundleName);
     }
 
