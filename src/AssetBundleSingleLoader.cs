@@ -101,8 +101,8 @@ public class AssetBundleSingleLoader
     }
 
     /// <summary>
-    /// Download and asset load each count for half. While the WWW object exists, the result is half
-    /// its download progress, so 0.6 gives 0.3.
+    /// Download and asset load each count for half. Until the asset load starts, the result is half
+    /// the download progress, so 0.6 gives 0.3.
     /// </summary>
     public float Progress()
     {
@@ -114,7 +114,7 @@ public class AssetBundleSingleLoader
             }
             else
             {
-                if (m_WWW != null)
+                if (m_WWW != null && request == null)
                 {
                     return m_WWW.progress * 0.5f;
                 }
@@ -151,6 +151,10 @@ public class AssetBundleSingleLoader
                     OnFinished();
                 }
 
+                return true;
+            }
+            else if (!string.IsNullOrEmpty(this.error))
+            {
                 return true;
             }
             else if (this.request == null && m_WWW.isDone)
