@@ -130,8 +130,9 @@ public class PrefabPool
         }
         if (sp != null)
         {
-            // Copies are only reactivated here when the pool deactivates them on despawn.
-            if (activeDeActive && !sp.gameObject.activeSelf)
+            // Inactive copies, whether deactivated on despawn or cloned from the inactive source,
+            // are activated here.
+            if (!sp.gameObject.activeSelf)
             {
                 sp.gameObject.SetActive(true);
             }
@@ -375,10 +376,13 @@ public class PrefabPoolMgr : MonoBehaviour
             // asset's name, and the spawn below looks the pool up by that asset name. Pools made
             // this way have autoRelease turned off.
             var pool = CreatePrefabPool(source.name, source.transform);
-            pool.autoRelease = false;
-            if (name == "DefaultUnit")
+            if (pool != null)
             {
-                pool.activeDeActive = false;
+                pool.autoRelease = false;
+                if (name == "DefaultUnit")
+                {
+                    pool.activeDeActive = false;
+                }
             }
         }
 
@@ -404,7 +408,8 @@ public class PrefabPoolMgr : MonoBehaviour
             Transform spawn = null;
             if (fromResource)
             {
-                spawn = SpawnResourcesPrefab(name).transform;
+                GameObject spawnGo = SpawnResourcesPrefab(name);
+                spawn = spawnGo != null ? spawnGo.transform : null;
             }
             else
             {
@@ -493,7 +498,7 @@ public class PrefabPoolMgr : MonoBehaviour
             return null;
         }
         // The source is deactivated and kept across scene loads. Clones inherit its inactive
-        // state, which is why Spwan activates them when activeDeActive is set.
+        // state, which is why Spwan activates them.
         GameUtility.SetActiveSelf(prefabAsset.gameObject, false); 
         Object.DontDestroyOnLoad(prefabAsset);
         PrefabPool newPool = new PrefabPool();
