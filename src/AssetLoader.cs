@@ -37,7 +37,7 @@ public class AssetLoader : IPoolObject
 			bool isDone = true;
 			for(int i = 0;i<operations.Count;++i)
 			{
-				isDone = operations[i].IsDone();
+				isDone &= operations[i].IsDone();
 			}
 			return isDone;
 		}
@@ -49,6 +49,7 @@ public class AssetLoader : IPoolObject
 		onAssetBundleLoadComplete = null;
 		onAssetBundleLoadItemComplete = null;
 		assetBundleNames.Clear ();
+		sceneName = null;
 		assetName = null;
 		assetType = null;
 		operations.Clear();
