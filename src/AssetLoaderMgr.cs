@@ -20,13 +20,13 @@ public class AssetLoaderMgr : SingletonMonoBehaviour<AssetLoaderMgr>
 
 	uint mCurrentLoaderCount = 0;
 	uint mMaxLoaderCount = 1;
-	List<AssetLoader> mAssetLoaders;
+	List<AssetLoader> mAssetLoaders = new List<AssetLoader> ();
 
 	IEnumerator Start ()
 	{
-		// The list is created here, so a request queued before Start has run has no list to go
-		// into.
-		mAssetLoaders = new List<AssetLoader> ();
+		// The list is created at declaration, so a request queued before Start has run is kept.
+		if (mAssetLoaders == null)
+			mAssetLoaders = new List<AssetLoader> ();
 		yield return StartCoroutine (Initialize ());
 		mInitialized = true;
 		if (onAssetLoaderManagerInited != null) {
@@ -81,9 +81,9 @@ public class AssetLoaderMgr : SingletonMonoBehaviour<AssetLoaderMgr>
 	{
 		if (CanLoadAssetBundle ()) {
 			AssetLoader assetLoader;
-			// RemoveAt followed by i-- keeps the index at 0, so every queued loader is taken out
-			// and started within this one call.
-			for (int i = 0; i < mAssetLoaders.Count; i++) {
+			// RemoveAt followed by i-- keeps the index at 0, so queued loaders are taken out and
+			// started within this one call while a loader slot is free.
+			for (int i = 0; i < mAssetLoaders.Count && CanLoadAssetBundle (); i++) {
 				assetLoader = mAssetLoaders [i];
 				mAssetLoaders.RemoveAt (i);
 				i--;
@@ -135,10 +135,8 @@ public class AssetLoaderMgr : SingletonMonoBehaviour<AssetLoaderMgr>
 				// Yields the operation to Unity's coroutine scheduler before this bundle's result
 				// is read.
 				yield return request;
+				succ = succ && request.IsDone();
 				if (assetLoader.onAssetBundleLoadItemComplete != null) {
-					// succ is updated from the operation only inside this branch, when an item
-					// callback is set.
-					succ = request.IsDone();
 					assetLoader.onAssetBundleLoadItemComplete (request.IsDone (), assetLoader.args,request);
 				}
 			}
