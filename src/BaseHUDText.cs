@@ -87,6 +87,7 @@ public class BaseHUDText : MonoBehaviour
     public virtual void ReShow()
     {
         this.state = HudTextState.SHOW;
+        this.mPositionChange = true;
     }
 
     public virtual void Reset()
