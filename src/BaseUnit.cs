@@ -256,15 +256,17 @@ public class BaseUnit : IUpdate
 						rote = new Vector3(0, angle, 0);
 						scale2 = scale * Vector3.one;
 					}
+                    if (kGO == null)
+                    {
+                        mLoadKey = 0;
+                        mloadResUrl = mcurrentResUrl;
+                        return;
+                    }
+
 					if (mMainGo != null)
 					{
 						ReleaseModel();
 					}
-                    
-                    if (kGO == null)
-                    {
-                        return;
-                    }
 
 					mLoadKey = 0;
           
@@ -598,7 +600,7 @@ public class BaseUnit : IUpdate
         {
             return;
         }
-        OnRelease(true);
+        OnRelease(cache);
     }
 
     public bool ImmediatelyRelease
