@@ -99,7 +99,7 @@ public class BetterList<T>
 
         for (int i = 0; i < size; ++i)
         {
-            if (buffer[i].Equals(item))
+            if (EqualityComparer<T>.Default.Equals(buffer[i], item))
             {
                 return true;
             }
