@@ -239,7 +239,7 @@ public class Buff : IConfig<int>
         for (int i = 0; i < this.buffData.effects.Count; i++)
         {
             Game.p_buff_effect p_effect = this.buffData.effects[i];
-            if (p_effect.id == 67)
+            if (p_effect.id == 67 && this.caster != null)
             {
                 this.caster.SetHUDShield(p_effect.val);
             }
@@ -253,7 +253,7 @@ public class Buff : IConfig<int>
             for (int i = 0; i < this.buffData.effects.Count; i++)
             {
                 Game.p_buff_effect p_effect = this.buffData.effects[i];
-                if (p_effect.id == 67)
+                if (p_effect.id == 67 && this.caster != null)
                 {
                     this.caster.SetHUDShield(0.0);
                 }
@@ -304,11 +304,12 @@ public class Buff : IConfig<int>
             int num = this.buffActions.Length;
             for (int i = 0; i < num; i++)
             {
-                buffStateChangeAction = (this.buffActions[i] as BuffStateChangeAction);
-                if (buffStateChangeAction != null && buffStateChangeAction.delay == 0f)
+                BuffStateChangeAction stateAction = (this.buffActions[i] as BuffStateChangeAction);
+                if (buffStateChangeAction == null && stateAction != null && stateAction.delay == 0f)
                 {
+                    buffStateChangeAction = stateAction;
                     buffStateChangeAction.Begin(this, BuffActionExecuteTiming.ON_BEGIN);
-                    break;
+                    continue;
                 }
                 if (this.buffActions[i].actionType == BuffActionType.ANIMATION)
                 {
@@ -361,6 +362,10 @@ public class Buff : IConfig<int>
 
     public void PreLoadEffects()
     {
+        if (this.buffActions == null)
+        {
+            return;
+        }
         List<string> list = new List<string>();
         int num = this.buffActions.Length;
         for (int i = 0; i < num; i++)

@@ -81,6 +81,7 @@ public class BattleTests
             Role me = Singleton<GameScene>.Instance.mainRole;
 
             Assert.True(Unit(UNIT_TYPE.ROLE, 20001).HasBuff(201));
+            Assert.True(Unit(UNIT_TYPE.ROLE, 20001).CheckBuffHasAnimation());
             EngineHost.Execute("click Btn_skill1/SkillButton");
             Assert.True(Got(server, "m_fight_damage_tos"));
             var cast = (Game.m_fight_cast_tos)server.Server.Received.First(m => m.Name == "m_fight_cast_tos").Message;
