@@ -137,6 +137,10 @@ public class BuffEffectAction : BuffAction
 		{
 			return;
 		}
+		if(effect != null && !effect.IsReleaseState())
+		{
+			effect.FadeOutRelease();
+		}
 		effect = Singleton<EffectManager>.Instance.CreateEffect();
 		effect.removeParentOnExitScene = true;
 		effect.rootScale = scale;
@@ -240,7 +244,7 @@ public class BuffEffectAction : BuffAction
 			{
 				return resID;
 			}else{
-				if(!string.IsNullOrEmpty(skinIDList) && skinIDList.Contains(defaultSkinID.ToString()))
+				if(!string.IsNullOrEmpty(skinIDList) && Array.Exists(skinIDList.Split(','), s => s.Trim() == defaultSkinID.ToString()))
 				{
 					return resID + "@" + defaultSkinID;
 				}
@@ -291,7 +295,7 @@ public class BuffEffectAction : BuffAction
 				{
 					effect.parent = parent;
 					effect.position = offset;
-					effect.particleScale = GetScale(true);
+					effect.particleScale = buff.attacher.scale;
 				}
 				effect.rotation = rotation;
 				
