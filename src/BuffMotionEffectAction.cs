@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 public class BuffMotionEffectAction : BuffAction
 {
@@ -332,7 +333,7 @@ public class BuffMotionEffectAction : BuffAction
             }
             else
             {
-                if (!string.IsNullOrEmpty(skinIDList) && skinIDList.Contains(skinID.ToString()))
+                if (!string.IsNullOrEmpty(skinIDList) && System.Array.IndexOf(Regex.Split(skinIDList, @"\D+"), skinID.ToString()) >= 0)
                 {
                     return resID + "@" + skinID;
                 }
@@ -377,6 +378,10 @@ public class BuffMotionEffectAction : BuffAction
     public override void OnBuffAttachChange()
     {
         base.OnBuffAttachChange();
+        if (motionEffect == null)
+        {
+            return;
+        }
 
 		//圆环轨迹
 		if (motionEffect.type == MotionEffectType.CIRCLE) 
