@@ -81,6 +81,9 @@ public class BuffScreenColorAction : BuffAction
     {
         base.OnBuffRemoved(forceRemoveBuff);
 
-        UIRoot.Instance.uiGamePanel.RemoveScreenColor(fadeOutTime);
+        if (buff.attacher == Singleton<GameScene>.Instance.mainRole)
+        {
+            UIRoot.Instance.uiGamePanel.RemoveScreenColor(fadeOutTime);
+        }
     }
 }
