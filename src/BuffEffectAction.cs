@@ -343,7 +343,7 @@ public class BuffEffectAction : BuffAction
 		
 		if(triggerType == BuffEffectTriggerType.EVENT)
 		{
-			if(!string.IsNullOrEmpty(eventParam))
+			if(eventParam != null)
 			{
 				GameDispatcher.RemoveEventListener<string,string>(eventName,OnParamEventTrigger);
 			}else{

@@ -96,6 +96,10 @@ public class BuffSoundAction : BuffAction
                 return;
             }
 
+            if (uiAudio != null)
+            {
+                uiAudio.Release();
+            }
             uiAudio = SoundManager.Instance.PlaySound(sound, loop);
             if (downOtherSoundVolume)
             {
@@ -109,6 +113,10 @@ public class BuffSoundAction : BuffAction
         }
         else
         {
+            if (audio != null)
+            {
+                audio.Release();
+            }
             audio = buff.attacher.PlaySound(sound, loop);
             if (downOtherSoundVolume)
             {
@@ -140,7 +148,7 @@ public class BuffSoundAction : BuffAction
 
         if (triggerType == BuffSoundTriggerType.EVENT)
         {
-            if (!string.IsNullOrEmpty(eventParam))
+            if (eventParam != null)
             {
                 GameDispatcher.RemoveEventListener<string, string>(eventName, OnParamEventTrigger);
             }
