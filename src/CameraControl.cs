@@ -336,7 +336,7 @@ public class CameraControl : Singleton<CameraControl>
             _solidOffsetTimer -= Time.deltaTime;
             if (_solidOffsetTimer > 0)
             {
-                _solidOffsetValue = Vector3.Lerp(Vector3.zero, _solidOffsetTargetValue, 1 - _solidOffsetTimer / _solidOffsetEndTime);
+                _solidOffsetValue = Vector3.Lerp(Vector3.zero, _solidOffsetTargetValue, _solidOffsetTimer / _solidOffsetEndTime);
             }
             else
             {
