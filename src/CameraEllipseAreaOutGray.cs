@@ -34,6 +34,11 @@ public class CameraEllipseAreaOutGray : MonoBehaviour
         Graphics.Blit(source, destination, blurMat);
     }
 
+    private void OnDestroy()
+    {
+        OnDestory();
+    }
+
     public void OnDestory()
     {
         if (blurMat != null)
