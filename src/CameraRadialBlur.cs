@@ -112,7 +112,7 @@ public class CameraRadialBlur : MonoBehaviour
                 }
             }
         }
-        else if(_continueTime > 0f)
+        else
         {
             // Hold phase: after the ramp, the strength stays at the target for continueTime
             // seconds before the fade starts.
@@ -169,6 +169,11 @@ public class CameraRadialBlur : MonoBehaviour
         _isBluringEnd = true;
         mActive = true;
         _timeTick = 0;
+    }
+
+    private void OnDestroy()
+    {
+        OnDestory();
     }
 
     public void OnDestory()
