@@ -205,7 +205,7 @@ public class CameraStoryControl
 						return;
 					}
 					Vector3 vec = mCameraPos - mCameraTransform.position;
-					float sqrtMagnitude = vec.sqrMagnitude;
+					float sqrtMagnitude = vec.magnitude;
 					float lodisq = moveFactor * dt;
 					if (lodisq >= sqrtMagnitude)
 					{
@@ -246,7 +246,8 @@ public class CameraStoryControl
             {
                 this.mShakeAngle = UnityEngine.Random.Range(120f, 240f);
             }
-            this.mBeforePosition = mCameraTransform.position;
+            if (!mIsShakeing)
+                this.mBeforePosition = mCameraTransform.position;
             mIsShakeing = true;
         }
     }
@@ -273,7 +274,8 @@ public class CameraStoryControl
             {
                 this.mShakeAngle = UnityEngine.Random.Range(120f, 240f);
             }
-            this.mBeforePosition = mCameraTransform.position;
+            if (!mIsShakeing)
+                this.mBeforePosition = mCameraTransform.position;
             mIsShakeing = true;
         }
     }
@@ -290,7 +292,7 @@ public class CameraStoryControl
                 Vector3 moveDir = (Quaternion.Euler(new Vector3(0, 0, mShakeAngle)) * Vector3.right);
                 //自身坐标系与相机的相对关系不会发生变化
                 moveDir = mCameraTransform.rotation * moveDir;
-                this.mCameraTransform.position += moveDir * ratio;
+                this.mCameraTransform.position = mBeforePosition + moveDir * ratio;
             }
             else
             {
