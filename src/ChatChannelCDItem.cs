@@ -30,7 +30,8 @@ public class ChatChannelCDItem : IUpdate
                 return 0;
             }
 
-            return cdTime - (uint)Singleton<Global>.Instance.systemTime;
+            uint now = (uint)Singleton<Global>.Instance.systemTime;
+            return cdTime > now ? cdTime - now : 0u;
 
         }
     }
