@@ -52,8 +52,11 @@ public class ChatVoiceMgr : Singleton<ChatVoiceMgr>
     {
         if (!this.playingVoice)
         {
-            this.mVoiceId = voice_id;
-            GameDispatcher.Dispatch<string>("PLAY_VOICE", voice_id);
+            if (dispatchEvent)
+            {
+                this.mVoiceId = voice_id;
+                GameDispatcher.Dispatch<string>("PLAY_VOICE", voice_id);
+            }
             this.mPlayingVoice = true;
             float num = GameSettings.voice_volume * 1.3f;
             SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(audioClip, (num <= 1f) ? num : 1f, new SoundManager.OnPlayVoiceEnd(this.OnPlayVoiceFinish));
@@ -116,6 +119,7 @@ public class ChatVoiceMgr : Singleton<ChatVoiceMgr>
         if (!GameSettings.voice_enable)
         {
             GLogger.Log("语音已经被禁止播放");
+            this.voices.Clear();
         }
         else if (!this.mPlayingVoice && (msgItem != null) && (msgItem.msg.msg.voices.Count > 0))
         {
@@ -133,6 +137,10 @@ public class ChatVoiceMgr : Singleton<ChatVoiceMgr>
                         GameDispatcher.Dispatch<p_chat_role, string>("PLAY_VOICE_IN_ALLY", msgItem.msg.sender, msgItem.msg.msg.msg);
                     }
                 }
+                else if (!this.mPlayingVoice && !this.isTalking && (this.voices.Count > 0) && Singleton<GameScene>.Instance.IsGameing())
+                {
+                    this.PlayVoiceInChannel(this.voices.Dequeue());
+                }
             };
             this.DonwloadVoice(msgItem.msg.msg.voices[0].id, callback);
         }
@@ -147,11 +155,11 @@ public class ChatVoiceMgr : Singleton<ChatVoiceMgr>
         this.onVoiceTalkFailed = onFailed;
         SingletonMonoBehaviour<SoundManager>.Instance.PauseAudio();
         FNSdk.current.StartVoiceInput();
+        this.VoiceTalkStart();
         if (this.mPlayingVoice)
         {
             this.StopVoice();
         }
-        this.VoiceTalkStart();
     }
 
     public void StopVoice()
@@ -190,6 +198,7 @@ public class ChatVoiceMgr : Singleton<ChatVoiceMgr>
             SingletonMonoBehaviour<TipsManager>.Instance.Tip("您好像没有说话哦");
         }
         this.isTalking = false;
+        this.OnPlayVoiceFinish();
     }
 
     public void VoiceInputFailed(string msg)
@@ -199,6 +208,7 @@ public class ChatVoiceMgr : Singleton<ChatVoiceMgr>
             this.onVoiceTalkFailed();
         }
         this.isTalking = false;
+        this.OnPlayVoiceFinish();
     }
 
     public void VoiceInputResult(string str)
