@@ -57,7 +57,7 @@ public class CombatUnit : MotionUnit
 
         if (mBuffs.Count > 0 && player.buffs.Count == 0)
         {
-            mBuffs.Clear(); //清空buff，buff可能被移除了
+            RemoveBuffs(); //清空buff，buff可能被移除了
             GLogger.LogError("Buff Error添加了不可释放技能的BUFF");
         }
 
@@ -1171,7 +1171,7 @@ public class CombatUnit : MotionUnit
     {
         if (state != UNIT_STATE.DEAD)
         {
-            if (IsDeadRemoved())
+            if (!isMainRole)
             {
                 mDeadTimeTick = 4;
             }
