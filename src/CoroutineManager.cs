@@ -31,6 +31,7 @@ public class CoroutineManager : SingletonMonoBehaviour<CoroutineManager>
 		objectCustom.routine = routine;
 		objectCustom.callBack = callBack;
 		objectCustom.args = args;
+		objectCustom.stop = false;
 		this.corotineList.Add(objectCustom);
 	}
 
