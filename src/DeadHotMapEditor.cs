@@ -10,6 +10,7 @@ public class DeadHotMapEditor : MonoBehaviour
     {
         filePath = file;
         deadCountStats = new Dictionary<XNode, int>();
+        maxCount = 0;
         Loom.RunAsync(AsyncParseData);
     }
 
