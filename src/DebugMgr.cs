@@ -55,8 +55,13 @@ public class DebugMgr : Singleton<DebugMgr>
     {
         //如果obj 是 list 
         StringBuilder stringBuilder = new StringBuilder();
-        foreach (FieldInfo item in obj.GetType().GetFields())
+        foreach (FieldInfo item in obj.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
+            if (item.GetValue(obj) == null)
+            {
+                stringBuilder.Append(HtmlUtil.Color(item.Name, "#CCCE44FF")).Append(":null,");
+                continue;
+            }
             if (item.GetValue(obj).GetType().IsGenericType)
             {
                 if (item.GetValue(obj) is System.Collections.IList)
