@@ -108,6 +108,7 @@ public class DynamicBatchMgr :Singleton<DynamicBatchMgr>
             materials = r.materials;
             if (materials == null)
                 continue;
+            bool skinned = r is SkinnedMeshRenderer;
 
             for (int i = 0; i < materials.Length; i++)
             {
@@ -116,7 +117,7 @@ public class DynamicBatchMgr :Singleton<DynamicBatchMgr>
                     continue;
                 }
                 mat = GetRealMaterialName(materials[i].name)as string;
-                if (mMaterials.TryGetValue(mat, out info))
+                if (!skinned && mMaterials.TryGetValue(mat, out info))
                 {
                     // Each slot releases one reference. At zero, the shared material is destroyed,
                     // along with this slot's own copy if it differs, and the name is forgotten.
