@@ -364,6 +364,16 @@ public class Effect
         }
         else
         {
+            if (transform != null)
+            {
+                if (mEffectSorting != null)
+                {
+                    GameObject.Destroy(mEffectSorting);
+                    mEffectSorting = null;
+                }
+                IzModelCache.ms_kSig.ReleaseModel(transform, this.url);
+                transform = null;
+            }
             StartTimer();
             LoadEffect(url);
         }
