@@ -27,10 +27,12 @@ namespace Engine
         public static string Get(byte[] input)
         {
             // Create a new instance of the MD5 object.
-            MD5 md5Hasher = MD5.Create();
-
-            // Compute the hash.
-            byte[] data = md5Hasher.ComputeHash(input);
+            byte[] data;
+            using (MD5 md5Hasher = MD5.Create())
+            {
+                // Compute the hash.
+                data = md5Hasher.ComputeHash(input);
+            }
 
             // Create a new Stringbuilder to collect the bytes
             // and create a string.
@@ -54,10 +56,12 @@ namespace Engine
         public static string Get(System.IO.Stream stream)
         {
             // Create a new instance of the MD5 object.
-            MD5 md5Hasher = MD5.Create();
-
-            // Compute the hash.
-            byte[] data = md5Hasher.ComputeHash(stream);
+            byte[] data;
+            using (MD5 md5Hasher = MD5.Create())
+            {
+                // Compute the hash.
+                data = md5Hasher.ComputeHash(stream);
+            }
 
             // Create a new Stringbuilder to collect the bytes
             // and create a string.
