@@ -163,7 +163,7 @@ public class EventDispatcher
         }
         else
         {
-            mEventListeners = null;
+            mEventListeners = new Hashtable();
         }
     }
 
