@@ -88,7 +88,7 @@ public class FeatureDataMgr : Singleton<FeatureDataMgr> {
                 return feature;
             }
         }
-        return feature;
+        return null;
     }
 
     public ConfigFeatureData GetFeatureConfigByID(int id) {
