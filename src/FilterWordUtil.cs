@@ -279,6 +279,7 @@ public class FilterWordUtil : Singleton<FilterWordUtil>
                             // increments then put both on the first character after the match.
                             cursor += wordlenght;
                             k += wordlenght;
+                            break;
 
                         }
                         // One-character banned words are replaced here directly because Check
@@ -333,6 +334,7 @@ public class FilterWordUtil : Singleton<FilterWordUtil>
 
                         // The empty-remainder test comes first, so a one-character word counts as
                         // a hit without calling Check.
+                        wordlenght = 0;
                         if (word.Length == 0 || (Check(word)))
                         {
                             string strToSqrChar = string.Empty;
