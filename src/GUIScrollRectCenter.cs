@@ -80,17 +80,20 @@ public class GUIScrollRectCenter : MonoBehaviour {
                     }
                 }
 				
+				if (items.Count > 0)
+				{
 				float posX = _scrollView.GetComponent<RectTransform>().rect.width * 0.5f - items[0].GetComponent<RectTransform>().sizeDelta.x * 0.5f;
 				
 				_childrenPos.Add(posX);
 				
 				for(int i = 0; i < items.Count - 1; i ++)
 				{
-					// Each step uses the width of the item before it, so items of different widths
-					// are each centred.
-					posX -= items[i].GetComponent<RectTransform>().sizeDelta.x + hGroup.spacing;
+					// Each step uses half the width of the item before it and half that of the next
+					// item, so items of different widths are each centred.
+					posX -= (items[i].GetComponent<RectTransform>().sizeDelta.x + items[i + 1].GetComponent<RectTransform>().sizeDelta.x) * 0.5f + hGroup.spacing;
 					
 					_childrenPos.Add(posX);
+				}
 				}
 			}
 		}
@@ -105,17 +108,18 @@ public class GUIScrollRectCenter : MonoBehaviour {
                 // height, minus the viewport height. This treats every child as that height and
                 // needs a LayoutElement on each.
                 float posY = _container.childCount * (_container.GetChild(0).GetComponent<LayoutElement>() .preferredHeight)- _scrollView.GetComponent<RectTransform>().rect.height;
-                // Each next value adds to the already clamped previous one. With 10 rows of 100, a
+                // Each next value adds to the unclamped previous one. With 10 rows of 100, a
                 // viewport of 300 and no spacing, the bound is 700 and the first value 50 - 150 =
-                // -100 clamps to 0. The rest run 100, 200 and so on, capped at 700.
+                // -100 clamps to 0. The rest run 0, 100, 200 and so on, capped at 700.
                 float posY2 = _container.GetChild(0).GetComponent<RectTransform>().sizeDelta.y * 0.5f - _scrollView.GetComponent<RectTransform>().rect.height * 0.5f;
+                float rawY = posY2;
                 posY2 = Mathf.Clamp(posY2, 0, posY);
                 _childrenPos.Add(posY2);
 
                 for (int i = 0; i < _container.childCount - 1; i ++)
                 {
-                    posY2 += _container.GetChild(i).GetComponent<LayoutElement>().preferredHeight + vGroup.spacing;
-                    posY2 = Mathf.Clamp(posY2, 0, posY);
+                    rawY += _container.GetChild(i).GetComponent<LayoutElement>().preferredHeight + vGroup.spacing;
+                    posY2 = Mathf.Clamp(rawY, 0, posY);
                     _childrenPos.Add(posY2);
                 }
             }
