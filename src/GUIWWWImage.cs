@@ -25,6 +25,8 @@ public class GUIWWWImage : MonoBehaviour {
 
     TextureCache.TEXTURE_CACHE textureCache;
 
+    Texture wwwTexture;
+
     void Awake()
     {
         rawImage = GetComponent<RawImage>();
@@ -32,6 +34,11 @@ public class GUIWWWImage : MonoBehaviour {
 
     void OnDestroy(){
         ClearTextureCache();
+        if (wwwTexture != null)
+        {
+            Destroy(wwwTexture);
+            wwwTexture = null;
+        }
     }
 
     // 清除之前的贴图
@@ -82,9 +89,20 @@ public class GUIWWWImage : MonoBehaviour {
         WWW www = new WWW(url);
         yield return www;
 
+        if (url != mUrl)
+        {
+            www.Dispose();
+            yield break;
+        }
+
         if (string.IsNullOrEmpty(www.error))
         {
-            rawImage.texture = (Texture)www.texture;
+            if (wwwTexture != null)
+            {
+                Destroy(wwwTexture);
+            }
+            wwwTexture = (Texture)www.texture;
+            rawImage.texture = wwwTexture;
             if (IsNativeSize)
             {
                 rawImage.SetNativeSize();
@@ -147,6 +165,10 @@ public class GUIWWWImage : MonoBehaviour {
                 // LoadWWW with it tries again.
                 mUrl = string.Empty;
             }
+        }
+        else if (cache == null && kArg != null && kArg.ToString() == mUrl)
+        {
+            mUrl = string.Empty;
         }
     }
 }
