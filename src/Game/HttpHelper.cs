@@ -57,6 +57,7 @@ namespace Game
 		
 		private IEnumerator GetSafeIdEnumerator()
 		{
+			SafeIdDelegate safeIdCallBack = this.safeIdCallBack;
 			string safeIdUrl = HOST + "/api/safe/set";
 			string uid = Global.Instance.role.id.ToString();
 			string sid = Singleton<ServerListMgr>.Instance.currentSelectedServer.id.ToString();
@@ -72,7 +73,9 @@ namespace Game
 			if(request.error == null)
 			{
 				GLogger.Log("获取安全码返回");
-				JsonData jd = JsonMapper.ToObject(request.text); 
+				JsonData jd = null;
+				try { jd = JsonMapper.ToObject(request.text); }
+				catch (Exception ex) { if(safeIdCallBack != null) safeIdCallBack(false); GLogger.LogError("获取Web安全码失败" + ex.StackTrace); }
 				if(jd != null)
 				{
 				    int code = -10000;
@@ -114,6 +117,8 @@ namespace Game
 			else
 			{
 				GLogger.LogError("获取Web安全码失败" + request.error);
+				if(safeIdCallBack != null)
+					safeIdCallBack(false);
 			}
 			request.Dispose();
 		}
@@ -136,6 +141,8 @@ namespace Game
 				{
 				    StartCoroutine(UploadVoiceEnumerator(voice, callback));
 				}
+				else if(callback != null)
+					callback(false, null);
 			});
 		   
 		}
@@ -160,7 +167,9 @@ namespace Game
 			if(request.error == null)
 			{
 				GLogger.Log("上传音频返回 " + request.text);
-				JsonData jd = JsonMapper.ToObject(request.text); 
+				JsonData jd = null;
+				try { jd = JsonMapper.ToObject(request.text); }
+				catch (Exception ex) { if(callback != null) callback(false, ""); GLogger.LogError("上传音频失败" + ex.StackTrace); }
 				if(jd != null)
 				{
 					try
@@ -194,6 +203,8 @@ namespace Game
 			else
 			{
 				GLogger.LogError("上传音频失败" + request.error);
+				if(callback != null)
+					callback(false, null);
 			}
 			request.Dispose();
 		}
@@ -291,6 +302,8 @@ namespace Game
 				{
 				    StartCoroutine(UploadImageEnumerator(image,fileName, callback));
 				}
+				else if(callback != null)
+					callback(false, null);
 			});
 		        
 		}
@@ -315,7 +328,9 @@ namespace Game
 			if(request.error == null)
 			{
 				GLogger.Log("上传图片返回 " + request.text);
-				JsonData jd = JsonMapper.ToObject(request.text); 
+				JsonData jd = null;
+				try { jd = JsonMapper.ToObject(request.text); }
+				catch (Exception ex) { if(callback != null) callback(false, ""); GLogger.LogError("上传图片失败" + ex.StackTrace); }
 				if(jd != null)
 				{
 					try
@@ -349,6 +364,8 @@ namespace Game
 			else
 			{
 				GLogger.LogError("上传图片失败" + request.error);
+				if(callback != null)
+					callback(false, null);
 			}
 			request.Dispose();
 		}
