@@ -267,7 +267,7 @@ public class GameScene : Singleton<GameScene>,IUpdate {
                     XAstarData data = new XAstarData();
                     data.read(byteArr);
                     pathfinder.ImportAstarData(data);
-                    ObjectPool.DisposeObject(bytes);
+                    ObjectPool.DisposeObject(byteArr);
                 }
             }
             else if (assetOp != null && assetOp.assetBundleName.Contains("/effects/"))
