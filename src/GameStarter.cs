@@ -284,13 +284,16 @@ public class GameStarter : MonoBehaviour {
         LanguagePack languagePack = new LanguagePack();
         LanguageMgr.LoadLanguage(ConfigManager.Instance.GetText(ContextManager.language, false), languagePack);
         LanguageMgr.current = new LanguageConfigPack(languagePack);
-        configInited = true;
 
         Singleton<SceneDataManager>.Instance.GetSceneData(4u);
         //配置名称系统
         NameCreator.InitNames();
 
-        Loom.QueueOnMainThread(ShowLogin);
+        Loom.QueueOnMainThread(() =>
+        {
+            configInited = true;
+            ShowLogin();
+        });
     }
 
     protected void ShowLogin()
