@@ -66,6 +66,7 @@ public class Global : Singleton<Global>
 		etcs.TryGetValue (key , out etc);
 		if (etc == null) {
 			GLogger.LogError (string.Format ("Can not find etc key:{0}" ,key));
+			return string.Empty;
 		}
 		return etc.value;
 	}
