@@ -61,7 +61,7 @@ public class GoodsDataMgr:Singleton<GoodsDataMgr>
 	{
 		GoodsData good = GetGoodsDataById (id);
 
-		if (!string.IsNullOrEmpty (good.effects)) {
+		if (good != null && !string.IsNullOrEmpty (good.effects)) {
 			List<string[]> attrs = ConditionUtil.ParseCondition (good.effects);						
 
 			int attr_type = int.Parse (attrs [0] [1]);
@@ -82,7 +82,7 @@ public class GoodsDataMgr:Singleton<GoodsDataMgr>
 	{
 		GoodsData good = GetGoodsDataById(id);
 
-		if (!string.IsNullOrEmpty(good.effects))
+		if (good != null && !string.IsNullOrEmpty(good.effects))
 		{
 			List<string[]> attrs = ConditionUtil.ParseCondition(good.effects);
 
