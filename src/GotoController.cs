@@ -62,6 +62,7 @@ public class GotoController : BaseController<GotoController> {
         var msgCmdsArr = ConditionUtil.ParseCondition(cmd);
         for (int i = 0; i < msgCmdsArr.Count; i++) {
             GotoDataConfig _gotoData = GotoController.Instance.GetGotoData(int.Parse(msgCmdsArr[i][0]));
+            if (_gotoData == null) continue;
             //可能有多个跳转，优先弹出有图标的跳转按钮
             if (!string.IsNullOrEmpty(_gotoData.icon)) {
                 OpenGotoPanel(cmd);

@@ -18,11 +18,13 @@ public class UIGotoItem : MonoBehaviour, IDataRenderer
 
     private void UpdateUI()
     {
+        if (gotoData == null) return;
         mIcon.Load(AssetBundleURL.GetGotoIcon(gotoData.icon));
     }
 
     private void OnBtnClick()
     {
+        if (gotoData == null) return;
         Singleton<UIManager>.Instance.CloseAll();
         BaseController<LoginController>.Instance.ShowLoginPanel();
         GameDispatcher.Dispatch(gotoData.game_event);
