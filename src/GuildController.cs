@@ -356,6 +356,10 @@ public class GuildController :BaseController<GuildController>
         {
             SingletonMonoBehaviour<TipsManager>.Instance.Tip("处理成功");
         }
+        else
+        {
+            RequestGuildReqList();
+        }
     }
 
     public void RequestGuildReqSelf()
