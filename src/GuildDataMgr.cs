@@ -489,6 +489,7 @@ public class GuildDataMgr : Singleton<GuildDataMgr>
     /// </summary>
     public ConfigGuildLv GetShopOpenLv(int index)
     {
+        InitConfig();
         var configInfo = mGuildLvConfigs.GetEnumerator();
 
         while (configInfo.MoveNext())
@@ -893,6 +894,7 @@ public class GuildDataMgr : Singleton<GuildDataMgr>
             if (mGuildReqList[i].id == id)
             {
                 mGuildReqList.RemoveAt(i);
+                i--;
                 GameDispatcher.Dispatch(GUILD_GUILD_REQ_LIST_UPDATE);
             }
         }
