@@ -111,7 +111,8 @@ public class HUDTextManager : SingletonMonoBehaviour<HUDTextManager>
     {
         while (bloodTexts.Count > 0)
         {
-            ReleaseHUDText(bloodTexts[0]);
+            bloodTexts[0].EndScale();
+            bloodTexts[0].Release();
             bloodTexts.Remove(bloodTexts[0]);
         }
     }
