@@ -177,7 +177,7 @@ public class HonorDataMgr : Singleton<HonorDataMgr>
             val = val.Replace("#exp", honor.medal.xp.ToString());
             val = val.Replace("#lv", honor.medal.lv.ToString());
             val = val.Replace("#point", honor.point.ToString());
-            info = info.Replace(val, GetOperaValue(val).ToString());
+            info = info.Replace(m.Value, GetOperaValue(val).ToString());
         }
         return info;
     }
@@ -186,37 +186,26 @@ public class HonorDataMgr : Singleton<HonorDataMgr>
     {
         value = value.Replace("{", "");
         value = value.Replace("}", "");
-        if (value.IndexOf("*") != -1)//乘法
+        int idx = value.LastIndexOfAny(new char[] { '+', '-' });
+        if (idx == -1)
         {
-            string[] vals = value.Split('*');
-            if (vals.Length > 1)
-            {
-                return GetOperaValue(vals[0]) * GetOperaValue(vals[1]);
-            }
+            idx = value.LastIndexOfAny(new char[] { '*', '/' });
         }
-        else if (value.IndexOf("/") != -1)//除法
+        if (idx != -1 && value[idx] == '*')//乘法
         {
-            string[] vals = value.Split('/');
-            if (vals.Length > 1)
-            {
-                return Mathf.RoundToInt(GetOperaValue(vals[0]) / GetOperaValue(vals[1]));
-            }
+            return GetOperaValue(value.Substring(0, idx)) * GetOperaValue(value.Substring(idx + 1));
         }
-        else if (value.IndexOf("+") != -1)//加法
+        else if (idx != -1 && value[idx] == '/')//除法
         {
-            string[] vals = value.Split('+');
-            if (vals.Length > 1)
-            {
-                return GetOperaValue(vals[0]) + GetOperaValue(vals[1]);
-            }
+            return Mathf.RoundToInt(GetOperaValue(value.Substring(0, idx)) / GetOperaValue(value.Substring(idx + 1)));
         }
-        else if (value.IndexOf("-") != -1)//减法
+        else if (idx != -1 && value[idx] == '+')//加法
         {
-            string[] vals = value.Split('-');
-            if (vals.Length > 1)
-            {
-                return GetOperaValue(vals[0]) - GetOperaValue(vals[1]);
-            }
+            return GetOperaValue(value.Substring(0, idx)) + GetOperaValue(value.Substring(idx + 1));
+        }
+        else if (idx != -1 && value[idx] == '-')//减法
+        {
+            return GetOperaValue(value.Substring(0, idx)) - GetOperaValue(value.Substring(idx + 1));
         }
 
         return float.Parse(value);
