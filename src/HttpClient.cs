@@ -76,6 +76,8 @@ public class HttpClient:MonoBehaviour {
 				data.state = HttpState.Success;
 				data.text = _www.text;
 				data.data = _www.bytes;
+				_www.Dispose();
+				_www = null;
 				
 				if (_callBack != null) {
 					_callBack(data);
@@ -125,8 +127,8 @@ public class HttpClient:MonoBehaviour {
 	
 	//下载超时
 	public void Update() {
-		if (_loadingTick > 0) {
-			_loadingTick += Time.time;//Time.time 从游戏开始以来所用的时间
+		if (_loadingTick >= 0) {
+			_loadingTick += Time.deltaTime;//Time.deltaTime 上一帧所用的时间
 			if (_loadingTick >= _loadingTimeOut) {
 				//下载超时
 				_loadingTick = -1;
