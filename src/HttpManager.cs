@@ -23,13 +23,16 @@ public class HttpManager:Singleton<HttpManager> {
 				webReq.ContentType = "text/html;charset=UTF-8";
 				webReq.Timeout = 10000; //10 秒
 				
-				HttpWebResponse webResp = (HttpWebResponse)webReq.GetResponse();
-				Stream s = webResp.GetResponseStream();
-				StreamReader sr = new StreamReader(s, Encoding.GetEncoding("utf-8"));
-				string retString = sr.ReadToEnd();   //取得返回的数据
-				
-				sr.Close();
-				s.Close();
+				string retString;
+				using (HttpWebResponse webResp = (HttpWebResponse)webReq.GetResponse())
+				using (Stream s = webResp.GetResponseStream())
+				using (StreamReader sr = new StreamReader(s, Encoding.GetEncoding("utf-8")))
+				{
+					retString = sr.ReadToEnd();   //取得返回的数据
+					
+					sr.Close();
+					s.Close();
+				}
 				
 				Loom.QueueOnMainThread(()=>{
 					callBack(retString);
