@@ -18,9 +18,9 @@ public class HttpServerListRequest : SingletonMonoBehaviour<HttpServerListReques
     {
         HttpLoginData resultData = SDKCallBackManager.Instance.httpLoginData;
         //拼接服务器列表请求地址
-        string uriName = string.IsNullOrEmpty(resultData.username) ? "" : System.Uri.EscapeUriString(resultData.username);
-        string uriUid = string.IsNullOrEmpty(resultData.uid) ? "" : System.Uri.EscapeUriString(resultData.uid);
-        string uriExt = string.IsNullOrEmpty(resultData.ext) ? "" : System.Uri.EscapeUriString(resultData.ext);
+        string uriName = string.IsNullOrEmpty(resultData.username) ? "" : System.Uri.EscapeDataString(resultData.username);
+        string uriUid = string.IsNullOrEmpty(resultData.uid) ? "" : System.Uri.EscapeDataString(resultData.uid);
+        string uriExt = string.IsNullOrEmpty(resultData.ext) ? "" : System.Uri.EscapeDataString(resultData.ext);
         string url;
         if (ApplicationManager.isTestLogin)
         {
@@ -55,7 +55,18 @@ public class HttpServerListRequest : SingletonMonoBehaviour<HttpServerListReques
 
     void ParseServerListJson(string jsonText)
     {
-        LitJson.JsonData jasonData = LitJson.JsonMapper.ToObject(jsonText);
+        LitJson.JsonData jasonData = null;
+        try
+        {
+            jasonData = LitJson.JsonMapper.ToObject(jsonText);
+        }
+        catch (System.Exception e)
+        {
+            APMSender.Send(1130, "解析验证数据失败:" + jsonText);
+            GLogger.LogError(e + "\n详细内容：\n" + jsonText);
+            GameUI.Alert("解析验证数据失败[" + e.Message + "]，是否重试？", "失败提示", UIAlert.OK, RequestServerListAgain, "重新尝试", "取消", null, true);
+            return;
+        }
         if (jasonData != null)
         {
             try

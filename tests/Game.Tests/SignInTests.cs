@@ -29,6 +29,17 @@ public class SignInTests
     }
 
     [Fact]
+    public void ANameWithAnAmpersandSignsInAsItself()
+    {
+        if (TestGame.Fresh()) return;
+        using (var server = new TestServer("signin.json"))
+        {
+            TestSignIn.ToLobby("tom&jerry");
+            Assert.Equal("tom&jerry", TestGameRun.Sent<Game.m_system_auth_tos>(server).uid);
+        }
+    }
+
+    [Fact]
     public void ANewAccountSignedInAfterSwitchingToEnglishGetsAnEnglishName()
     {
         if (TestGame.Fresh()) return;
