@@ -146,6 +146,14 @@ public class IzBaseTrajectory : IzCollideResponder {
                 return;
             }
 
+            if (!bSucceed) {
+                if (fnEffectLoadFinish != null) {
+                    fnEffectLoadFinish(this, false);
+                }
+                ClearRelease();
+                return;
+            }
+
             SetManipulatedObject(kEffect.gameObject);
 
             if (fnEffectLoadFinish != null) {
@@ -314,7 +322,10 @@ public class IzBaseTrajectory : IzCollideResponder {
         {
             for (int i = 0; i < m_listNotFadeOut.Count; i++)
             {
-                m_listNotFadeOut[i].enabled = true;
+                if (m_listNotFadeOut[i] != null)
+                {
+                    m_listNotFadeOut[i].enabled = true;
+                }
             }
             m_listNotFadeOut.Clear();
             m_listNotFadeOut = null;
