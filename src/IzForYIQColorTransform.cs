@@ -19,6 +19,8 @@ public class IzForYIQColorTransform : MonoBehaviour
     [Range(0f, 2f)]
     public float _V = 1f;
 
+    private MaterialPropertyBlock _block;
+
     void Awake()
     {
          
@@ -30,14 +32,20 @@ public class IzForYIQColorTransform : MonoBehaviour
 
         Matrix4x4 matrix = RenlaLor.GenerateYIQColorMatrix(_H, _S, _V);
 
+        if (_block == null)
+        {
+            _block = new MaterialPropertyBlock();
+        }
+
         for (int r = 0; r < rs.Length; ++r)
         {
-            Material[] ms = rs[r].materials;
+            Material[] ms = rs[r].sharedMaterials;
             if(ms == null || ms.Length == 0)
             {
                 continue;
             }
 
+            rs[r].GetPropertyBlock(_block);
             for (int m = 0; m < ms.Length; ++m)
             {
                 if(ms[m] == null)
@@ -47,10 +55,10 @@ public class IzForYIQColorTransform : MonoBehaviour
 
                 // The matrix is transposed before upload, so the material receives it with rows
                 // and columns swapped.
-                ms[m].SetMatrix("L_ColorMatrix", matrix.transpose);
+                _block.SetMatrix("L_ColorMatrix", matrix.transpose);
             }
 
-            rs[r].materials = ms;
+            rs[r].SetPropertyBlock(_block);
         }
     }
 }

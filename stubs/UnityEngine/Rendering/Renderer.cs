@@ -1,5 +1,6 @@
 // Engine stand-in: renderers that draw nothing but keep their materials and sorting.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -38,11 +39,26 @@ namespace UnityEngine
             set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; }
         }
 
+        /// <summary>The materials as they are, shared with other renderers: no material is copied.</summary>
+        public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { materials = value; } }
+
+        MaterialPropertyBlock m_Block = new MaterialPropertyBlock();
+        /// <summary>Per-renderer values laid over the shared materials' own; the block given is filled with a copy.</summary>
+        public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.m_Matrices = new Dictionary<int, Matrix4x4>(m_Block.m_Matrices); }
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { m_Block.m_Matrices = new Dictionary<int, Matrix4x4>(properties.m_Matrices); }
+
         static Material Own(Material m)
         {
             if (m == null || m.m_Instance) return m;
             return new Material(m) { name = m.name + " (Instance)", m_Instance = true };
         }
+    }
+
+    /// <summary>Property values for one renderer, set without copying its materials.</summary>
+    public class MaterialPropertyBlock
+    {
+        internal Dictionary<int, Matrix4x4> m_Matrices = new Dictionary<int, Matrix4x4>();
+        public void SetMatrix(string name, Matrix4x4 value) { m_Matrices[Shader.PropertyToID(name)] = value; }
     }
 
     public class MeshRenderer : Renderer { }
