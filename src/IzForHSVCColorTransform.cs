@@ -67,6 +67,18 @@ public class IzForHSVCColorTransform : MonoBehaviour
 
         for (int r = 0; r < rs.Length; ++r)
         {
+            // In the editor a property block carries the matrices, so no material instances are made.
+            if (!Application.isPlaying)
+            {
+                MaterialPropertyBlock block = new MaterialPropertyBlock();
+                rs[r].GetPropertyBlock(block);
+                block.SetMatrix("L_ColorMatrixMaskR", hsvcmatrix_mask_r);
+                block.SetMatrix("L_ColorMatrixMaskG", hsvcmatrix_mask_g);
+                block.SetMatrix("L_ColorMatrixMaskB", hsvcmatrix_mask_b);
+                rs[r].SetPropertyBlock(block);
+                continue;
+            }
+
             // Reading materials gives this renderer its own material instances, so the matrices
             // affect this object and not other users of the shared material.
             Material[] ms = rs[r].materials;
