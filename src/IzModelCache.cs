@@ -284,9 +284,10 @@ public class IzModelCache : IUpdate
         int amount = 5;
         while (m_listII.Count > 0)
         {
+            INSTANTIATE_INFO kII = null;
             try
             {
-                INSTANTIATE_INFO kII = m_listII[0];
+                kII = m_listII[0];
                 m_listII.RemoveAt(0);
                 if (kII.notInstance)
                 {
@@ -316,6 +317,15 @@ public class IzModelCache : IUpdate
             catch (Exception e)
             {
                 GLogger.LogError("分时实例化 model 出错", e);
+                if (kII != null && !kII.notInstance)
+                {
+                    FOR_LOADED_CALL flcErr;
+                    flcErr.kGO = null;
+                    flcErr.uiSerKey = kII.uiSerKey;
+                    flcErr.kArg = kII.kArg;
+                    flcErr.fnLoaded = kII.fnLoaded;
+                    m_listFLC.Add(flcErr);
+                }
             }
         }
         for (int i = 0; i < m_listFLC.Count; i++)
