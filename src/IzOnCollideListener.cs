@@ -17,7 +17,7 @@ public class IzOnCollideListener : MonoBehaviour {
     public void OnCollisionEnter(Collision kCol) { if (m_kHR != null) { m_kHR.OnCollisionEnter(kCol); } }
     public void OnTriggerStay(Collider kOther) { if (m_kHR != null) { m_kHR.OnTriggerStay(kOther); } }
 
-    void OnDestory() {
+    void OnDestroy() {
         m_kHR = null;
     }
 }
