@@ -161,7 +161,7 @@ public class IzStrightLineTrajectory : IzBaseTrajectory
                 {
                     if (m_fnHit != null && mBulletEffect != null)
                     {
-                        Vector3 start = mBulletEffect.collider.bounds.center;
+                        Vector3 start = mBulletEffect.collider != null ? mBulletEffect.collider.bounds.center : mPosition;
                         hitPoint = kOther.ClosestPointOnBounds(start);
                         m_fnHit(this, kOther.gameObject, true, hitPoint, m_kHitArg, true);
                     }
@@ -186,7 +186,7 @@ public class IzStrightLineTrajectory : IzBaseTrajectory
                         {
                             GLogger.LogError("null collider:" + releaseState + " current state:" + mBulletEffect.state + " state:" + m_eState);
                         }
-                        Vector3 start = mBulletEffect.collider.bounds.center;
+                        Vector3 start = mBulletEffect.collider != null ? mBulletEffect.collider.bounds.center : mPosition;
                         hitPoint = kOther.ClosestPointOnBounds(start);
                         m_fnHit(this, kOther.gameObject, false, hitPoint, m_kHitArg, isDeactive);
                     }
