@@ -117,6 +117,7 @@ public class LivenessDataMgr : Singleton<LivenessDataMgr>
         {
             int oldLiveness = count > 1 ? (GetLivenessCofig(livenessList[count - 2].id)).liveness : 0;
             needXp = lastCfg.liveness - oldLiveness;
+            oldTotal = oldLiveness;
             CurrentLiveness = lastItem;
         }
     }
