@@ -175,7 +175,7 @@ public class MissionController : BaseController<MissionController> {
     /// 任务取消接受
     /// </summary>
     public void RequestMissionCancel() {
-        var mission_cancel = new m_mission_cancel_toc();
+        var mission_cancel = new m_mission_cancel_tos();
         this.SendSocketMessage(mission_cancel);
     }
 
