@@ -45,6 +45,7 @@ public class MotionControl
         mCrossNotWalkable = false;
         mActive = false;
         mMotionEndCallBack = null;
+        mMotionMoveCallBack = null;
         mBindMotionTargets.Clear();
     }
 
