@@ -213,7 +213,8 @@ public class MusicAudio : MonoBehaviour {
 
     void Update()
     {
-        if (m_Audio != null && m_Audio.isPlaying && !isPause )
+        TweenVolume tw = GetComponent<TweenVolume>();
+        if (m_Audio != null && m_Audio.isPlaying && !isPause && (tw == null || !tw.enabled))
         {
             if (SoundManager.Instance.isVoicePlaying)
             {
