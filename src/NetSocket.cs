@@ -131,9 +131,10 @@ public class NetSocket : IDisposable {
 	/// <param name="ar">异步操作.</param>
 	void ConnectCallBack(IAsyncResult ar) {
 		try {
-			if(mState != SOCKET_STATE.RELEASE){
+			Socket s = ar.AsyncState as Socket;
+			if(mState == SOCKET_STATE.CONNECTING && s == mSocket){
+				s.EndConnect(ar);
 				if (IsConnected()) {
-					mSocket.EndConnect(ar);
 
 					mRecvPosition = 0;
 					if (!RecvMessageFromSocket ()) {
@@ -166,6 +167,9 @@ public class NetSocket : IDisposable {
 				TraceLog("Socket连接断开");
 				this.state = SOCKET_STATE.DISCONNECT;
 			}
+		}
+		if (mSocket != null) {
+			mSocket.Close();
 		}
 		mSocket = null;
 		mRecvPosition = 0;
