@@ -210,7 +210,9 @@ public class NetSocket : IDisposable {
 	}
 
 	public void CloseRev(){
-		mSocket.Close();
+		if (mSocket != null) {
+			mSocket.Close();
+		}
 	}
 
 	/// <summary>

@@ -18,7 +18,7 @@ public class NetSocketManager : EventDispatcher, IUpdate
     {
         get
         {
-            if (mNetSocket.currentSendMessage != null)
+            if (mNetSocket != null && mNetSocket.currentSendMessage != null)
             {
                 AddCacheMessage(mNetSocket.currentSendMessage);
             }
@@ -64,7 +64,10 @@ public class NetSocketManager : EventDispatcher, IUpdate
 
     public void Close()
     {
-        mNetSocket.CloseRev();
+        if (mNetSocket != null)
+        {
+            mNetSocket.CloseRev();
+        }
     }
 
     private void ConnectedCall(bool succ)
@@ -261,6 +264,10 @@ public class NetSocketManager : EventDispatcher, IUpdate
 
     public void HandleAllMsgs()
     {
+        if (mNetSocket == null)
+        {
+            return;
+        }
         GLogger.Log("mNetSocket.MessageCount:" + mNetSocket.MessageCount);
         while (mNetSocket.MessageCount > 0)
         {
