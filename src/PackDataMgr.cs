@@ -158,15 +158,16 @@ public class PackDataMgr : Singleton<PackDataMgr>
     public uint GetGoodsNumByTypeID(uint id)
     {
         int count = m_goods.Count;
+        uint total = 0;
 
         for (int i = 0; i < count; i++)
         {
             if (m_goods[i].typeid == id)
             {
-                return m_goods[i].cnt;
+                total += m_goods[i].cnt;
             }
         }
-        return 0;
+        return total;
     }
 
     public bool HasGoodsNumByTypeID(uint id, int needNum)
@@ -271,9 +272,11 @@ public class PackDataMgr : Singleton<PackDataMgr>
     public void AddSellGoodsItemsByTypeID(List<p_widecoin> items, int typeID, uint cnt) {
         int count = m_goods.Count;
 
-        for (int i = 0; i < count; i++) {
+        for (int i = 0; i < count && cnt > 0; i++) {
             if (m_goods[i].typeid == typeID) {
-                items.Add(new p_widecoin { id = m_goods[i].id, cnt = cnt });
+                uint take = Math.Min(cnt, m_goods[i].cnt);
+                items.Add(new p_widecoin { id = m_goods[i].id, cnt = take });
+                cnt -= take;
             }
         }
     }
