@@ -111,11 +111,13 @@ public class ParametertTest : MonoBehaviour
 
     private void OnHalfChange(string s)
     {
-        SkillDataMgrForEditor.partSpeed = float.Parse(halfFastSpeedInput.text);
+        float v;
+        if (float.TryParse(halfFastSpeedInput.text, out v)) SkillDataMgrForEditor.partSpeed = v;
     }
     private void OnFullChange(string s)
     {
-        SkillDataMgrForEditor.fullSpeed = float.Parse(fastSpeedInput.text);
+        float v;
+        if (float.TryParse(fastSpeedInput.text, out v)) SkillDataMgrForEditor.fullSpeed = v;
     }
 
     private void OnMainRoleLoaded()
@@ -167,7 +169,7 @@ public class ParametertTest : MonoBehaviour
         //职业类型
         Game.p_vmap_role template = Singleton<GameScene>.Instance.mainRole.GetElementData<Game.p_vmap_role>();
         template.carrer = byte.Parse(carrerIDInput.text);
-        template.top_image = byte.Parse(LvInput.text);
+        template.lv = byte.Parse(LvInput.text);
         template.skin.lv1 = ushort.Parse(skinInput1.text);
         template.score_lv = template.lv;
         Singleton<GameScene>.Instance.mainRole.UpdateDataModel(template);
