@@ -145,7 +145,7 @@ public class PartyController : BaseController<PartyController>
 		p_party pPartyVip = PartyDataMgr.Instance.GetParty (PartyDataMgr.VIP_DAY_AWAKE_ID);
 		// A role with vip level 0 always gets the icon hidden.
 		if (Global.Instance.role.vip_lv != 0) {
-			if (pPartyVip.items [0].id != 0 && pPartyVip.items [0].state == 3) {
+			if (pPartyVip != null && pPartyVip.items.Count > 0 && pPartyVip.items [0].id != 0 && pPartyVip.items [0].state == 3) {
 				BaseController<LoginController>.Instance.loginPanel.ShowVipDayAwakeIcon (true);
 			} else {
 				BaseController<LoginController>.Instance.loginPanel.ShowVipDayAwakeIcon (false);

@@ -106,6 +106,19 @@ public class EventTests
     }
 
     [Fact]
+    public void AVipRoleWhoseListHoldsOnlyTheDragonEventSeesItsRedDot()
+    {
+        if (TestGame.Fresh()) return;
+        string parties = "\"m_party_list_tos\": {\"reply\": {\"partys\": [{\"id\": 6, \"items\": [{\"id\": 1, \"state\": 3, \"conds\": [1]}]}]}}";
+        using (var server = new TestServer("{\"include\": [\"events.json\"], " + parties + "}"))
+        {
+            TestSignIn.ToLobby();
+            Assert.True(TestGameRun.RunUntil(() => Singleton<HotPointMgr>.Instance.HasActiveHot(HotPointMgr.NOTICE_GROUP, HotPointMgr.NOTICE_GROUP_DRAGON)));
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
     public void TheShareButtonShowsTodaysSharesAndLeavesTheShareToThePlatform()
     {
         if (TestGame.Fresh()) return;
