@@ -134,7 +134,7 @@ public class PartyDataMgr : Singleton<PartyDataMgr>
 	{
 		p_party pParty = GetParty(id);
 		if (pParty != null) {
-			if (pParty.items.Count > 0 && pParty.items [0].state == 3) {
+			if (IsLoginSevenClaimable (LOGIN_SEVEN) || IsLoginSevenClaimable (LOGIN_SEVEN_II)) {
 				Singleton<HotPointMgr>.Instance.ActiveHotPoint (HotPointMgr.NOTICE_GROUP, HotPointMgr.NOTICE_GROUP_LOGIN_SEVEN);
 			} else {
 				Singleton<HotPointMgr>.Instance.DeActiveHotPoint (HotPointMgr.NOTICE_GROUP, HotPointMgr.NOTICE_GROUP_LOGIN_SEVEN);
@@ -151,15 +151,23 @@ public class PartyDataMgr : Singleton<PartyDataMgr>
 		}
 	}
 
+	private bool IsLoginSevenClaimable(int id)
+	{
+		p_party p = GetParty(id);
+		return p != null && p.items.Count > 0 && p.items [0].state == 3;
+	}
+
 	//活动检查
 	public void CheckLoginAwakeData()
 	{
 		p_party pParty = GetParty(LOGIN_AWARD_ID);
 		if (pParty != null) {
 			// The first item's id and state are copied into LoginAwardController's static fields
-			// on every update.
-			LoginAwardController.curDay = pParty.items [0].id;
-			LoginAwardController.state = pParty.items [0].state;
+			// on every update that carries items.
+			if (pParty.items.Count > 0) {
+				LoginAwardController.curDay = pParty.items [0].id;
+				LoginAwardController.state = pParty.items [0].state;
+			}
 			if (pParty.items.Count > 0 && pParty.items [0].state == 3) {
 				Singleton<HotPointMgr>.Instance.ActiveHotPoint (HotPointMgr.NOTICE_GROUP, HotPointMgr.NOTICE_GROUP_LOGIN_AWARD);
 			} else {
