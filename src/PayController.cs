@@ -22,7 +22,7 @@ public class PayController : BaseController<PayController>
 	private UILimitTimePayPanel limitTimePanel;
 	private UIGoodsRecivePanel recivePanel;
 	/// <summary>
-	/// Built from the VIP product's tips only while null; entries are removed as they are shown.
+	/// Built from the VIP product's tips while null or empty; entries are removed as they are shown.
 	/// </summary>
 	private List<f_pay_tip> buyVipSuccTipList;
 	/// <summary>
@@ -66,7 +66,7 @@ public class PayController : BaseController<PayController>
     /// </summary>
     private void OnBuyVIPSuccess() {
         ConfigPayData _payData = PayDataMgr.Instance.GetPayConfig(PayDataMgr.VIP_PRODUCT_ID);
-		if (buyVipSuccTipList == null) {
+		if (buyVipSuccTipList == null || buyVipSuccTipList.Count == 0) {
 			buyVipSuccTipList = new List<f_pay_tip> (_payData.tips);
 		}
 		// The first tip is shown by calling the close handler directly, which starts the chain.
@@ -83,10 +83,11 @@ public class PayController : BaseController<PayController>
 				p_party pParty = PartyDataMgr.Instance.GetParty(PartyDataMgr.VIP_DAY_AWAKE_ID);
 				BaseController<PartyController>.Instance.RequestPartyRecy(pParty.id,pParty.items[0].id);
 			}
+			lastPayTip = null;
 		}
 
 		// Shows one tip per call; with an empty queue the chain ends and lastPayTip keeps the last
-		// tip.
+		// tip unless that tip had type 2.
 		if (buyVipSuccTipList.Count > 0) {
 			//购买成功的奖励领取
 			f_pay_tip pTip = buyVipSuccTipList[0];
