@@ -49,7 +49,14 @@ public class RTShadowManager
         if (m_kTexRT != null)
         {
             m_kTexRT.Release();
+            GameObject.Destroy(m_kTexRT);
             m_kTexRT = null;
+        }
+
+        if (m_kRenderShadowCamera != null)
+        {
+            GameObject.Destroy(m_kRenderShadowCamera.gameObject);
+            m_kRenderShadowCamera = null;
         }
         
         m_kTexRT = new RenderTexture(iRTWidth, iRTHeight, 16);
@@ -200,7 +207,7 @@ public class RTShadowManager
 
             if (m_kMainGO != null)
             {
-                if (kGO == m_kMainGO)
+                if (kGO.gameObject == m_kMainGO)
                 {
                     m_listRealCastGO.Add(kGO);
                     continue;
@@ -302,6 +309,13 @@ public class RTShadowManager
             HashSet<Collider>.Enumerator it = m_hsCastGO.GetEnumerator();
             it.MoveNext();
             Collider kCollider = it.Current;
+            if (kCollider == null)
+            {
+                it.Dispose();
+                m_kRenderShadowCamera.cullingMask = 0;
+                m_kRenderShadowCamera.Render();
+                return;
+            }
             Vector3 kCenter, kExtend;
             RenlaLor.GetColliderExtendAndCenter(kCollider, out kCenter, out kExtend);
             
