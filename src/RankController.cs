@@ -99,7 +99,7 @@ public class RankController : BaseController<RankController> {
             topHash.Clear();
             for (int i = 0; i < topRanks.Count; i++)
             {
-                if (i + 1 >= list.Count)
+                if (i >= list.Count)
                 {
                     if (topRanks[i] != 0 && !topHash.Contains(topRanks[i]))
                     {

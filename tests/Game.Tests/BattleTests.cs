@@ -174,6 +174,7 @@ public class BattleTests
             EnterBattle();
             Assert.Contains("RankPoint  \"10\"", EngineHost.Show("RankView/MyRankItem"));
             Assert.Contains("RankName  \"对手\"", EngineHost.Show("RankView/Container/RankItem1"));
+            Assert.Equal(1, RankController.GetRank(10001));
 
             EngineHost.Execute("click Btn_skill1/SkillButton");
             Assert.True(Got(server, "m_fight_damage_tos"));
