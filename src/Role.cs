@@ -724,7 +724,7 @@ public class Role : CombatUnit, IEvolutionUnit
             if (skillData != null && skillData.type != 0 && CheckBuffCanRotation())
             {
                 Vector3 dir = GameScene.Instance.GetJoyStickDir();
-                if (dir.x != 0 && dir.z != 0)
+                if (dir.x != 0 || dir.z != 0)
                 {
                     ForceFaceTarget(position + dir, false);
                 }
