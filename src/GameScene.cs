@@ -623,7 +623,7 @@ public class GameScene : Singleton<GameScene>,IUpdate {
         readySpeedDown = true;
         // rush_break is read as seconds of delay. For example, a value of 0.5 at Time.time 10
         // slows down at 10.5 or later. Single.Parse throws if the setting is not numeric.
-        readySpeedDownTime = Time.time + Single.Parse(Global.Instance.GetETC("rush_break"));
+        readySpeedDownTime = Time.time + Single.Parse(Global.Instance.GetETC("rush_break"), System.Globalization.CultureInfo.InvariantCulture);
     }
 
     protected void InternalSpeedDown()

@@ -41,7 +41,7 @@ public class RoleDataMgr : Singleton<RoleDataMgr>
             roleLvs = XMLReader.ReadBinaryConfigs<int, ConfigRoleLv>("f_lv");
             roleScores = XMLReader.ReadBinaryConfigs<int, ConfigRoleScore>("f_score");
 
-			eatDist = float.Parse(Singleton<Global>.Instance.GetETC("vmap_eat_dist"));
+			eatDist = float.Parse(Singleton<Global>.Instance.GetETC("vmap_eat_dist"), System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 
