@@ -170,7 +170,7 @@ public class RoleHUDText : BaseHUDText
     /// <summary>
     /// Needs ceil(hp/640) segments, so it places that count minus one dividers, each at
     /// (i+1)·640/hp of the 82-unit width. Example: hp 2000 gives 4 segments and marks at x ≈ 26.2
-    /// and 52.5; the third, at 78.7, passes the 77.5 limit and is skipped without being changed.
+    /// and 52.5; the third, at 78.7, passes the 77.5 limit and is hidden.
     /// Unused marks are hidden, and hp 0 hides them all.
     /// </summary>
     public void SetHPMax(uint hp)
@@ -186,6 +186,7 @@ public class RoleHUDText : BaseHUDText
                     float x = (i + 1) * 640f / (float)hp * 82;
                     if (x > 77.5f)
                     {
+                        GameUtility.SetActiveSelf(links[i].gameObject, false);
                         continue;
                     }
 
@@ -213,11 +214,12 @@ public class RoleHUDText : BaseHUDText
 
         for (int i = 1; i < apCount; ++i)
         {
-            if (i < apLicks.Count)
+            if (i <= apLicks.Count)
             {
                 float x = i * 200f / (float)ap * 82;
                 if (x > 77.5f)
                 {
+                    GameUtility.SetActiveSelf(apLicks[i - 1].gameObject, false);
                     continue;
                 }
                 GameUtility.SetActiveSelf(apLicks[i - 1].gameObject, true);
