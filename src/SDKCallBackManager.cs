@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class SDKCallBackManager : SingletonMonoBehaviour<SDKCallBackManager>
@@ -254,8 +255,8 @@ public class SDKCallBackManager : SingletonMonoBehaviour<SDKCallBackManager>
 			Singleton<StatsManager>.Instance.city = array[2];
 			Singleton<StatsManager>.Instance.cityCode = array[3];
 			Singleton<StatsManager>.Instance.province = array[4];
-			Singleton<StatsManager>.Instance.latitude = double.Parse(array[5]);
-			Singleton<StatsManager>.Instance.longitude = double.Parse(array[6]);
+			Singleton<StatsManager>.Instance.latitude = double.Parse(array[5], CultureInfo.InvariantCulture);
+			Singleton<StatsManager>.Instance.longitude = double.Parse(array[6], CultureInfo.InvariantCulture);
 			BaseController<GameController>.Instance.SendRoleInfoChange();
 		}
 	}
@@ -452,8 +453,8 @@ public class SDKCallBackManager : SingletonMonoBehaviour<SDKCallBackManager>
 			{
 				','
 			});
-			Singleton<StatsManager>.Instance.latitude = double.Parse(array[0]);
-			Singleton<StatsManager>.Instance.longitude = double.Parse(array[1]);
+			Singleton<StatsManager>.Instance.latitude = double.Parse(array[0], CultureInfo.InvariantCulture);
+			Singleton<StatsManager>.Instance.longitude = double.Parse(array[1], CultureInfo.InvariantCulture);
 			Singleton<StatsManager>.Instance.country = array[2];
 			Singleton<StatsManager>.Instance.countryCode = "0";
 			Singleton<StatsManager>.Instance.province = array[3];
