@@ -159,7 +159,7 @@ public class SceneAreaEdit : MonoBehaviour {
             for (int i = 0; i < vec2s.Count; i++)
             {
                 vec2 = vec2s[i];
-                if (vec2.x > XPathfinder.Instance.numCols || vec2.y > XPathfinder.Instance.numRows)
+                if (vec2.x < 0 || vec2.y < 0 || vec2.x >= XPathfinder.Instance.numCols || vec2.y >= XPathfinder.Instance.numRows)
                 {
                     vec2s.RemoveAt(i);
                     i--;
