@@ -19,7 +19,7 @@ public class SceneAreaModel
             Vector3[] points = new Vector3[ss.Length / 3];
             for (int i = 0; i < points.Length; i++)
             {
-                points[i] = new Vector3(float.Parse(ss[i * 3]), float.Parse(ss[i * 3 + 1]), float.Parse(ss[i * 3 + 2]));
+                points[i] = new Vector3(float.Parse(ss[i * 3], System.Globalization.CultureInfo.InvariantCulture), float.Parse(ss[i * 3 + 1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(ss[i * 3 + 2], System.Globalization.CultureInfo.InvariantCulture));
             }
             return points;
         }

@@ -58,7 +58,7 @@ public class SceneBaseModel
 		if (!string.IsNullOrEmpty(m_position))
 		{
 			string[] ss = m_position.Split(',');
-			position = new Vector3(float.Parse(ss[0]), float.Parse(ss[1]), float.Parse(ss[2]));
+			position = new Vector3(float.Parse(ss[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(ss[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(ss[2], System.Globalization.CultureInfo.InvariantCulture));
 		}
 
 		if (!string.IsNullOrEmpty(m_killSpecailMonsterIds))

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class SceneMonsterModel : SceneBaseModel
@@ -39,7 +40,7 @@ public class SceneMonsterModel : SceneBaseModel
 			wayPts=new Vector3[ss.Length/3];
 			for (int i = 0; i < wayPts.Length; i++)
 			{
-				wayPts[i] = new Vector3(float.Parse(ss[i*3]), float.Parse(ss[i*3+1]), float.Parse(ss[i*3+2]));
+				wayPts[i] = new Vector3(float.Parse(ss[i*3], CultureInfo.InvariantCulture), float.Parse(ss[i*3+1], CultureInfo.InvariantCulture), float.Parse(ss[i*3+2], CultureInfo.InvariantCulture));
 			}
 		}
 		
