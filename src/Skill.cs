@@ -370,6 +370,8 @@ public class Skill : IConfig<int>
 
 	public virtual void OnInvisibleChange()
 	{
+		if (skillActions == null)
+			return;
 		for (int i = 0, count = skillActions.Length; i < count; i++)
         {
             SkillAction skillAction = skillActions[i];
@@ -647,6 +649,8 @@ public class Skill : IConfig<int>
 
 	public List<string> GetPreLoadEffects(ConfigRoleSkin mRoleSkin){
 		List<string> list = new List<string>();
+		if (skillActions == null)
+			return list;
 		for (int i = 0, count = skillActions.Length; i < count; i++) {
 			SkillAction action = skillActions [i];
 			if (action.actionType == SkillActionType.ATTACK_EFFECT) {
