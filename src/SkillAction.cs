@@ -395,7 +395,7 @@ public class SkillAttackAnimationAction : SkillAction
 		{
 			return;
 		}
-		if (this.freezeFrameDelayTick > 0f)
+		if (this.freezeFrameDelayTick > 0f || this.freezeFrameTimeTick <= 0f)
 		{
 			this.freezeFrameDelayTick -= dt;
 			if (this.freezeFrameDelayTick <= 0f)
@@ -655,6 +655,7 @@ public class SkillAttackRushAction : SkillAction, IzCollider
 		{
 			rushSpeed = this.rushSpeed,
 			rushDist = this.rushDist,
+			rushOffset = this.rushOffset,
 			breakdownObstable = this.breakdownObstable
 		});
 	}
@@ -679,7 +680,7 @@ public class SkillAttackRushAction : SkillAction, IzCollider
 		if (this.skill.target != null)
 		{
 			BaseUnit baseUnit = this.skill.target as BaseUnit;
-			Vector3 position = (Vector3)this.skill.target;
+			Vector3 position = (baseUnit != null) ? baseUnit.position : (Vector3)this.skill.target;
 			if (baseUnit != null)
 			{
 				position = baseUnit.position;
@@ -738,6 +739,8 @@ public class SkillAttackRushAction : SkillAction, IzCollider
 			else
 			{
 				GLogger.LogError("Can not find collider on: " + kAttacker.loadResUrl);
+				PrefabPoolMgr.Despawn(this.rushColliderGo.transform, "");
+				this.rushColliderGo = null;
 				return;
 			}
 			collider.isTrigger = true;
@@ -913,7 +916,7 @@ public class SkillAttackSoundAction : SkillSoundAction
 		{
 			base.Begin(timing);
 		}
-		else if (timing != SkillActionBeginTiming.ON_SKILL_BEGIN && timing == SkillActionBeginTiming.ON_SKILL_END)
+		else if (this.exeuteTiming == SkillActionBeginTiming.ON_SKILL_END && timing == SkillActionBeginTiming.ON_SKILL_END)
 		{
 			base.Begin(timing);
 		}
