@@ -70,7 +70,7 @@ public class SkillCameraAction : SkillAction
 				Singleton<CameraControl>.Instance.SetOffsetMotion(-forward * shakePower, shakeTime, shakeFreq);
 			}
 
-	        if (bulletTimeScale > 0.0f || bulletTime > 0.0f)
+	        if (bulletTimeScale > 0.0f && bulletTime > 0.0f)
 	        {
 	            bulletTimeTick = bulletTime;
 	            Time.timeScale = bulletTimeScale;
