@@ -313,9 +313,9 @@ public class BuffDataMgrForEditor : Singleton<BuffDataMgrForEditor>
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("locationType", ((int)buffEffectAction.locationType).ToString()));
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("withOutScale", buffEffectAction.withOutScale.ToString()));
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("effectType", ((int)buffEffectAction.effectType).ToString()));
-        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("offset", buffEffectAction.offset.ToString().Substring(1, buffEffectAction.offset.ToString().Length - 2)));
-        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("rotation", buffEffectAction.rotation.ToString().Substring(1, buffEffectAction.rotation.ToString().Length - 2)));
-        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("scale", buffEffectAction.scale.ToString().Substring(1, buffEffectAction.scale.ToString().Length - 2)));
+        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("offset", buffEffectAction.offset.ToString("R").Substring(1, buffEffectAction.offset.ToString("R").Length - 2)));
+        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("rotation", buffEffectAction.rotation.ToString("R").Substring(1, buffEffectAction.rotation.ToString("R").Length - 2)));
+        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("scale", buffEffectAction.scale.ToString("R").Substring(1, buffEffectAction.scale.ToString("R").Length - 2)));
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("triggerType", ((int)buffEffectAction.triggerType).ToString()));
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("eventType", buffEffectAction.eventType));
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("delayRemove", buffEffectAction.delayRemove.ToString()));
@@ -352,9 +352,9 @@ public class BuffDataMgrForEditor : Singleton<BuffDataMgrForEditor>
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("withOutScale", buffEffectAction.withOutScale.ToString()));
 
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("motionEffectType", ((int)buffEffectAction.motionEffectType).ToString()));
-        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("offset", buffEffectAction.offset.ToString().Substring(1, buffEffectAction.offset.ToString().Length - 2)));
-        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("rotation", buffEffectAction.rotation.ToString().Substring(1, buffEffectAction.rotation.ToString().Length - 2)));
-        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("scale", buffEffectAction.scale.ToString().Substring(1, buffEffectAction.scale.ToString().Length - 2)));
+        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("offset", buffEffectAction.offset.ToString("R").Substring(1, buffEffectAction.offset.ToString("R").Length - 2)));
+        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("rotation", buffEffectAction.rotation.ToString("R").Substring(1, buffEffectAction.rotation.ToString("R").Length - 2)));
+        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("scale", buffEffectAction.scale.ToString("R").Substring(1, buffEffectAction.scale.ToString("R").Length - 2)));
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("delayRemove", buffEffectAction.delayRemove.ToString()));
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("playTrigger", buffEffectAction.playTrigger.ToString()));
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("endPlayTrigger", buffEffectAction.endPlayTrigger.ToString()));
@@ -434,7 +434,7 @@ public class BuffDataMgrForEditor : Singleton<BuffDataMgrForEditor>
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("shakePower", buffCameraAction.shakePower.ToString()));
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("shakeTime", buffCameraAction.shakeTime.ToString()));
         parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("shakeFreq", buffCameraAction.shakeFreq.ToString()));
-        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("shakeDir", buffCameraAction.shakeDir.ToString().Substring(1, buffCameraAction.shakeDir.ToString().Length - 2)));
+        parentNode.AppendChild(BuffDataMgrForEditor.CreateProps("shakeDir", buffCameraAction.shakeDir.ToString("R").Substring(1, buffCameraAction.shakeDir.ToString("R").Length - 2)));
     }
 
     public void EvoUpdateMaterialToXML(XmlElement parentNode, BuffAction _action)

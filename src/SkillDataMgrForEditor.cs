@@ -600,9 +600,9 @@ public class SkillDataMgrForEditor : Singleton<SkillDataMgrForEditor>
 		}
 		
         parentNode.AppendChild(CreateProps("locationType", ((int)action.locationType).ToString()));
-        parentNode.AppendChild(CreateProps("offset", action.offset.ToString().Substring(1, action.offset.ToString().Length - 2)));
-        parentNode.AppendChild(CreateProps("rotation", action.rotation.ToString().Substring(1, action.rotation.ToString().Length - 2)));
-        parentNode.AppendChild(CreateProps("scale", action.scale.ToString().Substring(1, action.scale.ToString().Length - 2)));
+        parentNode.AppendChild(CreateProps("offset", action.offset.ToString("R").Substring(1, action.offset.ToString("R").Length - 2)));
+        parentNode.AppendChild(CreateProps("rotation", action.rotation.ToString("R").Substring(1, action.rotation.ToString("R").Length - 2)));
+        parentNode.AppendChild(CreateProps("scale", action.scale.ToString("R").Substring(1, action.scale.ToString("R").Length - 2)));
 
         parentNode.AppendChild(CreateProps("rotationRelative",((int)action.rotationRelative).ToString()));
         parentNode.AppendChild(CreateProps("playTrigger",action.playTrigger.ToString()));
@@ -704,7 +704,7 @@ public class SkillDataMgrForEditor : Singleton<SkillDataMgrForEditor>
         parentNode.AppendChild(CreateProps("shakeTime", actoin.shakeTime.ToString()));
 		parentNode.AppendChild(CreateProps("shakeFreq",actoin.shakeFreq.ToString()));
         parentNode.AppendChild(CreateProps("isDemageShake", actoin.isDemageShake.ToString()));
-        parentNode.AppendChild(CreateProps("shakeDir", actoin.shakeDir.ToString().Substring(1, actoin.shakeDir.ToString().Length - 2)));
+        parentNode.AppendChild(CreateProps("shakeDir", actoin.shakeDir.ToString("R").Substring(1, actoin.shakeDir.ToString("R").Length - 2)));
         parentNode.AppendChild(CreateProps("bulletTimeScale", actoin.bulletTimeScale.ToString()));
         parentNode.AppendChild(CreateProps("bulletTime", actoin.bulletTime.ToString()));
 		
@@ -831,7 +831,7 @@ public class SkillDataMgrForEditor : Singleton<SkillDataMgrForEditor>
         parentNode.AppendChild(CreateProps("targetCollideDetect", actoin.targetCollideDetect.ToString().ToLower()));
         parentNode.AppendChild(CreateProps("adjustFace", actoin.adjustFace.ToString().ToLower()));
         parentNode.AppendChild(CreateProps("lockTarget", actoin.lockTarget.ToString().ToLower()));
-        parentNode.AppendChild(CreateProps("targetOffset", actoin.targetOffset.ToString().Substring(1, actoin.targetOffset.ToString().Length - 2)));
+        parentNode.AppendChild(CreateProps("targetOffset", actoin.targetOffset.ToString("R").Substring(1, actoin.targetOffset.ToString("R").Length - 2)));
         parentNode.AppendChild(CreateProps("totalMoveTime", actoin.totalMoveTime.ToString()));
         parentNode.AppendChild(CreateProps("curveAngle", actoin.curveAngle.ToString()));
         parentNode.AppendChild(CreateProps("turnFactor", actoin.turnFactor.ToString()));
