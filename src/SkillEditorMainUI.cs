@@ -141,7 +141,7 @@ public class SkillEditorMainUI : SingletonMonoBehaviour<SkillEditorMainUI>
         // IndexOutOfRangeException, and non-numeric parts throw from Parse.
         string[] keys = key.Split(',');
         changeSkillID = int.Parse(keys[0]);
-        changeSkillTime = float.Parse(keys[1]);
+        changeSkillTime = float.Parse(keys[1], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     bool keyDown = false;

@@ -656,7 +656,7 @@ public class UIGamePanel : BaseUI
         }else
         {
             string[] arr = key.Split(',');
-            this.mSkill1.ChangeSkill(int.Parse(arr[0]), float.Parse(arr[1]),0,UISkillButton.CHANGE_SKILL_RESULT_TYPE.CHANGE_SKILL);
+            this.mSkill1.ChangeSkill(int.Parse(arr[0]), float.Parse(arr[1], System.Globalization.CultureInfo.InvariantCulture),0,UISkillButton.CHANGE_SKILL_RESULT_TYPE.CHANGE_SKILL);
         }
     }
 
