@@ -175,6 +175,10 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
         Action<AudioClip> onLoaded = (resClip) =>
         {
+            if (resClip == null)
+            {
+                return;
+            }
             musicAudio.musicVolume = MusicVolume;
             musicAudio.PlayMusic(musicName, loop, fadeInOut, () =>
             {
@@ -413,7 +417,12 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
                     {
                         finishCall(myClip);
                     }
+                    return;
                 }
+            }
+            if (finishCall != null)
+            {
+                finishCall(null);
             }
         }, null
           );
