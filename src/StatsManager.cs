@@ -51,7 +51,7 @@ public class StatsManager : Singleton<StatsManager> {
             if (elapsed >= 1f && statSendTime != -1) {//空格本地时间
                 statSendTime = System.DateTime.Now.Second;
                 sendBytes = statSendBytes / 1024f;
-                statSendBytes = 0f;
+                statSendBytes = bytes;
             } else {
                 if (statSendTime == -1f) {
                     statSendTime = System.DateTime.Now.Second;
@@ -72,7 +72,7 @@ public class StatsManager : Singleton<StatsManager> {
             if (elapsed >= 1f && statRevTime != -1) {//空格本地时间
                 statRevTime = System.DateTime.Now.Second;
                 revBytes = statRevBytes / 1024f;
-                statRevBytes = 0f;
+                statRevBytes = bytes;
             } else {
                 if (statRevTime == -1f) {
                     statRevTime = System.DateTime.Now.Second;
