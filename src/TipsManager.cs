@@ -81,18 +81,18 @@ public class TipsManager : SingletonMonoBehaviour<TipsManager>
     }
 
     string goodIcon;
+    Queue<string> goodIcons = new Queue<string>();
     public void TipGoods(string goodIcon, string text)
     {
         if (!InitTipItem())
         {
             return;
         }
-        // ShowTip reads this field when a goods notice reaches the front, so it shows the icon
-        // from the most recent call.
-        this.goodIcon = goodIcon;
+        // ShowTip takes icons in the order goods notices were queued, so each shows its own icon.
         if (!tips.Contains(text))
         {
             tips.Enqueue(text);
+            goodIcons.Enqueue(goodIcon);
             // The one goods template is reused directly instead of coming from the pool.
             tipsQueue.Add(goodsTipItem);
             ShowTip();
@@ -127,6 +127,7 @@ public class TipsManager : SingletonMonoBehaviour<TipsManager>
             if (tipsItem == goodsTipItem)
             {
                 tipsItem.SetActive(true);
+                goodIcon = goodIcons.Dequeue();
                 goodsTipIcon.SetIcon(goodIcon);
                 goodsTipText.text = tips.Dequeue();
                 // Resets the start height because the last tween moved the item upward.
