@@ -21,7 +21,7 @@ public class ToolTipHandler : MonoBehaviour, IPointerDownHandler, IPointerUpHand
             mousePosition = Input.GetTouch(0).position;
         }
         isDragging = false;
-        ToolTip.Get(type).ShowToolTip(true, mousePosition, 0f, args);
+        ToolTip.Get(type).ShowToolTip(true, mousePosition, 0f, (args != null || string.IsNullOrEmpty(m_Text)) ? args : m_Text);
 	}
 
 	public virtual void OnPointerUp (PointerEventData eventData)
