@@ -88,8 +88,8 @@ public class UIAlert : MonoBehaviour
     {
         GameUtility.SetActiveSelf(this.gameObject, true);
 
-        mOkButtonText.text = okLabel;
-        mCancelButtonText.text = cancelLabel;
+        mOkButtonText.text = mOKLabel ?? okLabel;
+        mCancelButtonText.text = mCancelLabel ?? cancelLabel;
         titleText.text = title;
         contentText.text = msg;
         mCloseHandler = closeHandler;
