@@ -49,6 +49,10 @@ public class UIAttentionItem : MonoBehaviour, IDataRenderer
         set
         {
             _data = value as p_social;
+            if (_data != null)
+            {
+                UpdateUI();
+            }
         }
     }
 
