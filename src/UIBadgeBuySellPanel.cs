@@ -58,7 +58,7 @@ public class UIBadgeBuySellPanel : BaseUI
       uint selectedCnt = Singleton<SlineDataMgr>.Instance.BadgeUesdInAllSetCount(goodsUID);
       List<string> usedSetNames = Singleton<SlineDataMgr>.Instance.GetBadgeUsedInSetNames(goodsUID);
       string tips;
-      if((hasCnt - selectedCnt) > 0 || usedSetNames.Count == 0)
+      if(hasCnt > selectedCnt || usedSetNames.Count == 0)
       {
           tips = string.Format("是否确定出售{0}？", _badgeData.name);
       }
@@ -93,7 +93,7 @@ public class UIBadgeBuySellPanel : BaseUI
 
   protected void OnBuyClick()
   {
-      if(ConditionUtil.CheckHasCoin((uint)buyPrice,(uint)buyCoinType,true))
+      if(shopGoods != null && ConditionUtil.CheckHasCoin((uint)buyPrice,(uint)buyCoinType,true))
       {
           ShopController.Instance.RequestBuyGoods(4, shopGoods.id);
           CloseUI();
