@@ -224,12 +224,12 @@ public class UIChatPanelListItem : MonoBehaviour, IDataRenderer
                     else if (_data.msg.sender.sex == 1)
                     {
                         oSexIcon.enabled = true;
-                        oSexIcon.sprite = mySexIcon.GetSprite("tex_paihangbang_31");
+                        oSexIcon.sprite = oSexIcon.GetSprite("tex_paihangbang_31");
                     }
                     else
                     {
                         oSexIcon.enabled = true;
-                        oSexIcon.sprite = mySexIcon.GetSprite("tex_paihangbang_08");
+                        oSexIcon.sprite = oSexIcon.GetSprite("tex_paihangbang_08");
                     }
                 }
                 if (_data.msg.msg.voices.Count > 0)
@@ -260,6 +260,10 @@ public class UIChatPanelListItem : MonoBehaviour, IDataRenderer
             {
                 GameUtility.SetActiveSelf(TimeItem, false);
             }
+        }
+        else
+        {
+            GameUtility.SetActiveSelf(TimeItem, false);
         }
     }
     #region IDataRenderer
