@@ -281,12 +281,12 @@ public class UIChatPanelListItemNew : MonoBehaviour, IDataRenderer
                         else if (msg.msg.sender.sex == 1)
                         {
                             oSexIcon.enabled = true;
-                            oSexIcon.sprite = mySexIcon.GetSprite("tex_paihangbang_31");
+                            oSexIcon.sprite = oSexIcon.GetSprite("tex_paihangbang_31");
                         }
                         else
                         {
                             oSexIcon.enabled = true;
-                            oSexIcon.sprite = mySexIcon.GetSprite("tex_paihangbang_08");
+                            oSexIcon.sprite = oSexIcon.GetSprite("tex_paihangbang_08");
                         }
                     }
                     if (msg.msg.msg.voices.Count > 0)
@@ -306,6 +306,7 @@ public class UIChatPanelListItemNew : MonoBehaviour, IDataRenderer
             {
                 m_chat_broadcast_toc msg = _data as m_chat_broadcast_toc;
                 GameUtility.SetActiveSelf(SystemItem, true);
+                GameUtility.SetActiveSelf(TimeItem, false);
                 GameUtility.SetActiveSelf(myItem, false);
                 GameUtility.SetActiveSelf(otherItem, false);
                 SysChannelIcon.SetSprite("xitong");
@@ -357,6 +358,10 @@ public class UIChatPanelListItemNew : MonoBehaviour, IDataRenderer
                 {
                     GameUtility.SetActiveSelf(TimeItem, false);
                 }
+            }
+            else
+            {
+                GameUtility.SetActiveSelf(TimeItem, false);
             }
         }
     }
