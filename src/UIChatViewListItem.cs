@@ -64,6 +64,10 @@ public class UIChatViewListItem : MonoBehaviour, IDataRenderer
                         {
                             this.text.text = string.Format("对{0}说:{1}", TextExRichUtil.Color(contact.name, "91F7A7"), data2);
                         }
+                        else
+                        {
+                            this.text.text = data2;
+                        }
                     }
                     else
                     {
