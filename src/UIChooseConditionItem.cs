@@ -65,6 +65,12 @@ public class UIChooseConditionItem : MonoBehaviour, IDataRenderer
                     mConditionText.text = "首充解锁";
                 }
             }
+            else
+            {
+                mConditionIcon.enabled = false;
+                mConditionText.rectTransform.anchoredPosition = mHideIconTextPos;
+                mConditionText.text = string.Empty;
+            }
             mConditionIcon.SetNativeSize();
         }
     }
