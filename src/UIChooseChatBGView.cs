@@ -114,7 +114,7 @@ public class UIChooseChatBGView : MonoBehaviour
             if (this.currentFeatureData.id != 0 && (this.currentFeatureData.serverData == null || ConditionUtil.CheckTimeEnd(this.currentFeatureData.serverData.timeout, false) || !Singleton<FeatureDataMgr>.Instance.HasFeature(this.currentFeatureData.id)))
             {
                 int[] shopData = ConditionUtil.StringToIntArray(this.currentFeatureData.shop);
-                if (shopData != null && shopData.Length > 0)
+                if (shopData != null && shopData.Length > 1)
                 {
                     this.goods = Singleton<ShopDataMgr>.Instance.GetShopGoods(shopData[0], shopData[1]);
                     if (this.goods != null)

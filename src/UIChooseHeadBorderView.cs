@@ -79,7 +79,8 @@ public class UIChooseHeadBorderView : MonoBehaviour
 
     void OnFeatureUsedChange()
     {
-        OnSelectedChangeHandler(currentFeatureData);
+        if (currentFeatureData != null)
+            OnSelectedChangeHandler(currentFeatureData);
     }
 
     void OnSelectedChangeHandler(object args)
@@ -94,7 +95,7 @@ public class UIChooseHeadBorderView : MonoBehaviour
             || !Singleton<FeatureDataMgr>.Instance.HasFeature(currentFeatureData.id)))
         {
             int[] goodsIDs = ConditionUtil.StringToIntArray(currentFeatureData.shop);
-            if (goodsIDs != null && goodsIDs.Length > 0)
+            if (goodsIDs != null && goodsIDs.Length > 1)
             {
                 goods = Singleton<ShopDataMgr>.Instance.GetShopGoods(goodsIDs[0], (byte)goodsIDs[1]);
                 if (goods != null)

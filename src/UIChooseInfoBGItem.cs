@@ -131,7 +131,7 @@ public class UIChooseInfoBGItem : MonoBehaviour, IDataRenderer
         if (_data.id != 0 && (_data.serverData == null || ConditionUtil.CheckTimeEnd(_data.serverData.timeout, false) || !Singleton<FeatureDataMgr>.Instance.HasFeature(_data.id)))
         {//获得状态、兑换中状态、使用状态
             int[] shopData = ConditionUtil.StringToIntArray(_data.shop);
-            if (shopData != null && shopData.Length > 0)
+            if (shopData != null && shopData.Length > 1)
             {
                 goods = Singleton<ShopDataMgr>.Instance.GetShopGoods(shopData[0], shopData[1]);
                 if (goods != null)
