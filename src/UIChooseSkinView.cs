@@ -221,11 +221,21 @@ public class UIChooseSkinView : MonoBehaviour
 					coins = null;
 				}
 			}
+			else
+			{
+				goods = null;
+				coins = null;
+				GameUtility.SetActiveSelf(unlockButton.gameObject, false);
+				GameUtility.SetActiveSelf(fragGoodsIcon.gameObject, false);
+				GameUtility.SetActiveSelf(eggIcon.gameObject, false);
+				GameUtility.SetActiveSelf(viewerImage.gameObject, false);
+			}
 			actorName.text = currentSkin.name;
 			getDescText.text = currentSkin.get_desc;
 			if(!currentSkin.empty)
 			{
 				UpdateViewer();
+				GameUtility.SetActiveSelf(viewerImage.gameObject, true);
 				GameUtility.SetActiveSelf(fragGoodsIcon.gameObject,false);
 				GameUtility.SetActiveSelf(unlockButton.gameObject,false);
 				GameUtility.SetActiveSelf(getDescText.gameObject, false);
