@@ -96,7 +96,11 @@ public class UIDayMissionItem : MonoBehaviour, IDataRenderer
         else if (_data.state == (int)MissionState.COMMIT)
         {
             StateText.text = "已完成";
-        }        
+        }
+        else
+        {
+            StateText.text = string.Empty;
+        }
     }
 
     public object data

@@ -66,6 +66,10 @@ public class UIVipMissionItem : MonoBehaviour, IDataRenderer
         {
             StateText.text = "已完成";
         }
+        else
+        {
+            StateText.text = string.Empty;
+        }
     }
 
 
