@@ -37,9 +37,13 @@ public class UIDragondayItem : MonoBehaviour
     void UpdateUI()
     {
         p_party party = Singleton<PartyDataMgr>.Instance.GetParty(PartyDataMgr.DRAGONDAYS);
+        p_party itemParty = Singleton<PartyDataMgr>.Instance.GetParty(PartyDataMgr.DRAGONDAYS_ITEM);
         if (party != null)
         {
             MissionList.dataProvider = Singleton<PartyDataMgr>.Instance.GetParty(PartyDataMgr.DRAGONDAYS).items.ToArray();
+        }
+        if (itemParty != null)
+        {
             ItemList.dataProvider = Singleton<PartyDataMgr>.Instance.GetParty(PartyDataMgr.DRAGONDAYS_ITEM).items.ToArray();
             NumText.text = Singleton<PartyDataMgr>.Instance.GetPartyMaxCond(PartyDataMgr.DRAGONDAYS_ITEM).ToString();
             ItemBar.fillAmount = 0.9107468f * ((float)Singleton<PartyDataMgr>.Instance.GetPartyFinishItem(PartyDataMgr.DRAGONDAYS_ITEM) / Singleton<PartyDataMgr>.Instance.GetParty(PartyDataMgr.DRAGONDAYS_ITEM).items.Count);
