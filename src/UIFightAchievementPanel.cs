@@ -42,8 +42,9 @@ public class UIFightAchievementPanel : BaseUI
                     {
                         if (typeList[fightMsg.type] < fightMsg.id)
                         {
-                            targetList[targetList.IndexOf(typeList[fightMsg.type])] = fightMsg.id;
-                            typeList[fightMsg.type] = iter.Current.Key;
+                            var msgType = fightMsg.type;
+                            targetList[targetList.FindIndex(o => Singleton<SceneConfigMgr>.Instance.GetFightMsg((byte)o).type == msgType)] = iter.Current.Key;
+                            typeList[fightMsg.type] = fightMsg.id;
                         }
                     }
                     else
