@@ -98,7 +98,7 @@ public class UIFightBoxItem : MonoBehaviour, IPointerClickHandler
             if (showBox.state == 1)
             {
                 List<p_box> musicList = BoxDataMgr.Instance.GetBoxList(20u);
-                if (musicList.Count >= 1)
+                if (musicList.Count > 1)
                 {
                     OpenExItem();
                     return;
@@ -208,6 +208,7 @@ public class UIFightBoxItem : MonoBehaviour, IPointerClickHandler
             {
                 GameUtility.SetActiveSelf(LockItem, true);
                 BoxNumText.text = string.Empty;
+                ReleaseEffect();
             }
             else
             {
@@ -222,6 +223,7 @@ public class UIFightBoxItem : MonoBehaviour, IPointerClickHandler
                     GameUtility.SetActiveSelf(UnlockItem, true);
                     CDText.text = TimeFormat.GetLeftTimeHMS(showBox.timeout);
                     showTime = true;
+                    ReleaseEffect();
                 }
             }
 
