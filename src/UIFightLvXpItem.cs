@@ -17,6 +17,7 @@ public class UIFightLvXpItem : MonoBehaviour {
     {
         GameDispatcher.AddEventListener("ROLE_FIGHT_LVXP_CHANGE", OnLVXPChange);
         GameDispatcher.AddEventListener("ENTER_GAME_SCENE", OnEnterGameScene);
+        UpdateView();
     }
 
     void OnDisable() 
