@@ -173,15 +173,16 @@ public class UIGMCmdPanel : BaseUI
             case "强化点": s = "@gm insf " + GMCMDInput.text;break;
             case "血量": s = "@gm hp " + GMCMDInput.text; break;
             case "设置职业":
-                BaseController<SceneController>.Instance.RequestLeaveGame();
                 var msg = new m_carrer_switch_tos();
                 try
                 {
                     msg.id = (byte)byte.Parse(GMCMDInput.text);
                 }
                 catch (System.Exception) {
+                    return;
                     
                 }
+                BaseController<SceneController>.Instance.RequestLeaveGame();
                 BaseController<GameController>.Instance.SendGMSocket(msg);
                 return;
             case "播放音乐":
