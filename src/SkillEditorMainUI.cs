@@ -323,13 +323,13 @@ public class SkillEditorMainUI : SingletonMonoBehaviour<SkillEditorMainUI>
 
         changeSkillTime -= Time.deltaTime;
 
-        // The factor is taken before the tick is reduced: with a 2 second fade and 1.5 seconds
-        // left, it is (2 - 1.5) / 2 = 0.25. A time of zero or less never enters this branch, so
+        // The factor is taken after the tick is reduced, so the last frame reaches the target
+        // colour. A time of zero or less never enters this branch, so
         // such a fade neither moves nor hides the image.
         if (screenColorFadeTimeTick > 0)
         {
-            screenColor.color = Color.Lerp(from, to, (screenColorFadeTime - screenColorFadeTimeTick) / screenColorFadeTime);
             screenColorFadeTimeTick -= Time.deltaTime;
+            screenColor.color = Color.Lerp(from, to, (screenColorFadeTime - screenColorFadeTimeTick) / screenColorFadeTime);
             if (screenColorFadeTimeTick <= 0)
             {
                 if (endRemove)

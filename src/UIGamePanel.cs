@@ -697,7 +697,7 @@ public class UIGamePanel : BaseUI
             //调整按钮组在右下角
             BtnGroup.anchoredPosition = new Vector2(Mathf.Abs(BtnGroup.anchoredPosition.x), BtnGroup.anchoredPosition.y);
             faceItemsRT.anchoredPosition = new Vector2(-Mathf.Abs(faceItemsRT.anchoredPosition.x), faceItemsRT.anchoredPosition.y);
-            bg.localRotation = new Quaternion(0, 0, 0, 0);
+            bg.localRotation = Quaternion.identity;
         }
         else
         {
@@ -1120,8 +1120,8 @@ public class UIGamePanel : BaseUI
         //屏幕整体颜色变换处理
         if(this.screenColorFadeTimeTick > 0)
         {
-            screenColor.color = Color.Lerp(from, to, (screenColorFadeTime - screenColorFadeTimeTick) / screenColorFadeTime);
             screenColorFadeTimeTick -= Time.deltaTime;
+            screenColor.color = Color.Lerp(from, to, (screenColorFadeTime - screenColorFadeTimeTick) / screenColorFadeTime);
             if((screenColorFadeTimeTick <= 0) && endRemove == true)
             {
                 screenColor.gameObject.SetActive(false);
