@@ -85,6 +85,8 @@ public class UIGuildApplyListItem : MonoBehaviour, IDataRenderer
             }
             if (config != null)
                 NumText.text = string.Format("{0}/{1}", _data.cnt, config.role);
+            else
+                NumText.text = string.Empty;
             InfoText.text = Singleton<GuildDataMgr>.Instance.ParseConds(_data.conds);
             ApplyIcon.enabled = Singleton<GuildDataMgr>.Instance.IsApplyed(_data.id);
             if (BG != null)
