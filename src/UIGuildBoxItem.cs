@@ -123,10 +123,13 @@ public class UIGuildBoxItem : MonoBehaviour, IPointerClickHandler
         {
             showBox = null;
 
+            ReleaseEffect();
+
             CDText.text = "加入公会";
 
             GameUtility.SetActiveSelf(LockItem, true);
             GameUtility.SetActiveSelf(UnlockItem, false);
+            GameUtility.SetActiveSelf(ResetItem, false);
 
             BoxIcon.SetSprite("lock");
             BoxIcon.enabled = true;
@@ -168,6 +171,8 @@ public class UIGuildBoxItem : MonoBehaviour, IPointerClickHandler
             }
             else
             {
+                ReleaseEffect();
+
                 GameUtility.SetActiveSelf(ResetItem, true);
 
                 CDText.text = "0点刷新";
