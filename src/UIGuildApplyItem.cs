@@ -111,6 +111,7 @@ public class UIGuildApplyItem : MonoBehaviour
             }
             else 
             {
+                GuildApplyList.dataProvider = guilds.ToArray();
                 currentGuild = null;
                 GuildInfoItem.SetData(null);
             }

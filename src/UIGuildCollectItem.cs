@@ -85,6 +85,7 @@ public class UIGuildCollectItem : MonoBehaviour
             }
             else
             {
+                GuildCollectList.dataProvider = guilds.ToArray();
                 currentGuild = null;
                 GuildInfoItem.SetData(null);
             }
@@ -100,13 +101,14 @@ public class UIGuildCollectItem : MonoBehaviour
             string content = "响应了公会的募集后，无法申请加入其他公会。是否确定响应公会募集?";
             string title = "创建公会";
             int flag = UIAlert.CANCEL | UIAlert.OK;
+            Game.p_guild_simple guild = currentGuild;
             if (closeHandler == null)
             {
                 closeHandler = delegate(int flagValue, object custumObj)
                 {
                     if (flagValue == UIAlert.OK)
                     {
-                        BaseController<GuildController>.Instance.OnReponseGuildReq(currentGuild.id);
+                        BaseController<GuildController>.Instance.OnReponseGuildReq(guild.id);
                     }
                 };
             }
