@@ -60,14 +60,14 @@ public class UIGuildHomeListItem : MonoBehaviour, IDataRenderer, IPointerClickHa
 			if (index > 2)
 			{
 				RankIcon.gameObject.SetActive(false);
-				RankText.text = index.ToString();
+				RankText.text = (index + 1).ToString();
 			}
 			else
 			{
 				RankIcon.gameObject.SetActive(true);
 				RankIcon.sprite = RankIcon.GetSprite((index + 1).ToString());
 				RankIcon.SetNativeSize();
-				RankText.text = index.ToString();
+				RankText.text = (index + 1).ToString();
 			}
 		}
 

@@ -147,6 +147,8 @@ public class GuildTests
             TestSignIn.ToLobby();
             Click("LoginPanel/GuildBtn");
             Assert.True(TestGameRun.RunUntil(() => Shows("GuildHomeItem/GuildHomeMBList", "远方的客人")));
+            // Three members rank 1 to 3.
+            Assert.Contains("RankIDText  \"3\"", EngineHost.Show("GuildHomeItem/GuildHomeMBList"));
             // The guild's details may come before the loader hands the screen over, a tenth of a second
             // after making it, and shows it from the start again.
             EngineHost.Frames(6);
