@@ -39,14 +39,14 @@ public class UIGuildMoneyLogListItem : MonoBehaviour, IDataRenderer, IPointerCli
             if (index > 2)
             {
                 RankIcon.gameObject.SetActive(false);
-                RankText.text = index.ToString();
+                RankText.text = (index + 1).ToString();
             }
             else
             {
                 RankIcon.gameObject.SetActive(true);
                 RankIcon.sprite = RankIcon.GetSprite((index + 1).ToString());
                 RankIcon.SetNativeSize();
-                RankText.text = index.ToString();
+                RankText.text = (index + 1).ToString();
             }
         }
         NameText.text = role.name;
@@ -113,6 +113,7 @@ public class UIGuildMoneyLogListItem : MonoBehaviour, IDataRenderer, IPointerCli
         set
         {
             _index = value;
+            UpdateUI();
         }
     }
 
