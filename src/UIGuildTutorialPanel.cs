@@ -106,5 +106,6 @@ public class UIGuildTutorialPanel : BaseUI
 	void OnSnapCenter(int index)
     {
 		pageBar.currentPage = index + 1;
+		nextBtnText.text = pageBar.currentPage == pageBar.pageCount ? "我知道了" : "下一页";
 	}
 }		
