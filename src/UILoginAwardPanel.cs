@@ -64,7 +64,7 @@ public class UILoginAwardPanel : BaseUI
     {
         curIndex = index;
         GameUtility.SetActiveSelf(PrevBtn.gameObject, index > 1);
-        GameUtility.SetActiveSelf(NextBtn.gameObject, index < 5);
+        GameUtility.SetActiveSelf(NextBtn.gameObject, index < (int)maxDay - 2);
         UpdateTexts(index);
     }
 
