@@ -55,6 +55,7 @@ public class UILoginPanel : BaseUI
     private Button systemBuffBtn;
     private Button diyBtn;
     private UISystemBuffTip systemBuffTip;
+    private Button mGMBtn;
 
     private void Awake()
     {
@@ -108,13 +109,10 @@ public class UILoginPanel : BaseUI
         var RoleInfoItem = proxy.Get<Button>("RoleInfoItem");
         mVipDayAwakeBtn = proxy.Get<Button>("VipDayAwakeBtn");
 
-        var mGMBtn = proxy.Get<Button>("GMBtn");
+        mGMBtn = proxy.Get<Button>("GMBtn");
         mGMBtn.onClick.AddListener(OnGMBtnClick);
         mGMBtn.gameObject.SetActive(ApplicationManager.isDebug);
-        GameDispatcher.AddEventListener(GameEvent.DEBUG_MODE_CHANGE, () =>
-        {
-            mGMBtn.gameObject.SetActive(ApplicationManager.isDebug);
-        });
+        GameDispatcher.AddEventListener(GameEvent.DEBUG_MODE_CHANGE, OnDebugModeChange);
         sysBuffList = proxy.Get<GUIDataTable>("SysBuffList");
         sysBuffList.tableItemRenderer = typeof(UISysBuffItem);
         systemBuffTip.buffList = sysBuffList.transform.parent.gameObject;
@@ -403,6 +401,17 @@ public class UILoginPanel : BaseUI
     {
         if(ApplicationManager.isDebug)
             BaseController<GameController>.Instance.ShowGMPanel();
+    }
+
+    private void OnDebugModeChange()
+    {
+        mGMBtn.gameObject.SetActive(ApplicationManager.isDebug);
+    }
+
+    void OnDestroy()
+    {
+        GameDispatcher.RemoveEventListener(GameEvent.DEBUG_MODE_CHANGE, OnDebugModeChange);
+        GameDispatcher.RemoveEventListener(GameEvent.NICK_NAME_CHANGE, OnNickNameChange);
     }
 
     void OnOpenQQGroup()
