@@ -172,7 +172,7 @@ public class UIMailPanel : BaseUI
     {
         currnetMail = value;
         mCTitleText.text = currnetMail.subject;
-        mCTimeText.text = TimeFormat.parsePeriodSeconds((uint)(Global.Instance.systemTime - currnetMail.send_time));
+        mCTimeText.text = TimeFormat.parsePeriodSeconds(Global.Instance.systemTime > currnetMail.send_time ? (uint)(Global.Instance.systemTime - currnetMail.send_time) : 0u);
         mCContentText.text = currnetMail.content;
         mCAppendixList.dataProvider = currnetMail.items.ToArray();
         if (currnetMail.items.Count > 0)
