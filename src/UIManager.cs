@@ -209,9 +209,9 @@ public class UIManager : Singleton<UIManager>
 
     /// <summary>
     /// Reparents the window and resets scale and position before applying offsets. CENTER is tested
-    /// in its own if, so it never reaches the else chain. For the edge types offsetMin and
-    /// offsetMax get equal values, so the size relative to the anchors is zero and the rect is
-    /// shifted by that amount.
+    /// in its own if, so it never reaches the else chain. For the edge types anchorMin and
+    /// anchorMax get equal values, so the window keeps its size and is pinned to that point of
+    /// the parent.
     /// </summary>
     public void SetParentAndMoveUI(GameObject ui,UI_POSITION_TYPE posType, Transform parent)
     {
@@ -227,28 +227,30 @@ public class UIManager : Singleton<UIManager>
         }
         if (posType == UI_POSITION_TYPE.CENTER_WITH_SCALE)
         {
-            rectTransform.offsetMax = new Vector2(1, 1);
+            rectTransform.anchorMax = new Vector2(1, 1);
+            rectTransform.anchorMin = new Vector2(0, 0);
+            rectTransform.offsetMax = new Vector2(0, 0);
             rectTransform.offsetMin = new Vector2(0, 0);
         }
         else if (posType == UI_POSITION_TYPE.BOTTOM)
         {
-            rectTransform.offsetMax = new Vector2(0.5f, 0f);
-            rectTransform.offsetMin = new Vector2(0.5f,0f);
+            rectTransform.anchorMax = new Vector2(0.5f, 0f);
+            rectTransform.anchorMin = new Vector2(0.5f,0f);
         }
         else if (posType == UI_POSITION_TYPE.TOP)
         {
-            rectTransform.offsetMax = new Vector2(0.5f, 1f);
-            rectTransform.offsetMin = new Vector2(0.5f, 1f);
+            rectTransform.anchorMax = new Vector2(0.5f, 1f);
+            rectTransform.anchorMin = new Vector2(0.5f, 1f);
         }
         else if (posType == UI_POSITION_TYPE.LEFT)
         {
-            rectTransform.offsetMax = new Vector2(0f, 0.5f);
-            rectTransform.offsetMin = new Vector2(0f, 0.5f);
+            rectTransform.anchorMax = new Vector2(0f, 0.5f);
+            rectTransform.anchorMin = new Vector2(0f, 0.5f);
         }
         else if (posType == UI_POSITION_TYPE.RIGHT)
         {
-            rectTransform.offsetMax = new Vector2(1f, 0.5f);
-            rectTransform.offsetMin = new Vector2(1f, 0.5f);
+            rectTransform.anchorMax = new Vector2(1f, 0.5f);
+            rectTransform.anchorMin = new Vector2(1f, 0.5f);
         }
     }
     #endregion
