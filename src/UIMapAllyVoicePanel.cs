@@ -176,7 +176,7 @@ public class UIMapAllyVoicePanel : MonoBehaviour {
         {
             CD_Label.gameObject.SetActive(true);
         }
-        CD_Label.text = Mathf.Floor(talkCDTime - Time.realtimeSinceStartup).ToString();
+        CD_Label.text = Mathf.Ceil(talkCDTime - Time.realtimeSinceStartup).ToString();
     }
     void UpdateInputLabel()
     {

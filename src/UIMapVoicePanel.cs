@@ -213,12 +213,12 @@ public class UIMapVoicePanel : MonoBehaviour
         {
             CD_Label.gameObject.SetActive(true);
         }
-        CD_Label.text = Mathf.Floor(talkCDTime - Time.realtimeSinceStartup).ToString();
+        CD_Label.text = Mathf.Ceil(talkCDTime - Time.realtimeSinceStartup).ToString();
         if (!Team_CD_Label.gameObject.activeSelf)
         {
             Team_CD_Label.gameObject.SetActive(true);
         }
-        Team_CD_Label.text = Mathf.Floor(talkCDTime - Time.realtimeSinceStartup).ToString();
+        Team_CD_Label.text = Mathf.Ceil(talkCDTime - Time.realtimeSinceStartup).ToString();
     }
     void UpdateInputLabel()
     {
