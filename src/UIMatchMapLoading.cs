@@ -54,12 +54,17 @@ public class UIMatchMapLoading : MonoBehaviour
     private void OnTeamInfoUpdate()
     {
         var list = Singleton<TeamDataMgr>.Instance.GetTeamMbs();
+        int oldCount = TeamCount;
         TeamCount = list.Count;
         if (mCarrrerScrollView.dataProvider != null)
         {
             for (int i = 0; i < list.Count; i++)
             {
                 mCarrrerScrollView.dataProvider[i] = list[i];
+            }
+            for (int i = list.Count; i < oldCount; i++)
+            {
+                mCarrrerScrollView.dataProvider[i] = null;
             }
 
             mCarrrerScrollView.UpdateDataProvider(mCarrrerScrollView.dataProvider);
