@@ -137,7 +137,7 @@ public class UIMiniMap : SingletonMonoBehaviour<UIMiniMap>
                 {
                     for (int j = 0; j < topList.Count; j++)
                     {
-                        if (topList[j].id == Singleton<Global>.Instance.role.id)
+                        if (topList[j].id == Singleton<Global>.Instance.role.id && topList[j].rect.anchoredPosition != (Vector2)resetPos)
                         {
                             Vector3 v = new Vector3(
                             Mathf.Abs(Singleton<GameScene>.Instance.mainRole.position.x - offestX) / xScale,
@@ -607,7 +607,7 @@ public class UIMiniMap : SingletonMonoBehaviour<UIMiniMap>
         }
         if (showCreate)
         {
-            MapPointItem item = GetPointItem(0, targetPoint, depth3, bossList);
+            MapPointItem item = GetPointItem(bossList.Count, targetPoint, depth3, bossList);
             item.id = obj.id;
             if (item.changeImg != null)
             {
