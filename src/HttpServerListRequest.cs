@@ -154,7 +154,7 @@ public class HttpServerListRequest : SingletonMonoBehaviour<HttpServerListReques
         {
             if (mData[propName] == null)
             {
-                return string.Empty;
+                return defaultValue;
             }
             else
             {

@@ -115,6 +115,10 @@ public class UINoticePanel : BaseUI
             GameUtility.SetActiveSelf(activatedCodeItem.gameObject, currentNotice.id == NoticeController.CODE_ID);
 
             GameUtility.SetActiveSelf(loginSevenItem.gameObject, currentNotice.id == NoticeController.LOGIN_SEVEN_ID || currentNotice.id == NoticeController.LOGIN_SEVEN_ID_II);
+            if (currentNotice.id == NoticeController.LOGIN_SEVEN_ID || currentNotice.id == NoticeController.LOGIN_SEVEN_ID_II)
+            {
+                loginSevenItem.SetData(currentNotice);
+            }
 
             GameUtility.SetActiveSelf(dragondayItem.gameObject, currentNotice.id == NoticeController.DRAGONDAYS_ID);
         }
@@ -217,7 +221,7 @@ public class UINoticePanel : BaseUI
         {
             if (mData[propName] == null)
             {
-                return string.Empty;
+                return defaultValue;
             }
             return mData[propName].ToString();
         }
