@@ -166,6 +166,10 @@ public class UIOtherInfoPanel : BaseUI
         {
             AssetBundleLoadAssetOperationFull aop = op as AssetBundleLoadAssetOperationFull;
             GameObject obj = aop.GetAsset<GameObject>();
+            if (this.mCurrentBG != null)
+            {
+                GameUtility.Destroy(this.mCurrentBG);
+            }
             mCurrentBG = Instantiate(obj);
             
             GameUtility.AddChild(container, mCurrentBG, true);
