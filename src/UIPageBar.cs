@@ -62,9 +62,9 @@ public class UIPageBar : MonoBehaviour
 
         set
         {
-            // Pages are numbered from 1; values outside 1..pageCount are ignored, so the initial 0
-            // leaves the marker where it was.
-            if (value > 0 && value <= this.pageCount)
+            // Pages are numbered from 1; values outside 1..pageCount or past the last dot are ignored,
+            // so the initial 0 leaves the marker where it was.
+            if (value > 0 && value <= this.pageCount && value <= this.pageIcons.Count)
             {
                 this.mCurrentPage = value;
                 Transform icon = this.pageIcons[this.mCurrentPage - 1];
