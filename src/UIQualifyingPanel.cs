@@ -61,6 +61,7 @@ public class UIQualifyingPanel : BaseUI
         if (configRace!=null)
         {
             string stages = string.Empty;
+            List<Game.p_wilditem> allItems = new List<Game.p_wilditem>();
             for (int i = 0; i<configRace.goal.Count; i++)
             {
                 int stage = configRace.goal[i].conds[0].cnt;
@@ -89,10 +90,11 @@ public class UIQualifyingPanel : BaseUI
                 }
                 else
                 {
-                    GoodsList.dataProvider = items.ToArray();
+                    allItems.AddRange(items);
+                    GoodsList.dataProvider = allItems.ToArray();
                 }
 
-                stages = string.Format("达到{0}段位可获得<color='#FAFF71'>{1}</color>", data.name, coinName);
+                stages += (stages.Length > 0 ? "\n" : string.Empty) + string.Format("达到{0}段位可获得<color='#FAFF71'>{1}</color>", data.name, coinName);
             }
 
             InfoText.text = stages;
