@@ -207,10 +207,14 @@ public class UIRoleInfoPanel : BaseUI
         {
             currentActiveGO = mCurrentBG;
         }
-        GameObject stageRoot = currentActiveGO.transform.FindChild("StageBtnBg").gameObject;
+        if (currentActiveGO == null)
+        {
+            return;
+        }
+        Transform stageRoot = currentActiveGO.transform.FindChild("StageBtnBg");
         if (stageRoot!=null)
         {
-            GameUtility.SetActiveSelf(stageRoot, mRole.id == Singleton<Global>.Instance.role.id);
+            GameUtility.SetActiveSelf(stageRoot.gameObject, mRole.id == Singleton<Global>.Instance.role.id);
         }
         
         GameObject starRoot = currentActiveGO.transform.FindChild("StarBgGroup").gameObject;//星星背景组件
@@ -244,6 +248,10 @@ public class UIRoleInfoPanel : BaseUI
 
     private void OnFeatureUsedUpdate()
     {
+        if (mRole != null && mRole.id != Global.Instance.role.id)
+        {
+            return;
+        }
         mIcon.SetHeadIcon(Global.Instance.GetMyHeadIconUrl(), Global.Instance.role.feature.border);
 
         this.ChangeThemeSkin(Global.Instance.role.feature.ui,false,false);
