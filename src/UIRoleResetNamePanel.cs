@@ -93,7 +93,11 @@ public class UIRoleResetNamePanel : BaseUI
                         if (flag == UIAlert.OK)
                         {
                             Global.Instance.role.name = mRoleNameInputField.text + "";
-                            Global.Instance.role.age = byte.Parse(mRoleAgeInputField.text);
+                            byte age;
+                            if (byte.TryParse(mRoleAgeInputField.text, out age))
+                            {
+                                Global.Instance.role.age = age;
+                            }
                             if (mManBtn.isOn)
                             {
                                 Global.Instance.role.sex = 1;
@@ -111,7 +115,11 @@ public class UIRoleResetNamePanel : BaseUI
             else
             {
                 Global.Instance.role.name = mRoleNameInputField.text + "";
-                Global.Instance.role.age = byte.Parse(mRoleAgeInputField.text);
+                byte age;
+                if (byte.TryParse(mRoleAgeInputField.text, out age))
+                {
+                    Global.Instance.role.age = age;
+                }
                 if (mManBtn.isOn)
                 {
                     Global.Instance.role.sex = 1;
@@ -122,9 +130,9 @@ public class UIRoleResetNamePanel : BaseUI
                     Global.Instance.role.sex = 2;
                 }
                 RoleController.Instance.RequestRoleSync();
+                CloseUI(false);
             }
         }
-        CloseUI(false);
     }
 
     #endregion

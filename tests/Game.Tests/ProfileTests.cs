@@ -188,6 +188,13 @@ public class ProfileTests
             Assert.Equal("新名字", sync.name);
             Assert.Equal(20, sync.age);
 
+            // Saved again with the age cleared, the card keeps the age and still syncs.
+            Click("UIRoleInfoPanel/NoteNameBtn");
+            EngineHost.Type("RoleAgeInputField", "");
+            Click("UIRoleResetNamePanel/OKBtn");
+            Assert.True(TestGameRun.RunUntil(() => server.Received().FindAll(m => m == "m_role_sync_tos").Count == 2));
+            Assert.Equal(20, Last<Game.m_role_sync_tos>(server).age);
+
             Click("UIRoleInfoPanel/StageBtn");
             Shows("UIStagePanel", "StageText  \"青铜I\"");
             Shows("UIStagePanel", "StageText  \"白银III\"");
