@@ -86,7 +86,7 @@ public class UISharePanel : BaseUI
 
     public void SelectedIndex(int index)
 	{
-        tabBar.selectedIndex = 0; 
+        tabBar.selectedIndex = index; 
     }
 
 	public void GetShareUrl()
