@@ -20,7 +20,7 @@ public class UISlineSoltBadgeItem : MonoBehaviour, IDataRenderer
         set
         {
             _data = value as Game.p_item;
-            good = Singleton<GoodsDataMgr>.Instance.GetGoodsDataById(_data.typeid);
+            good = _data != null ? Singleton<GoodsDataMgr>.Instance.GetGoodsDataById(_data.typeid) : null;
             UpdateUI();
         }
     }
