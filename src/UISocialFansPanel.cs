@@ -66,7 +66,7 @@ public class UISocialFansPanel : MonoBehaviour
 
     void OnPageChange()
     {
-        if (totalPage == 0)
+        if (totalPage == 0 || !SocialDataMgr.Instance.currentPages.ContainsKey(group))
         {
             mPageText.text = "-";
             return;
