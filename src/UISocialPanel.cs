@@ -183,7 +183,7 @@ public class UISocialPanel : BaseUI {
             case 2:
 				sortList.Add(attckedOption);
 				sortList.Add(attackTimeOption);
-                SocialDataMgr.currentSortType = CommandType.SORT_TYPE_ONLINE;
+                SocialDataMgr.currentSortType = CommandType.SORT_TYPE_ATTACKNUM;
                 break;
             //仇人
             case 3:

@@ -47,6 +47,7 @@ public class SocialTests
 
             EngineHost.Execute("click UISocialPanel/TopBar/Tab2");
             Assert.True(TestGameRun.RunUntil(() => Shows("UISocialPanel", "\"捣蛋鬼\"") && Shows("UISocialPanel", "\"刷屏王\"")));
+            Assert.Equal(k_social.KSORT_HITS, Last<m_social_list_tos>(server).sort_id);
             EngineHost.Execute("click " + Rows + "Item0/QuitBlackBtn");
             Assert.True(TestGameRun.RunUntil(() => !Shows("UISocialPanel", "\"捣蛋鬼\"")));
             Assert.Equal(4, Last<m_social_del_tos>(server).group);
