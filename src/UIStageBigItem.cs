@@ -242,7 +242,7 @@ public class UIStageBigItem : MonoBehaviour {
         {
             if (xp > oxp)
             {
-                if (stage.xp > 10)
+                if (stage.xp > 6)
                 {
                     Singleton<EffectManager>.Instance.PlayUIEffect("u002_27", StarNumText.transform, 0.4f, 0f);
                     SetStage(lv, xp);
@@ -271,7 +271,7 @@ public class UIStageBigItem : MonoBehaviour {
             }
             else if (xp < oxp)
             {
-                if (stage.xp > 10)
+                if (stage.xp > 6)
                 {
                     Singleton<EffectManager>.Instance.PlayUIEffect("u002_27", StarNumText.transform, 0.4f, 0f);
                     SetStage(lv, xp);
