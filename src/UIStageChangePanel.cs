@@ -88,7 +88,7 @@ public class UIStageChangePanel : BaseUI {
         if (stage != null)
         {
             string infoStr;
-            if (currLv > oldLv || currXp > oldXp)
+            if (currLv > oldLv || (currLv == oldLv && currXp > oldXp))
             {
                 infoStr = string.Format("本局排名 <color='#FAFF71'>第{0}名</color>   (前{1}名加{2}星)", ranking, stage.win_ranking, stage.win_val);
             }
