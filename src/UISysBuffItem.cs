@@ -19,7 +19,7 @@ public class UISysBuffItem : MonoBehaviour, IDataRenderer
     private void UpdateUI()
     {
         //金币buff
-        if(bonus[0] == "3")
+        if(bonus != null && bonus[0] == "3")
         {
             buffImage.SetSprite("tex_buff_gold");
         }
@@ -27,7 +27,7 @@ public class UISysBuffItem : MonoBehaviour, IDataRenderer
 
     void Update()
     {
-        if (bonus[0] == "3")
+        if (bonus != null && bonus[0] == "3")
         {
             string text = "对战获得+" + (int.Parse(bonus[1]) + 10000)/100 + "%金币\n";
             uint ss;
@@ -37,7 +37,7 @@ public class UISysBuffItem : MonoBehaviour, IDataRenderer
             }
             else
             {
-                ss = (uint)(_data.val - Singleton<Global>.Instance.systemTime);
+                ss = _data.val > Singleton<Global>.Instance.systemTime ? (uint)(_data.val - Singleton<Global>.Instance.systemTime) : 0;
                 text += "时间：" + TimeFormat.parseTimeSeconds(ss);
             }
             tipText.text = text;
