@@ -323,6 +323,8 @@ public class UITeamAddItem : MonoBehaviour, IDataRenderer, IPointerClickHandler
             }
             else
             {
+                AddedText.text = string.Empty;
+                GameUtility.SetActiveSelf(AddBtn.gameObject, false);
                 StateText.text = "<color='#888888FF'>离线</color>";
             }
         }
