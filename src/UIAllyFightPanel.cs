@@ -287,8 +287,8 @@ public class UIAllyFightPanel : BaseUI
             {
                 GuildTap.SetEnabled(true);
                 goodsTipHandler.enabled = true;
-                string tips = string.Format("活跃加成：{0}%", (Singleton<GuildDataMgr>.Instance.teamBonus/100) * guildCount);
-                tips += string.Format("\n金币加成：{0}%", (Singleton<GuildDataMgr>.Instance.teamSilverBonus/100) *guildCount);
+                string tips = string.Format("活跃加成：{0}%", Singleton<GuildDataMgr>.Instance.teamBonus * guildCount / 100f);
+                tips += string.Format("\n金币加成：{0}%", Singleton<GuildDataMgr>.Instance.teamSilverBonus * guildCount / 100f);
                 goodsTipHandler.args = tips;
             }
         }

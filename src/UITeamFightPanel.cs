@@ -385,8 +385,8 @@ public class UITeamFightPanel : BaseUI
             {
                 GuildTap.SetEnabled(true);
                 goodsTipHandler.enabled = true;
-                string tip = string.Format("活跃加成：{0}%", Singleton<GuildDataMgr>.Instance.teamBonus / 100u * guildCount);
-                tip += string.Format("\n金币加成：{0}%", Singleton<GuildDataMgr>.Instance.teamSilverBonus / 100u * guildCount);
+                string tip = string.Format("活跃加成：{0}%", Singleton<GuildDataMgr>.Instance.teamBonus * guildCount / 100f);
+                tip += string.Format("\n金币加成：{0}%", Singleton<GuildDataMgr>.Instance.teamSilverBonus * guildCount / 100f);
                 goodsTipHandler.args = tip;
             }
         }
