@@ -126,7 +126,7 @@ public class UITeamSettlePanel : BaseUI {
             }
         }
         if (bg3Effect != null) {
-            if (effect == 2 || effect == 0) {
+            if (effect == 3 || effect == 0) {
                 bg3Effect.Release();
                 bg3Effect = null;
             }
