@@ -52,7 +52,7 @@ public class UIUnitViewer : CombatUnit, IEvolutionUnit
         OnLoaded = null;
         cameraDistPlayer = 2.0f;
         showAnimation = -1;
-        cameraLookAtOffsetFactor = 0.05f;
+        cameraLookAtOffsetFactor = 0.5f;
         _cameraEnabled = true;
         _parent = null;
         openReflection = false;
@@ -322,6 +322,7 @@ public class UIUnitViewer : CombatUnit, IEvolutionUnit
                 | (1 << LayerMask.NameToLayer("Effect"));
             if(viewTexture != null)
             {
+                viewCamera.targetTexture = viewTexture;
                 viewCamera.aspect = (float)viewTexture.width / viewTexture.height;
             }
             else
@@ -506,6 +507,7 @@ public class UIUnitViewer : CombatUnit, IEvolutionUnit
                 List<UnityEngine.Material> newMaterials = ListPool<UnityEngine.Material>.Claim();
                 for (int i = 0; i < mSceneUnitInfo.renderers.Count; i++)
                 {
+                    newMaterials.Clear();
                     newMaterials.AddRange(mSceneUnitInfo.renderers[i].materials);
                     newMaterials.AddRange(materialsInfo.materials);
                     mSceneUnitInfo.renderers[i].materials = newMaterials.ToArray();
@@ -538,6 +540,7 @@ public class UIUnitViewer : CombatUnit, IEvolutionUnit
                 List<UnityEngine.Material> currentMaterials = ListPool<UnityEngine.Material>.Claim();
                 for (int i = 0; i < mSceneUnitInfo.renderers.Count; i++)
                 {
+                    currentMaterials.Clear();
                     UnityEngine.Material[] mList = mSceneUnitInfo.renderers[i].materials;
                     if (mList != null)
                     {
