@@ -341,7 +341,7 @@ public class UnitManager
     public BaseUnit FindUnit(BaseUnit searcher, Vector3 searchCenter, Vector3 fwd, SkillRangeType rangeType, int findTargetType,
          float radius, float width, float length, float angle, FilterFindUnit filterFindUnit=null)
     {
-        List<BaseUnit> listUnit = FindUnits(searcher, searchCenter, fwd, rangeType, findTargetType, radius, width, length,angle, null);
+        List<BaseUnit> listUnit = FindUnits(searcher, searchCenter, fwd, rangeType, findTargetType, radius, width, length,angle, filterFindUnit);
         if (listUnit.Count > 0)
         {
             BaseUnit result = listUnit[0];
