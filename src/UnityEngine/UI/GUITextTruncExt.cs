@@ -26,8 +26,12 @@ namespace UnityEngine.UI
             {
                 // Keeps the generator's character count minus four characters, then appends three
                 // dots.
-                updatedText = text.Substring(0, cachedTextGenerator.characterCount - 4);
+                updatedText = text.Substring(0, Mathf.Max(0, cachedTextGenerator.characterCount - 4));
                 updatedText += "...";
+            }
+            else
+            {
+                updatedText = string.Empty;
             }
 
             base.OnPopulateMesh(toFill);
