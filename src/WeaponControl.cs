@@ -99,6 +99,7 @@ public class WeaponControl
 
         if (_weaponInfo == null)
         {
+            mWeaponInfo = null;
             if (mMapWeapons.Count == 0)
             {
                 return;
