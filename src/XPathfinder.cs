@@ -469,6 +469,7 @@ public class XPathfinder : MonoBehaviour
                 {
                     print("Empty Openlist, closedList");
                     // 没找到回去
+                    this.maxSearchRounds = 0;
                     listMethod.Invoke(retPathPoints);
                     return;
                 }
