@@ -1,5 +1,5 @@
 /*
- * Every frame, in edit mode as well, sends one colour matrix from RenlaLor.GenerateYIQColorMatrix to
+ * Every frame, in edit mode as well, sends one colour matrix from CommonUtil.GenerateYIQColorMatrix to
  * every material under this object, including those on inactive children.
  */
 using UnityEngine;
@@ -30,7 +30,7 @@ public class IzForYIQColorTransform : MonoBehaviour
     {
         Renderer[] rs = GetComponentsInChildren<Renderer>(true);
 
-        Matrix4x4 matrix = RenlaLor.GenerateYIQColorMatrix(_H, _S, _V);
+        Matrix4x4 matrix = CommonUtil.GenerateYIQColorMatrix(_H, _S, _V);
 
         if (_block == null)
         {

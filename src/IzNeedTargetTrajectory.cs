@@ -23,7 +23,7 @@ public class IzNeedTargetTrajectory : IzBaseTrajectory {
         Collider kCld = kGO.GetComponent< Collider >() ;
         if ( kCld != null ) {
             Vector3 _extent, _center ;
-            RenlaLor.GetColliderExtendAndCenter( kCld, out _center, out _extent, false ) ;
+            CommonUtil.GetColliderExtendAndCenter( kCld, out _center, out _extent, false ) ;
             mTargetBound.halfX = _extent.x ;
             mTargetBound.halfY = _extent.y ;
             mTargetBound.halfZ = _extent.z ;

@@ -147,7 +147,7 @@ public class RTShadowManager
         if (m_hsCastGO.Count == 1)
         {
             Vector3 kExtend, center;
-            RenlaLor.GetColliderExtendAndCenter(kGO, out center, out kExtend);
+            CommonUtil.GetColliderExtendAndCenter(kGO, out center, out kExtend);
             if (kExtend == Vector3.zero)
             {
                 GLogger.LogWarning("Invalid collider: " + kGO.name);
@@ -221,7 +221,7 @@ public class RTShadowManager
                 }
             }
            
-            if (RenlaLor.IsObjectInViewFrustum(kMainCamera, kGO))
+            if (CommonUtil.IsObjectInViewFrustum(kMainCamera, kGO))
                 m_listRealCastGO.Add(kGO);
         }
     }
@@ -317,7 +317,7 @@ public class RTShadowManager
                 return;
             }
             Vector3 kCenter, kExtend;
-            RenlaLor.GetColliderExtendAndCenter(kCollider, out kCenter, out kExtend);
+            CommonUtil.GetColliderExtendAndCenter(kCollider, out kCenter, out kExtend);
             
             Transform kTRS = it.Current.transform;
             it.Dispose();
@@ -330,11 +330,11 @@ public class RTShadowManager
             m_kCameraTRS.LookAt(kRefPos);
         }
 
-        Matrix4x4 kLookAtMatrix = RenlaLor.MatrixLookAtLH(kBeginPos, kRefPos, Vector3.up);
+        Matrix4x4 kLookAtMatrix = CommonUtil.MatrixLookAtLH(kBeginPos, kRefPos, Vector3.up);
 
         float fOrthographicSizeY = m_kRenderShadowCamera.orthographicSize * 2;
         float fOrthographicSizeX = fOrthographicSizeY * m_kRenderShadowCamera.aspect;
-        Matrix4x4 kOrthoMatrix = RenlaLor.MatrixOrthoLH(fOrthographicSizeX, fOrthographicSizeY, m_kRenderShadowCamera.nearClipPlane, m_kRenderShadowCamera.farClipPlane);
+        Matrix4x4 kOrthoMatrix = CommonUtil.MatrixOrthoLH(fOrthographicSizeX, fOrthographicSizeY, m_kRenderShadowCamera.nearClipPlane, m_kRenderShadowCamera.farClipPlane);
 
         Matrix4x4 kViewProjMatrix = kLookAtMatrix * kOrthoMatrix;
         kViewProjMatrix = kViewProjMatrix.transpose;

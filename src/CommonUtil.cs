@@ -16,7 +16,7 @@ using UnityEngine.UI;
 /// 公共工具类
 /// 
 /// </summary>
-public class RenlaLor
+public class CommonUtil
 {
     /// <summary>
     /// One instance shared by every caller, so each path computed into it replaces the previous
