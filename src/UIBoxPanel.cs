@@ -31,46 +31,46 @@ public class UIBoxPanel : BaseUI
     {
         showType = UI_SHOW_TYPE.POP_MULTI;
 
-        PropsProxy Palm = GetComponent<PropsProxy>();
+        PropsProxy proxy = GetComponent<PropsProxy>();
 
-        ItemList = Palm.Get<GUIDataGridII>("ItemList");
+        ItemList = proxy.Get<GUIDataGridII>("ItemList");
 
         ItemList.tableItemRenderer = typeof(UIBoxListItem);
 
-        BIItemList = Palm.Get<GUIDataGridII>("BItemList");
+        BIItemList = proxy.Get<GUIDataGridII>("BItemList");
 
         BIItemList.tableItemRenderer = typeof(UIBoxListItem);
 
-        UIGoodsItem = Palm.GetGameObject("UIGoodsItem").AddComponent<GUIGoodsItem>();
+        UIGoodsItem = proxy.GetGameObject("UIGoodsItem").AddComponent<GUIGoodsItem>();
         UIGoodsItem.SetFrame(0);
 
         UIGoodsItem.SetNum(0);
 
-        BoxNameText = Palm.Get<Text>("BoxNameText");
+        BoxNameText = proxy.Get<Text>("BoxNameText");
 
-        ZuanBtn = Palm.Get<Button>("ZuanBtn");
+        ZuanBtn = proxy.Get<Button>("ZuanBtn");
         ZuanBtn.AddListener(OnZuanBtnClick);
 
-        DanBtn = Palm.Get<Button>("DanBtn");
+        DanBtn = proxy.Get<Button>("DanBtn");
         DanBtn.AddListener(OnDanBtnClick);
 
 
-        InfoText = Palm.Get<Text>("InfoText");
+        InfoText = proxy.Get<Text>("InfoText");
 
-        ZuanText = Palm.GetGameObject("ZuanText").AddComponent<GUICoinTextItem>();
-        DanText = Palm.GetGameObject("DanText").AddComponent<GUICoinTextItem>();
+        ZuanText = proxy.GetGameObject("ZuanText").AddComponent<GUICoinTextItem>();
+        DanText = proxy.GetGameObject("DanText").AddComponent<GUICoinTextItem>();
 
-        ZuanPartyIcon = Palm.Get<Image>("ZuanPartyIcon");
-        DanPartyIcon = Palm.Get<Image>("DanPartyIcon");
+        ZuanPartyIcon = proxy.Get<Image>("ZuanPartyIcon");
+        DanPartyIcon = proxy.Get<Image>("DanPartyIcon");
         
 
-        LockItem = Palm.GetGameObject("LockItem");
-        UnlockItem = Palm.GetGameObject("UnlockItem");
+        LockItem = proxy.GetGameObject("LockItem");
+        UnlockItem = proxy.GetGameObject("UnlockItem");
 
-        UnlockBtn = Palm.Get<Button>("UnlockBtn");
+        UnlockBtn = proxy.Get<Button>("UnlockBtn");
         UnlockBtn.AddListener(OnUnlickBtnClick);
 
-        UnlockBtnText = Palm.Get<Text>("UnlockBtnText");
+        UnlockBtnText = proxy.Get<Text>("UnlockBtnText");
 
 
     }

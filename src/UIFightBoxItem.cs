@@ -24,21 +24,21 @@ public class UIFightBoxItem : MonoBehaviour, IPointerClickHandler
 
     private void Awake()
     {
-        PropsProxy Palm = GetComponent<PropsProxy>();
+        PropsProxy proxy = GetComponent<PropsProxy>();
 
-        CDText = Palm.Get<Text>("CDText");
-        BoxNumText = Palm.Get<Text>("BoxNumText");
+        CDText = proxy.Get<Text>("CDText");
+        BoxNumText = proxy.Get<Text>("BoxNumText");
 
-        NullItem = Palm.GetGameObject("NullItem");
-        LockItem = Palm.GetGameObject("LockItem");
-        UnlockItem = Palm.GetGameObject("UnlockItem");
-        OpenItem = Palm.GetGameObject("OpenItem");
-        ExItem = Palm.GetGameObject("ExItem");
+        NullItem = proxy.GetGameObject("NullItem");
+        LockItem = proxy.GetGameObject("LockItem");
+        UnlockItem = proxy.GetGameObject("UnlockItem");
+        OpenItem = proxy.GetGameObject("OpenItem");
+        ExItem = proxy.GetGameObject("ExItem");
 
-        BoxList = Palm.Get<GUIDataGridII>("BoxList");
+        BoxList = proxy.Get<GUIDataGridII>("BoxList");
         BoxList.tableItemRenderer = typeof(UIFightBoxListItem);
 
-        BoxIcon = Palm.GetGameObject("BoxIcon").AddComponent<GUIGoodsItem>();
+        BoxIcon = proxy.GetGameObject("BoxIcon").AddComponent<GUIGoodsItem>();
         BoxIcon.SetNum(0);
         BoxIcon.SetFrame(0);
     }

@@ -18,19 +18,19 @@ public class UIFightBoxListItem : MonoBehaviour, IPointerClickHandler, IDataRend
     Text BoxNumText;
     private void Awake()
     {
-        PropsProxy Palm = GetComponent<PropsProxy>();
+        PropsProxy proxy = GetComponent<PropsProxy>();
 
-        CDText = Palm.Get<Text>("CDText");
-        TimeText = Palm.Get<Text>("TimeText");
-        BoxNumText = Palm.Get<Text>("BoxNumText");
+        CDText = proxy.Get<Text>("CDText");
+        TimeText = proxy.Get<Text>("TimeText");
+        BoxNumText = proxy.Get<Text>("BoxNumText");
 
-        NullItem = Palm.GetGameObject("NullItem");
-        LockItem = Palm.GetGameObject("LockItem");
-        UnlockItem = Palm.GetGameObject("UnlockItem");
-        OpenItem = Palm.GetGameObject("OpenItem");
-        ExItem = Palm.GetGameObject("ExItem");
+        NullItem = proxy.GetGameObject("NullItem");
+        LockItem = proxy.GetGameObject("LockItem");
+        UnlockItem = proxy.GetGameObject("UnlockItem");
+        OpenItem = proxy.GetGameObject("OpenItem");
+        ExItem = proxy.GetGameObject("ExItem");
 
-        BoxIcon = Palm.GetGameObject("BoxIcon").AddComponent<GUIGoodsItem>();
+        BoxIcon = proxy.GetGameObject("BoxIcon").AddComponent<GUIGoodsItem>();
         BoxIcon.SetNum(0);
         BoxIcon.SetFrame(0);
     }

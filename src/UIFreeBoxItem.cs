@@ -16,12 +16,12 @@ public class UIFreeBoxItem : MonoBehaviour, IPointerClickHandler
     Dictionary<float, Effect> effects = new Dictionary<float, Effect>();
     private void Awake()
     {
-        PropsProxy Palm = GetComponent<PropsProxy>();
+        PropsProxy proxy = GetComponent<PropsProxy>();
         
-        CDText = Palm.Get<Text>("CDText");
+        CDText = proxy.Get<Text>("CDText");
 
         Boxs = new List<GUIChangeSpriteImage>();
-        GameObject Root = Palm.GetGameObject("Boxs");
+        GameObject Root = proxy.GetGameObject("Boxs");
 
         for (int i = 0; i < Root.transform.childCount; i++)
         {

@@ -17,17 +17,17 @@ public class UIGuildBoxItem : MonoBehaviour, IPointerClickHandler
 
     private void Awake()
     {
-        PropsProxy Palm = GetComponent<PropsProxy>();
+        PropsProxy proxy = GetComponent<PropsProxy>();
 
-        BoxIcon = Palm.Get<GUIChangeSpriteImage>("BoxIcon");
-        UnlockItem = Palm.GetGameObject("UnlockItem");
-        LockItem = Palm.GetGameObject("LockItem");
+        BoxIcon = proxy.Get<GUIChangeSpriteImage>("BoxIcon");
+        UnlockItem = proxy.GetGameObject("UnlockItem");
+        LockItem = proxy.GetGameObject("LockItem");
 
-        ResetItem = Palm.GetGameObject("ResetItem");
+        ResetItem = proxy.GetGameObject("ResetItem");
 
-        Bar = Palm.Get<Image>("Bar");
+        Bar = proxy.Get<Image>("Bar");
 
-        CDText = Palm.Get<Text>("CDText");
+        CDText = proxy.Get<Text>("CDText");
     }
 
     void OnEnable()
