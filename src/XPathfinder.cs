@@ -408,7 +408,7 @@ public class XPathfinder : MonoBehaviour
         List<XNode> closedSimpleList = ListPool<XNode>.Claim();
         // Stays true when both ends resolve through FindClosestNode; the trimming of end points
         // after the search runs only in that case.
-        bool startIsNemborgttNode = true;
+        bool endsResolvedDirectly = true;
         // Set when the start lies on a dynamically blocked tile; the neighbour checks then also
         // step onto other tiles with dynamicSetCount above 0.
         bool isDynamicNotWalkNode = false;
@@ -436,7 +436,7 @@ public class XPathfinder : MonoBehaviour
             // callback gets an empty list.
             if (endNode == null)
             {
-                startIsNemborgttNode = false;
+                endsResolvedDirectly = false;
                 this.FindEndNode(endPos);
 
                 if (endNode == null)
@@ -538,7 +538,7 @@ public class XPathfinder : MonoBehaviour
             // Trimming needs at least three points and runs only when both ends resolved directly.
             if (retPathPoints.Count > 2)
             {
-                if (startIsNemborgttNode)
+                if (endsResolvedDirectly)
                 {
                     // Drops the second-to-last point when the goal lies closer to the
                     // third-to-last point than that point is to the second-to-last. This removes a
