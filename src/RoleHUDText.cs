@@ -41,7 +41,7 @@ public class RoleHUDText : BaseHUDText
     protected GameObject apBarGo;
     protected GameObject linksGo;
     protected System.Collections.Generic.List<RectTransform> links;
-    protected System.Collections.Generic.List<RectTransform> apLicks;
+    protected System.Collections.Generic.List<RectTransform> apLinks;
 
     public CombatUnit owner;
 
@@ -88,14 +88,14 @@ public class RoleHUDText : BaseHUDText
         apBarGo = GameObject.Instantiate(apBarGO) as GameObject;
         apBarGo.transform.SetParent(this.transform);
 
-        apLicks = new List<RectTransform>();
+        apLinks = new List<RectTransform>();
         // linksGo now points to the clone's own Links child; the HP marks keep using the list
         // built in Awake.
         linksGo = apBarGo.transform.FindChild("Links").gameObject;
         var count = linksGo.transform.childCount;
         for (int i = 0; i < count; i++)
         {
-            apLicks.Add(linksGo.transform.GetChild(i) as RectTransform);
+            apLinks.Add(linksGo.transform.GetChild(i) as RectTransform);
         }
 
         apBarGo.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, -3, 0);
@@ -206,7 +206,7 @@ public class RoleHUDText : BaseHUDText
     /// <summary>
     /// Uses the same scheme in 200-AP steps for the energy bar: ap 1000 gives 5 segments and marks
     /// 0 to 3 at x = 16.4, 32.8, 49.2 and 65.6. Marks beyond the computed count keep their state
-    /// until ResetLink hides them. Relies on apLicks, which exists only after CreateAPBar.
+    /// until ResetLink hides them. Relies on apLinks, which exists only after CreateAPBar.
     /// </summary>
     public void SetAPMax(uint ap)
     {
@@ -214,16 +214,16 @@ public class RoleHUDText : BaseHUDText
 
         for (int i = 1; i < apCount; ++i)
         {
-            if (i <= apLicks.Count)
+            if (i <= apLinks.Count)
             {
                 float x = i * 200f / (float)ap * 82;
                 if (x > 77.5f)
                 {
-                    GameUtility.SetActiveSelf(apLicks[i - 1].gameObject, false);
+                    GameUtility.SetActiveSelf(apLinks[i - 1].gameObject, false);
                     continue;
                 }
-                GameUtility.SetActiveSelf(apLicks[i - 1].gameObject, true);
-                apLicks[i - 1].localPosition = new Vector3(x, 4.5f, 0);
+                GameUtility.SetActiveSelf(apLinks[i - 1].gameObject, true);
+                apLinks[i - 1].localPosition = new Vector3(x, 4.5f, 0);
             }
         }
     }
@@ -282,7 +282,7 @@ public class RoleHUDText : BaseHUDText
             if(apBarGo != null)
             {
                 GameUtility.Destroy(apBarGo);
-                apLicks = null;
+                apLinks = null;
                 apBarGo = null;
                 apBar = null;
             }
@@ -541,11 +541,11 @@ public class RoleHUDText : BaseHUDText
             GameUtility.SetActiveSelf(links[i].gameObject, false);
         }
 
-        if (apLicks != null)
+        if (apLinks != null)
         {
-            for (int i = 0; i < apLicks.Count; ++i)
+            for (int i = 0; i < apLinks.Count; ++i)
             {
-                GameUtility.SetActiveSelf(apLicks[i].gameObject, false);
+                GameUtility.SetActiveSelf(apLinks[i].gameObject, false);
             }
         }
     }
