@@ -77,8 +77,8 @@ public class UISlineSoltItem : MonoBehaviour
         {
             return;
         }
-        UInt32 sury = Singleton<SlineDataMgr>.Instance.GetBadgeInSolt(Singleton<SlineDataMgr>.Instance.CurrentSet, currentSline, currentSlot);
-        if (sury == 0)
+        UInt32 badgeId = Singleton<SlineDataMgr>.Instance.GetBadgeInSolt(Singleton<SlineDataMgr>.Instance.CurrentSet, currentSline, currentSlot);
+        if (badgeId == 0)
         {
             GameUtility.SetActiveSelf(this.HasBadgeItem, false);
             GameUtility.SetActiveSelf(this.NoBadgeItem, true);
@@ -96,7 +96,7 @@ public class UISlineSoltItem : MonoBehaviour
             rtf.offsetMax = Vector2.zero;
             rtf.offsetMin = Vector2.zero;
 
-            this.SoltBadgeItem.data = Singleton<PackDataMgr>.Instance.GetGoodsById(sury);
+            this.SoltBadgeItem.data = Singleton<PackDataMgr>.Instance.GetGoodsById(badgeId);
         }
         ConfigSlineData sSline = Singleton<SlineDataMgr>.Instance.GetSlineConfig(currentSline);
         this.BadgeList.dataProvider = Singleton<SlineDataMgr>.Instance.GetSlineBadgeInBag(Singleton<SlineDataMgr>.Instance.CurrentSet, sSline.badge).ToArray();
