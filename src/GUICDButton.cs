@@ -22,7 +22,7 @@ public class GUICDButton : MonoBehaviour {
     public void SetSystemTimeCD(uint time) {
         // The argument is an absolute server time. An end of 1060 with systemTime 1000 gives 60
         // seconds, shown as "60S" while more than 59 remain.
-        cdTime = (float) ((double) time - Singleton<Global>.Instance.systemTime);
+        cdTime = (float) (time - Singleton<Global>.Instance.systemTime);
         if (cdTime < 0) {
             text.text = defaultText;
         }
