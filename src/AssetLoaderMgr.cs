@@ -24,9 +24,6 @@ public class AssetLoaderMgr : SingletonMonoBehaviour<AssetLoaderMgr>
 
 	IEnumerator Start ()
 	{
-		// The list is created at declaration, so a request queued before Start has run is kept.
-		if (mAssetLoaders == null)
-			mAssetLoaders = new List<AssetLoader> ();
 		yield return StartCoroutine (Initialize ());
 		mInitialized = true;
 		if (onAssetLoaderManagerInited != null) {
