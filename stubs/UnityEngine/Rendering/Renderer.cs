@@ -40,7 +40,7 @@ namespace UnityEngine
         }
 
         /// <summary>The materials as they are, shared with other renderers: no material is copied.</summary>
-        public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { materials = value; } }
+        public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } }
 
         MaterialPropertyBlock m_Block = new MaterialPropertyBlock();
         /// <summary>Per-renderer values laid over the shared materials' own; the block given is filled with a copy.</summary>
