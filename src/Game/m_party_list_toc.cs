@@ -3,7 +3,7 @@ namespace Game
 {
 
     //派对列表返回
-    public class m_party_list_toc : m_party_tos
+    public class m_party_list_toc : m_party_toc
     {
         public List<p_party> partys = new List<p_party>();
         public m_party_list_toc()

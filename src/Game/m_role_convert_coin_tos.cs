@@ -2,7 +2,7 @@ namespace Game
 {
 //协议名: m_role_convert_coin_tos
 
-public class m_role_convert_coin_tos : m_role_toc
+public class m_role_convert_coin_tos : m_role_tos
 {
 	public ushort type;
 	public ushort group;

@@ -2,7 +2,7 @@ using System.Net.Sockets;
 
 namespace Game
 {
-	public class m_vmap_set_ball_tos : m_vmap_toc
+	public class m_vmap_set_ball_tos : m_vmap_tos
 	{
 		public m_vmap_set_ball_tos()
 		{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Game
 {
-	public class m_vmap_upd_slice_tos : m_vmap_toc
+	public class m_vmap_upd_slice_tos : m_vmap_tos
 	{
 		public m_vmap_upd_slice_tos()
 		{

@@ -3,10 +3,9 @@
  * frames, as src/NetSocket.cs reads and writes them. pt_conf maps only the replies (m_*_toc), so the
  * requests are found by reflection over the Game assembly: every message class named m_*_tos is made
  * once to read the module and method its constructors set. The name, not the base class, tells a
- * request: m_buff_list_tos derives from m_hdr, not m_tos, m_role_convert_coin_tos from m_role_toc,
- * and the reply m_party_list_toc from m_party_tos. A frame is the message as its own write wrote it,
- * with the frame length (u16, little-endian) in bytes 0-1; the server's frames keep seq at 0, since
- * the client reads bytes 2-3 as its compression flag.
+ * request: m_buff_list_tos derives from m_hdr, not m_tos. A frame is the message as its own write
+ * wrote it, with the frame length (u16, little-endian) in bytes 0-1; the server's frames keep seq at
+ * 0, since the client reads bytes 2-3 as its compression flag.
  */
 using System;
 using System.Collections.Generic;
