@@ -21,15 +21,16 @@ public class HttpServerListRequest : SingletonMonoBehaviour<HttpServerListReques
         string uriName = string.IsNullOrEmpty(resultData.username) ? "" : System.Uri.EscapeDataString(resultData.username);
         string uriUid = string.IsNullOrEmpty(resultData.uid) ? "" : System.Uri.EscapeDataString(resultData.uid);
         string uriExt = string.IsNullOrEmpty(resultData.ext) ? "" : System.Uri.EscapeDataString(resultData.ext);
+        string uriToken = string.IsNullOrEmpty(resultData.verifyToken) ? "" : System.Uri.EscapeDataString(resultData.verifyToken);
         string url;
         if (ApplicationManager.isTestLogin)
         {
             url = "http://" + resultData.authWebSite + "/super_auth.php?name=" + uriName +
-            "&uid=" + uriUid + "&platform=" + resultData.platform + "&ext=" + uriExt + "&verifyToken=" + resultData.verifyToken;
+            "&uid=" + uriUid + "&platform=" + resultData.platform + "&ext=" + uriExt + "&verifyToken=" + uriToken;
         }else
         {
             url = "http://" + resultData.authWebSite + "/auth.php?name=" + uriName +
-            "&uid=" + uriUid + "&platform=" + resultData.platform + "&ext=" + uriExt + "&verifyToken=" + resultData.verifyToken;
+            "&uid=" + uriUid + "&platform=" + resultData.platform + "&ext=" + uriExt + "&verifyToken=" + uriToken;
         }
 
         GLogger.Log("开始获取服务器列表：" + url.Substring(0, url.IndexOf("&verifyToken=")));
