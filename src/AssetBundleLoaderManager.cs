@@ -227,6 +227,16 @@ public class AssetBundleLoaderManager : MonoBehaviour
         {
             bundle.m_ReferencedCount++;
 
+            // The requesting loader still gets a single loader for its own bundle, made without a
+            // URL, so that its callback fires and GetAsset answers; it is queued after the loader
+            // that registered the bundle, so it reads the bundle once that one has it.
+            if (assetBundleName == mainLoader.assetBundleName)
+            {
+                mainLoader.PushSingleLoader(new AssetBundleSingleLoader(assetBundleName, null));
+                if (!mAssetBundleLoaders.Contains(mainLoader))
+                    mAssetBundleLoaders.Add(mainLoader);
+            }
+
             return true;
         }
 

@@ -34,13 +34,23 @@ public class AssetBundleSingleLoader
 
     /// <summary>
     /// Guarded by m_startWWWload so the download is only created once, however often Update calls
-    /// this.
+    /// this. A loader without a URL downloads nothing: it reads its asset from the bundle already
+    /// registered under its name, and ends with an error when there is none.
     /// </summary>
     protected void Load()
     {
         if (m_startWWWload == false)
         {
-            m_WWW = new WWW(m_Url);
+            if (m_Url == null)
+            {
+                XLoadedAssetBundle loadedAssetBundle = AssetBundleLoaderManager.GetLoadingAssetBundle(this.assetBundleName);
+                if (loadedAssetBundle != null)
+                    LoadAsset(loadedAssetBundle.m_AssetBundle);
+                else
+                    this.error = "AssetBundle " + this.assetBundleName + " is not loaded";
+            }
+            else
+                m_WWW = new WWW(m_Url);
             m_startWWWload = true;
         }
     }
