@@ -418,8 +418,8 @@ public class CommonUtil
         // screen pixels with the origin at bottom left, while rcTex holds texture coordinates.
         GL.PushMatrix();
 
-        kMat.SetPass(0);
         kMat.SetTexture("_MainTex", kTex);
+        kMat.SetPass(0);
 
         GL.LoadPixelMatrix();
 
