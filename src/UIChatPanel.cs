@@ -246,7 +246,6 @@ public class UIChatPanel : BaseUI{
 
     void OnVoiceInputExitHandler(GameObject go)
     {
-        ChatVoiceMgr.Instance.isTalking = false;
         GLogger.LogError(Mathf.CeilToInt(ChatVoiceMgr.Instance.talkTime));
 
         if (ChatVoiceMgr.Instance.isTalking)
@@ -257,6 +256,7 @@ public class UIChatPanel : BaseUI{
                 OnInputVoiceEnd();
             }
         }
+        ChatVoiceMgr.Instance.isTalking = false;
     }
 
     public void VoiceInputResult(string msg)

@@ -287,13 +287,13 @@ public class UIChatViewII : BaseUI
 
     private void OnVoiceInputExitHandler(GameObject go)
     {
-        Singleton<ChatVoiceMgr>.Instance.isTalking = false;
         GLogger.LogError(Mathf.CeilToInt(Singleton<ChatVoiceMgr>.Instance.talkTime));
         if (Singleton<ChatVoiceMgr>.Instance.isTalking && ChatDataMgr.Instance.GetChannelState(GetTrueChannel(currentChannel)).state != CHAT_INPUT_STATE.CD)
         {
             Singleton<ChatVoiceMgr>.Instance.StopVoiceInput(false);
             OnInputVoiceEnd();
         }
+        Singleton<ChatVoiceMgr>.Instance.isTalking = false;
     }
 
     public void VoiceInputResult(string msg)

@@ -108,6 +108,12 @@ public class ChatTests
             Assert.Equal(3, voice.time);
             Assert.Contains("\"语音已发送\"", EngineHost.Show("Tip"));
             Assert.Empty(EngineHost.Errors);
+
+            // Pressed, the voice button records; let go, the recording stops and the channel cools down.
+            EngineHost.Execute("click ChatView/InputTextBar/NormalInputItem/ToVoiceButton");
+            EngineHost.Execute("click ChatView/InputVoicetBar/VoiceInputButton");
+            Assert.False(ChatVoiceMgr.Instance.isTalking);
+            Assert.Equal(CHAT_INPUT_STATE.CD, ChatDataMgr.Instance.GetChannelState(ChatDataMgr.KCHAT_CHANNEL_WORLD).state);
         }
     }
 
