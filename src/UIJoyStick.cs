@@ -125,9 +125,14 @@ public class UIJoyStick : SingletonMonoBehaviour<UIJoyStick>
         }
         if (!enable)
         {
+            CheckDragTouchEnd();
             return;
         }
-        if (Singleton<UIManager>.Instance.hasPopUpUI) return;
+        if (Singleton<UIManager>.Instance.hasPopUpUI)
+        {
+            CheckDragTouchEnd();
+            return;
+        }
         if (Input.touchCount>0)
         {
 
@@ -191,6 +196,19 @@ public class UIJoyStick : SingletonMonoBehaviour<UIJoyStick>
         }
     }
 
+    // The finger that drags the stick is let go even while the stick takes no input.
+    private void CheckDragTouchEnd()
+    {
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            if (mDragTouchID == Input.GetTouch(i).fingerId
+                && (Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled))
+            {
+                OnPointerUp();
+            }
+        }
+    }
+
     //拖动摇杆逻辑
     public void OnPointerDown(Vector3 mousePos, int touchID = -1) {
         if (EventSystem.current.IsPointerOverGameObject(touchID)) return;
@@ -211,7 +229,7 @@ public class UIJoyStick : SingletonMonoBehaviour<UIJoyStick>
 
         mDragTouchID = touchID;
 
-        mFirstPos = GameUI.uiCamera.WorldToScreenPoint(bgTS.position);
+        mFirstPos = GameUI.uiCamera != null ? GameUI.uiCamera.WorldToScreenPoint(bgTS.position) : bgTS.position;
       
         mousePos.z = mFirstPos.z;
 
