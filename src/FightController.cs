@@ -325,6 +325,8 @@ public class FightController : BaseController<FightController>
                 else
                 {
                     CombatUnit target = UnitManager.ms_kSig.GetUnit(pp.type, pp.id) as CombatUnit;
+                    if (target == null)
+                        continue;
                     target.angle = pp.pos.dir;
                     Vector3 targetpos = XPathUtil.GetHitGroundPoint(new Vector3(pp.pos.tx, 0, pp.pos.tz));
                     if (data.type == 0)

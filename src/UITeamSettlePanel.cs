@@ -169,6 +169,9 @@ public class UITeamSettlePanel : BaseUI {
             SingletonMonoBehaviour<TipsManager>.Instance.Tip("只能点赞一次");
             return;
         }
+        if (currentMvp == null) {
+            return;
+        }
         ChatController.Instance.RequestChatPraise((byte)Game.k_chat.KCHAT_CHANNEL_VMAP, currentMvp.id);
         LickBtnHasClick = true;
         SingletonMonoBehaviour<TipsManager>.Instance.Tip("点赞成功");
@@ -202,24 +205,27 @@ public class UITeamSettlePanel : BaseUI {
 
         UpdateMvp(vo);
 
-        if (currentMvp.vip_lv > 0) {
-            TopNameText.text = HtmlUtil.Color(currentMvp.name, HtmlUtil.VIP_COLOR);
-        } else {
-            TopNameText.text = currentMvp.name;
-        }
-
-        HeadIcon.SetHeadIcon(Singleton<Global>.Instance.GetHeadIconUrl(currentMvp.head_url, currentMvp.carrer.ToString()), currentMvp.border);
-
-        Dictionary<byte, byte>.Enumerator it = currentMvp.kill_score.GetEnumerator();
-        var _list = new System.Collections.Generic.List<object>();
-        while (it.MoveNext()) {
-            if (it.Current.Value > 0) {
-                _list.Add(it.Current.Key);
+        // With no MVP (no one scored), the MVP's name, icon and model are left out.
+        if (currentMvp != null) {
+            if (currentMvp.vip_lv > 0) {
+                TopNameText.text = HtmlUtil.Color(currentMvp.name, HtmlUtil.VIP_COLOR);
+            } else {
+                TopNameText.text = currentMvp.name;
             }
+
+            HeadIcon.SetHeadIcon(Singleton<Global>.Instance.GetHeadIconUrl(currentMvp.head_url, currentMvp.carrer.ToString()), currentMvp.border);
+
+            Dictionary<byte, byte>.Enumerator it = currentMvp.kill_score.GetEnumerator();
+            var _list = new System.Collections.Generic.List<object>();
+            while (it.MoveNext()) {
+                if (it.Current.Value > 0) {
+                    _list.Add(it.Current.Key);
+                }
+            }
+            GameUtility.SetActiveSelf(IconItem.gameObject, _list.Count > 0);
+            IconItem.dataProvider = _list.ToArray();
+            UpdateViewer();
         }
-        GameUtility.SetActiveSelf(IconItem.gameObject, _list.Count > 0);
-        IconItem.dataProvider = _list.ToArray();
-        UpdateViewer();
 
         for (int i = 0; i < vo.blues.Count; i++) {
             if (vo.blues[i].id == Singleton<Global>.Instance.role.id) {

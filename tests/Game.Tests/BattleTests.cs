@@ -140,7 +140,8 @@ public class BattleTests
                 {"m_vmap_set_role_toc": {"actor": {"id": 10001, "name": "$role_name", "carrer": 1, "lv": 1, "score_lv": 1, "hp": 100, "max_hp": 100, "move": 8, "camp": 1, "pos": {"tx": -10, "tz": -10, "dir": 0}, "speedup": 2}}}], []]},
              "m_fight_teleport_tos": {"push": [
                 {"m_vmap_set_role_toc": {"actor": {"id": 10001, "name": "$role_name", "carrer": 1, "lv": 1, "score_lv": 3, "hp": 100, "max_hp": 100, "move": 5, "camp": 1, "pos": {"tx": -2, "tz": -10, "dir": 0}}}},
-                {"m_vmap_set_role_toc": {"actor": {"id": 10001, "name": "$role_name", "carrer": 1, "lv": 1, "score_lv": 15, "hp": 100, "max_hp": 100, "move": 5, "camp": 1, "pos": {"tx": -2, "tz": -10, "dir": 0}}}}]}}
+                {"m_vmap_set_role_toc": {"actor": {"id": 10001, "name": "$role_name", "carrer": 1, "lv": 1, "score_lv": 15, "hp": 100, "max_hp": 100, "move": 5, "camp": 1, "pos": {"tx": -2, "tz": -10, "dir": 0}}}},
+                {"m_fight_teleport_toc": {"type": 1, "skill_id": 1001, "src": {"type": 2, "id": 20009}, "dsts": [{"type": 2, "id": 20008, "pos": {"tx": 0, "tz": 0, "dir": 0}}, {"type": 2, "id": 20001, "pos": {"tx": -6, "tz": -8, "dir": 90}}]}}]}}
             """))
         {
             EnterBattle();
@@ -159,6 +160,8 @@ public class BattleTests
             Assert.True(SkillUtils.Dist(from, landed) > 3.5f && SkillUtils.Dist(me.position, landed) < 0.5f);
 
             Assert.True(TestGameRun.RunUntil(() => me.GetElementData<Game.p_vmap_role>().score_lv == 15));
+            // Another's teleport that names a unit not here still moves the ones that are.
+            Assert.True(TestGameRun.RunUntil(() => Mathf.Abs(Unit(UNIT_TYPE.ROLE, 20001).position.x + 6) < 0.1f));
             EngineHost.Execute("key W 10");
             Assert.True(TestGameRun.RunUntil(() => me.position.z > landed.z + 1));
             Assert.Empty(EngineHost.Errors);
@@ -395,6 +398,13 @@ public class BattleTests
             Assert.Contains("TopNameText  \"" + Singleton<Global>.Instance.role.name + "\"", EngineHost.Show("UITeamSettlePanel"));
             EngineHost.Execute("click UITeamSettlePanel/LikeBtn");
             Assert.True(Shows("UITeamSettlePanel", "LikeNumText  \"1\""));
+
+            // A result where no one scored has no MVP: the panel still shows the own silver.
+            var noMvp = new Game.m_vmap_battle_score_toc { win_camp = 2 };
+            noMvp.blues.Add(new Game.p_vmap_battle_role { id = Singleton<Global>.Instance.role.id, silver = 40 });
+            Object.FindObjectOfType<UITeamSettlePanel>().Show(noMvp);
+            EngineHost.Execute("click UITeamSettlePanel/LikeBtn");
+            Assert.Contains("GlodText  \"40\"", EngineHost.Show("UITeamSettlePanel"));
             Assert.Empty(EngineHost.Errors);
         }
     }
