@@ -73,6 +73,7 @@ public class ViewLoaderMgr : Singleton<ViewLoaderMgr>
 		}else{
 			// Clearing currentItem here makes IsLoading false once the queue is empty.
 			currentItem = null;
+			_isLoading = false;
 		}
 	}
 
@@ -80,17 +81,17 @@ public class ViewLoaderMgr : Singleton<ViewLoaderMgr>
 	{	
 		GameUI.HideWaitLoading ();
 		ViewLoadItem item = userData as ViewLoadItem;
-		_isLoading = false;
 
-		if(item._callBack != null){
+		// A failed load, or one without an AssetBundleLoadAssetOperationFull holding the prefab,
+		// makes no panel: its callback is skipped and the queue moves on.
+		if(item._callBack != null && succ && op is AssetBundleLoadAssetOperationFull){
 			var request = op as AssetBundleLoadAssetOperationFull;
-			// The operation is expected to be an AssetBundleLoadAssetOperationFull that holds a
-			// GameObject prefab.
 			GameObject panel = GameObject.Instantiate(request.GetAsset<GameObject>());
 			panel.name = item.uiController.Name;
 			panel.AddComponent(item.uiController);
 			// The callback and the next load are both deferred through timer 0 with a delay of
-			// 100, so the queue does not move on until the callback has run.
+			// 100, so the queue does not move on until the callback has run; a view asked for
+			// meanwhile waits in the queue, since _isLoading stays set until the queue is empty.
 			Engine.TimerManager.@get(0).setTimeout(delegate(uint id) {
 				item._callBack(panel);
 				LoadNextViewItem ();

@@ -127,6 +127,20 @@ public class SlineTests
             Assert.Equal(new uint[] { 4, 1, 6, 2 }, new uint[] { sell.items[0].id, sell.items[0].cnt, sell.items[1].id, sell.items[1].cnt });
             ProgressionSteps.WaitFor("BadgeListView/BadgeListContainer", "desc  \"防御 +10\"\n        HasCount  \"拥有：0\"");
             ProgressionSteps.WaitFor("UIBadgePanel", "BadgeFragText  \"90\"");
+
+            // A view asked for while the one before is being handed over loads next, and counts as
+            // loading until it is handed over in turn.
+            var views = Singleton<ViewLoaderMgr>.Instance;
+            int details = 0, sells = 0;
+            bool tracked = true;
+            int shown = Object.FindObjectsOfType(typeof(UIBadgeSellDetailInfoPanel)).Length;
+            views.Load<UIBadgeSellDetailInfoPanel>(AssetBundleURL.UI_BADGE_SELL_DETAIL_INFO_PANEL, go => details++);
+            Assert.True(TestGameRun.RunUntil(() => Object.FindObjectsOfType(typeof(UIBadgeSellDetailInfoPanel)).Length > shown));
+            Assert.Equal(0, details);
+            views.Load<UIBadgeBuySellPanel>(AssetBundleURL.UI_BADGE_SELL_BUY_PANEL, go => sells++);
+            Assert.True(TestGameRun.RunUntil(() => { tracked &= details == 0 || sells == 1 || views.IsLoading(AssetBundleURL.UI_BADGE_SELL_BUY_PANEL); return sells == 1; }));
+            Assert.True(tracked);
+            Assert.Equal(1, details);
             Assert.Empty(EngineHost.Errors);
         }
     }
