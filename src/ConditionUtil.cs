@@ -70,7 +70,8 @@ public class ConditionUtil {
 
 	public static bool CheckCondition(string cond){
 		List<string[]> condList = ParseCondition (cond);
-		for (int i=0; i<condList.Count; i++) {
+		// An empty condition (null from ParseCondition) asks for nothing, so it holds.
+		for (int i=0; condList != null && i<condList.Count; i++) {
 			string[] tmp = condList[i];
 			if(tmp.Length > 2){
 				if(!CheckParam(tmp[0], tmp[1],tmp[2])){
@@ -379,7 +380,8 @@ public class ConditionUtil {
 	public static Dictionary<int,AttrValues> ParseAttrs(string attrCondtion){
 		Dictionary<int,AttrValues> condDic = new Dictionary<int, AttrValues>();
 		List<string[]> condlist = ConditionUtil.ParseCondition (attrCondtion);
-		for (int i=0; i<condlist.Count; i++) {
+		// An empty string (null from ParseCondition) gives no attributes.
+		for (int i=0; condlist != null && i<condlist.Count; i++) {
 			string[] tmp = condlist[i];
 			AttrValues av = new AttrValues();
 			av.attrid = int.Parse(tmp[0]);
