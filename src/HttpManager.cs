@@ -40,8 +40,10 @@ public class HttpManager:Singleton<HttpManager> {
 				
 			} catch (System.Net.WebException webEx){
 				{
+					// A failed request still answers, with null, so the caller stops waiting.
 					Loom.QueueOnMainThread(()=> {
 						GLogger.Log("HttpGetLoomSync WebException:" + webEx.Status);
+						callBack(null);
 					});
 				}
 			}

@@ -396,6 +396,11 @@ public class UIRoleInfoPanel : BaseUI
         float cur_xp = Singleton<Global>.Instance.role.xp;
         int lv_xp = Singleton<RoleDataMgr>.Instance.GetLvExp(Singleton<Global>.Instance.role.lv);
         mRoleLvText.text = string.Format("等级：{0} ({1}%)", role.lv, Mathf.CeilToInt(cur_xp/lv_xp * 100));
+        // Another player's view carries no experience, so only the own card shows the percentage.
+        if (mRole.id != Singleton<Global>.Instance.role.id)
+        {
+            mRoleLvText.text = string.Format("等级：{0}", role.lv);
+        }
         mRoleOldText.text = string.Format("年龄：{0}", role.age);
         
         if (string.IsNullOrEmpty(role.guild_name))

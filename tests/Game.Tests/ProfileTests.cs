@@ -133,6 +133,12 @@ public class ProfileTests
             Assert.Equal(AssetBundleURL.GetHeadIcon("2"), Last<Game.m_role_sync_tos>(server).head_url);
             Click("HeadView/ShenheHolder/OutBorder");
             Assert.True(TestGameRun.RunUntil(() => Last<Game.m_role_sync_tos>(server).head_url == photo));
+
+            // When the review can't be reached, an icon uploaded now shows as still in review.
+            ContextManager.imageReviewUrl = "http://" + TestServer.Site + "/service/upload/down";
+            Click("HeadView/PickFromLocalBtn");
+            EngineHost.Execute("message GameStarter OnUploadImageSucc " + photo);
+            Assert.True(TestGameRun.RunUntil(() => { Click("HeadView/ShenheHolder/OutBorder"); return EngineHost.Show("Tip").Contains("\"图片审核中\""); }));
             Assert.Empty(EngineHost.Errors);
         }
     }
@@ -216,6 +222,8 @@ public class ProfileTests
             Assert.Equal(20002u, Last<Game.m_role_view_tos>(server).role_id);
             Shows("UIRoleInfoPanel", "TitleText  \"资料\"");
             Shows("UIRoleInfoPanel", "RoleGroupText  \"公会：星之队\"");
+            // The view carries no experience: the level shows without the viewer's percentage.
+            Shows("UIRoleInfoPanel", "RoleLvText   \"等级：8\"");
             Shows("UIRoleInfoPanel", "FoucsBtn  [Button]  \"关注\"");
 
             Click("UIRoleInfoPanel/FoucsBtn");
