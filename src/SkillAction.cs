@@ -681,10 +681,6 @@ public class SkillAttackRushAction : SkillAction, IzCollider
 		{
 			BaseUnit baseUnit = this.skill.target as BaseUnit;
 			Vector3 position = (baseUnit != null) ? baseUnit.position : (Vector3)this.skill.target;
-			if (baseUnit != null)
-			{
-				position = baseUnit.position;
-			}
 			this.rushDir = position - this.skill.attacker.position;
 			this.rushDir.y = 0f;
 			this.rushDir.Normalize();
