@@ -395,9 +395,12 @@ public class UIRoleInfoPanel : BaseUI
         }
         float cur_xp = Singleton<Global>.Instance.role.xp;
         int lv_xp = Singleton<RoleDataMgr>.Instance.GetLvExp(Singleton<Global>.Instance.role.lv);
-        mRoleLvText.text = string.Format("等级：{0} ({1}%)", role.lv, Mathf.CeilToInt(cur_xp/lv_xp * 100));
         // Another player's view carries no experience, so only the own card shows the percentage.
-        if (mRole.id != Singleton<Global>.Instance.role.id)
+        if (mRole.id == Singleton<Global>.Instance.role.id)
+        {
+            mRoleLvText.text = string.Format("等级：{0} ({1}%)", role.lv, Mathf.CeilToInt(cur_xp/lv_xp * 100));
+        }
+        else
         {
             mRoleLvText.text = string.Format("等级：{0}", role.lv);
         }
